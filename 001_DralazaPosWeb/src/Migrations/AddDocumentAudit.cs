@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Dralaza.Pos.Data;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20200622142122_AddDocumentAudit")]
+    public partial class AddDocumentAudit : Migration
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations;
+
+[DbContext(typeof(PosDbContext))]
+[Migration("20250707120937_AddTagToProduct")]
+public partial class AddTagToProduct : Migration
+{
+}

@@ -1,0 +1,10 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    public partial class CFGLiveTickerNoActions : Migration
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20220208154553_ClientBirthDateString")]
+    public partial class ClientBirthDateString : Migration
+    {
+
+    }
+}

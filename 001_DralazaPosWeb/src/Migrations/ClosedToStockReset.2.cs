@@ -1,0 +1,8 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    public partial class ClosedToStockReset : Migration
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20200922092457_ConfigDisableComments")]
+    public partial class ConfigDisableComments : Microsoft.EntityFrameworkCore.Migrations.Migration { }
+}

@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations;
+
+[DbContext(typeof(PosDbContext))]
+[Migration("20240109100628_ConfigMobileHideTotal")]
+public partial class ConfigMobileHideTotal : Migration
+{
+}

@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20221102115820_ConfigOrdarTotalPrintOptional")]
+    public partial class ConfigOrdarTotalPrintOptional
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    public partial class ConfigPriceList : Migration
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20200219105107_DocumentsApprovedBy")]
+    public partial class DocumentsApprovedBy : Migration
+    {
+        /// <summary>
+        /// EF Core creates migrations through reflection, so this public parameterless constructor
+        /// must stay.
+        /// </summary>
+        public DocumentsApprovedBy()
+        {
+        }
+    }
+}

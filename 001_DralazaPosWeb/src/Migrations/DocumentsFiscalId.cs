@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(Data.PosDbContext))]
+    [Migration("20220527121532_DocumentsFiscalId")]
+    public partial class DocumentsFiscalId : Migration
+    {
+    }
+}

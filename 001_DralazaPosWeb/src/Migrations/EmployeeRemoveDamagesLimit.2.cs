@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Migrations.Operations;
+
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations;
+
+[DbContext(typeof(PosDbContext))]
+[Migration("20200129101901_EmployeeRemoveDamagesLimit")]
+public partial class EmployeeRemoveDamagesLimit : Migration
+{
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20210629125904_EmployeeTablePlanId")]
+    public partial class EmployeeTablePlanId : Migration
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    /// <inheritdoc />
+    public partial class EmplyeeClockTimesServiceFee : Migration
+    {
+        /// <inheritdoc />
+
+        public EmplyeeClockTimesServiceFee()
+        {
+        }
+    }
+}

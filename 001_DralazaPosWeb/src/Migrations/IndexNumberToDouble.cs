@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    /// <inheritdoc />
+    public partial class IndexNumberToDouble : Migration
+    {
+    }
+}

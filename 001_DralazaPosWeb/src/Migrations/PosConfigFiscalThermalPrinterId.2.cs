@@ -1,0 +1,8 @@
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    public partial class PosConfigFiscalThermalPrinterId : Microsoft.EntityFrameworkCore.Migrations.Migration
+    {
+    }
+}

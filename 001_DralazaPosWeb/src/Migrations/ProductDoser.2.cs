@@ -1,0 +1,9 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    public partial class ProductDoser : Migration
+    {
+       
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    /// <inheritdoc />
+    public partial class ProductServiceFee : Migration
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
+using Dralaza.Pos.Data;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20200311093523_SalesOrderItemHappyHourFlag")]
+    public partial class SalesOrderItemHappyHourFlag : Migration
+    {
+    }
+}

@@ -1,0 +1,13 @@
+#nullable disable
+
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    /// <inheritdoc />
+    public partial class SalesOrderItemServiceFeeFlag : Migration
+    {
+    }
+}

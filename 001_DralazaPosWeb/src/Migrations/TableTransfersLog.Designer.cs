@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20250514090455_TableTransfersLog")]
+    public partial class TableTransfersLog : Migration
+    {
+    }
+}

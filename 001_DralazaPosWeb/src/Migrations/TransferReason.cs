@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+#nullable disable
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(PosDbContext))]
+    [Migration("20250514083009_TransferReason")]
+    public partial class TransferReason : Migration
+    {
+    }
+}

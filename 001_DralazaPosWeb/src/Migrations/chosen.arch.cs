@@ -1,0 +1,6 @@
+namespace Dralaza.Pos.Web.Migrations {
+    [Microsoft.EntityFrameworkCore.Infrastructure.DbContextAttribute(typeof(Dralaza.Pos.Data.PosDbContext))]
+    [Microsoft.EntityFrameworkCore.Migrations.MigrationAttribute("20250902085009_AddDisplayControllerPerm")]
+    public partial class AddDisplayControllerPerm : Microsoft.EntityFrameworkCore.Migrations.Migration {
+    }
+}

@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Dralaza.Pos.Data;
+
+namespace Dralaza.Pos.Web.Migrations
+{
+    partial class userManagerCashOut
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Dralaza.Pos.Services.Contracts;
+
+namespace Dralaza.Pos.Services
+{
+    public partial class SalesOrderService : ISalesOrderService
+    {
+    }
+}
