@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Dralaza.Pos.Entities.Reports;
-using Dralaza.Pos.Entities.Reports.Comparers;
 
 namespace Dralaza.Pos.Entities
 {

@@ -1,0 +1,237 @@
+namespace Dralaza.Pos.Entities
+{
+    // The stored numbers follow the raw SQL in the repositories: a sales order that is open is 0,
+    // paid 1, cancelled 3, closed 4, issued 5 and amended 6; names that spell one state twice
+    // share its number.
+    public enum DocumentStatus
+    {
+        Draft = 0,
+        New = Draft,
+        Open = Draft,
+        Opened = Draft,
+        Paid = 1,
+        Payed = Paid,
+        Printed = 2,
+        Cancelled = 3,
+        Cancel = Cancelled,
+        Closed = 4,
+        Issued = 5,
+        Ammended = 6,
+        None = 7,
+        Clockout = 8,
+        Served = 9,
+        Returned = 10,
+        Processing = 11,
+        Pending = 12,
+        Confirmed = 13,
+        Authorized = 14,
+        WaitingPayment = 15,
+        WaitingConfirmation = 16,
+        Void = 17,
+        Preorder = 18,
+        Ordered = 19,
+        Paused = 20,
+        Invoiced = 21,
+        InProgress = 22,
+        Held = 23,
+        Finalized = 24,
+        Completed = 25,
+        Comment = 26,
+        Annulled = 27,
+        OK_CREDIT = 28
+    }
+
+    // 0 is served here, 1 delivered, 2 taken away (the delivery report names them so).
+    public enum DeliveryType
+    {
+        None = 0,
+        DineIn = None,
+        Table = None,
+        Inhouse = None,
+        Local = None,
+        Delivery = 1,
+        DELIVERY = Delivery,
+        Takeaway = 2,
+        TAKEAWAY = Takeaway,
+        Drive = Takeaway,
+        Wolt = 3,
+        COD = 4,
+        FastDelivery = 5
+    }
+
+    // Sales reports leave method 3 (staff meals) out unless all are asked for.
+    public enum PaymentMethod
+    {
+        Cash = 0,
+        Card = 1,
+        BankAccount = 2,
+        Bank = BankAccount,
+        Staff = 3,
+        Free = 4,
+        Pending = 5,
+        Unpaid = 6,
+        Account = 7,
+        CardInvoice = 8,
+        CashFiscal = 9,
+        CashInvoice = 10,
+        Fiscal = 11,
+        NonCash = 12,
+        OSTALO_BEZGOTOVINSKO = NonCash,
+        PaymentCard = 13,
+        Promocion = 14,
+        Virman = 15
+    }
+
+    public enum PaymentType
+    {
+        Payment = 0,
+        Refund = 1
+    }
+
+    public enum PaymentTypeModel
+    {
+        Paysera = 0,
+        SWINTO = 1
+    }
+
+    // Timed products are type 2 in the table totals query.
+    public enum ProductType
+    {
+        Simple = 0,
+        Normal = Simple,
+        Compound = 1,
+        Service = 2,
+        Fluid = 3,
+        ComboItem = 4,
+        Initial = 5
+    }
+
+    // 1 charges in proportion to the time, 2 by whole time slices.
+    public enum PriceType
+    {
+        Fixed = 0,
+        Proportional = 1,
+        Slices = 2,
+        Price = 3,
+        Barter = 4,
+        OnlyWhenItemIsActive = 5,
+        OnlyWhenItemIsLastInCombo = 6
+    }
+
+    public enum TimeType
+    {
+        Minutes = 0,
+        Hours = 1
+    }
+
+    // A free table is 0 and a busy one 1 in the table queries.
+    public enum TableStatus
+    {
+        Free = 0,
+        Available = Free,
+        Te_Lira = Free,
+        Busy = 1,
+        Occupied = Busy
+    }
+
+    // A regular shift is 0; closing the day sets 1.
+    public enum ClockTimeType
+    {
+        Regular = 0,
+        Daily = 1
+    }
+
+    public enum TransactionType
+    {
+        Sales = 0,
+        Return = 1,
+        Purchase = 2,
+        Adjust = 3,
+        Wastage = 4,
+        Recover = 5,
+        Complimentary = 6,
+        Normal = 7,
+        Bill = 8,
+        Cash = 9,
+        Card = 10,
+        Bank = 11,
+        Voucher = 12
+    }
+
+    // Every status before Done counts as still to prepare.
+    public enum DisplayScreenOrderItemStatus
+    {
+        None = 0,
+        Pending = 1,
+        Done = 2
+    }
+
+    public enum PrinterType
+    {
+        Regular = 0,
+        Fiscal = 1
+    }
+
+    public enum ServiceType
+    {
+        SERVICE = 0,
+        FiscalPrinter = 1,
+        KDS = 2,
+        QrCodePrinter = 3,
+        Tripod = 4
+    }
+
+    public enum AuditEventAction
+    {
+        Create = 0,
+        Update = 1,
+        Delete = 2
+    }
+
+    public enum CategoryType
+    {
+        Kuzhine = 0,
+        Shank = 1
+    }
+
+    // Order matters: a grouping at or below Day gives raw rows.
+    public enum GroupBy
+    {
+        None = 0,
+        Day = 1,
+        DAY = Day,
+        Week = 2,
+        Month = 3,
+        Quarter = 4,
+        Year = 5,
+        Millennium = 6,
+        RollingDay = 7,
+        RollingMonth = 8,
+        RollingQuarter = 9,
+        RollingYear = 10
+    }
+
+    public enum Comparison
+    {
+        None = 0,
+        Solo = 1,
+        Compare = 2,
+        Daily = 3,
+        Monthly = 4,
+        ExportMonthly = 5
+    }
+
+    public enum OrderType
+    {
+        DineIn = 0,
+        Delivery = 1,
+        Takeaway = 2
+    }
+
+    public enum SeatStatusFilter
+    {
+        Confirmed = 0,
+        Paid = 1,
+        Annulled = 2
+    }
+}
