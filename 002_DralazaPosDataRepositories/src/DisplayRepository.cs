@@ -189,5 +189,43 @@ namespace Dralaza.Pos.Data.Repositories
 
             return new { Updated = false };
         }
-    }
+    
+        /// <summary>
+        /// The kitchen-display lines for the displays of this device: the lines whose product's
+        /// category is linked to one of them, still to prepare (before Done) or, with finished,
+        /// the done ones; consilidateMode keeps only the lines not consolidated yet. Grouped by
+        /// order, oldest first, each with the product, waiter and table.
+        /// </summary>
+        public object GetDisplayScreenOrderItems(string deviceId, bool finished, bool consilidateMode)
+        {
+            var categoryIds = Context.Set<ProductCategoryDisplay>()
+                .Where(g => g.Display.DeviceId == deviceId)
+                .Select(g => g.ProductCategoryId);
+
+            var items = (from item in Context.DisplayScreenOrderItems
+                         join product in Context.Products on item.ProductId equals product.Id
+                         where product.CategoryId != null && categoryIds.Contains(product.CategoryId.Value)
+                               && (finished ? item.Status == DisplayScreenOrderItemStatus.Done : item.Status < DisplayScreenOrderItemStatus.Done)
+                               && (!consilidateMode || !item.Consolidated)
+                         join employee in Context.Employees on item.EmployeeId equals employee.Id into employees
+                         from employee in employees.DefaultIfEmpty()
+                         join table in Context.Tables on item.TableId equals (Guid?)table.Id into tables
+                         from table in tables.DefaultIfEmpty()
+                         orderby item.Date, item.IndexNumber
+                         select new
+                         {
+                             item.Id, item.DocumentId, item.DocumentItemId, item.ProductId, ProductName = product.Name,
+                             item.ParentId, item.ComboParentId, item.Quantity, item.PropotionQuantity, item.Comment,
+                             item.IsStaff, item.DeliveryType, item.Status, item.Date, item.UpdatedDate, item.IndexNumber,
+                             item.Consolidated, item.ConsolidatedTime, item.SourceDeviceId, item.Code,
+                             item.EmployeeId, EmployeeName = employee.Name,
+                             item.TableId, TableName = table.Name, TableNumber = (int?)table.Number
+                         }).ToList();
+
+            return items.GroupBy(g => g.DocumentId)
+                .Select(g => new { DocumentId = g.Key, Date = g.Min(i => i.Date), Items = g.ToList() })
+                .OrderBy(g => g.Date)
+                .ToList();
+        }
+}
 }

@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Dralaza.Pos.Data.MessageBroker.Models;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.Documents;
 using Dralaza.Pos.Entities.Reports;
 using Dralaza.Pos.Framework;
 using System;

@@ -645,5 +645,33 @@ namespace Dralaza.Pos.Data.Repositories
                 g.Payload
             }).ToList();
         }
-    }
+    
+        /// <summary>
+        /// Deletes one order line with its kitchen-display lines and keeps a record of it (order
+        /// number, date and waiter, product, quantity, price, who deleted it and when) for the
+        /// deleted-records report.
+        /// </summary>
+        public bool DeleteItem(Guid id, Guid currentEmployeeId)
+        {
+            var item = Context.SalesOrderItems.Include(g => g.SalesOrder).FirstOrDefault(g => g.Id == id);
+            if (item == null) throw new DralazaPosNotFoundException($"Entity {typeof(SalesOrderItem)} not found");
+
+            Context.DocumentAudits.Add(new DocumentAudit
+            {
+                Id = Guid.NewGuid(),
+                DocumentId = item.DocumentId,
+                Nr = item.SalesOrder?.Number,
+                DocumentEmployeeId = item.SalesOrder?.EmployeeId,
+                DocumentEditEmployeeID = currentEmployeeId,
+                ProductId = item.ProductId,
+                Quantity = item.Quantity,
+                Price = item.PricePerUnit,
+                OrderDate = item.SalesOrder?.Date,
+                DeletedDate = DateTime.Now
+            });
+            Context.DisplayScreenOrderItems.RemoveRange(Context.DisplayScreenOrderItems.Where(g => g.DocumentItemId == id));
+            Context.SalesOrderItems.Remove(item);
+            return Context.SaveChanges() > 0;
+        }
+}
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
-using Dralaza.Pos.Data.Contexts;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Extensions;
@@ -14,7 +13,7 @@ namespace Dralaza.Pos.Data.Repositories;
 
 public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISalesOrderRepository
 {
-    public bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter,bool isAdmin)
+    public bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter,bool isAdmin = false)
     {
         var allOrders = GetOrdersWithoutItemsRaw(tableId, employeeId,filter);
 
@@ -147,5 +146,49 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
 
             return false;
         }
+    }
+
+    /// <summary>
+    /// Deletes an order with its lines, payments and kitchen-display lines, keeping a record of
+    /// each deleted line for the deleted-records report, and frees the table when no other open
+    /// order is left on it. Null when the order does not exist.
+    /// </summary>
+    public bool? DeleteOrder(Guid documentId, Guid deletedByEmployeeId, Guid? tableId)
+    {
+        var salesOrder = Context.SalesOrders.Include(g => g.SalesOrderItems).FirstOrDefault(g => g.Id == documentId);
+        if (salesOrder == null) return null;
+
+        foreach (var item in salesOrder.SalesOrderItems)
+        {
+            Context.DocumentAudits.Add(new DocumentAudit
+            {
+                Id = Guid.NewGuid(),
+                DocumentId = documentId,
+                Nr = salesOrder.Number,
+                DocumentEmployeeId = salesOrder.EmployeeId,
+                DocumentEditEmployeeID = deletedByEmployeeId,
+                ProductId = item.ProductId,
+                Quantity = item.Quantity,
+                Price = item.PricePerUnit,
+                OrderDate = salesOrder.Date,
+                DeletedDate = DateTime.Now
+            });
+        }
+        Context.DisplayScreenOrderItems.RemoveRange(Context.DisplayScreenOrderItems.Where(g => g.DocumentId == documentId));
+        Context.Payments.RemoveRange(Context.Payments.Where(g => g.DocumentId == documentId));
+        Context.SalesOrderItems.RemoveRange(salesOrder.SalesOrderItems);
+        Context.SalesOrders.Remove(salesOrder);
+
+        if (!tableId.IsNullOrEmpty() && !Context.SalesOrders.Any(g => g.TableId == tableId && g.Id != documentId &&
+                (g.Status == DocumentStatus.Open || g.Status == DocumentStatus.Printed || g.Status == DocumentStatus.Ammended)))
+        {
+            var table = Context.Tables.Find(tableId.Value);
+            if (table != null)
+            {
+                table.Status = TableStatus.Free;
+                table.EmployeeId = null;
+            }
+        }
+        return Context.SaveChanges() > 0;
     }
 }

@@ -249,34 +249,24 @@ namespace Dralaza.Pos.Data.Repositories
 
                 Context.SalesOrders.Update(salesOrder);
                 Context.Payments.Add(paymentObj);
-                // One stock row is written per raw item, each with its item serialized as a
-                // one-element JSON array.
+                // One stock row is written per raw item on the order, taking the sold quantity
+                // out of stock.
                 var stocksNotCompound = GetOrderItemsNotCompoundRaw(salesOrder.Id).Select(e => new Stock()
                 {
                     Id = Guid.NewGuid(),
-                    ProductId = e.ProductId,
-                    DocumentId = e.DocumentId,
-                    DocumentIndex = 1,
-                    PosId = _posConfig.UID,
-                    Date = paymentObj.Date,
-                    LastUpdated = DateTime.Now,
-                    ProductItems = JsonSerializer.Serialize(new[] { e }),
+                    ProductId = e.ProductId.Value,
+                    DocumentId = salesOrder.Id,
+                    Quantity = -e.Quantity,
                 });
 
                 // Compound items are resolved with the order's DeliveryType.
                 var stocksCompound = GetOrderItemsCompoundRaw(salesOrder.Id, salesOrder.DeliveryType).Select(e => new Stock()
                 {
                     Id = Guid.NewGuid(),
-                    ProductId = e.ProductId,
-                    DocumentId = e.DocumentId,
-                    DocumentIndex = 1,
-                    PosId = _posConfig.UID,
-                    Date = paymentObj.Date,
-                    LastUpdated = DateTime.Now,
-                    ProductItems = JsonSerializer.Serialize(new[] { e }),
+                    ProductId = e.ProductId.Value,
+                    DocumentId = salesOrder.Id,
+                    Quantity = -e.Quantity,
                 });
-
-
 
                 Context.Stocks.AddRange(stocksNotCompound);
                 Context.Stocks.AddRange(stocksCompound);

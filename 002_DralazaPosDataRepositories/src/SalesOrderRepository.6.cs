@@ -7,7 +7,6 @@ using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Framework.Page;
  
 namespace Dralaza.Pos.Data.Repositories
 {

@@ -6,6 +6,7 @@ using Dralaza.Pos.Data.MessageBroker.Models;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
+using ProductItem = Dralaza.Pos.Data.MessageBroker.Models.ProductItem;
 
 namespace Dralaza.Pos.Data.Repositories
 {

@@ -328,7 +328,7 @@ namespace Dralaza.Pos.Data.Repositories
                     }
                 }
 
-                so.IsValid(isDraft: false);
+                so.IsValid(close: false);
 
                 var soi = new SalesOrderItem();
                 soi.Id = Guid.NewGuid();

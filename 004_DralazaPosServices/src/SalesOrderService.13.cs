@@ -252,7 +252,7 @@ namespace Dralaza.Pos.Services
             return _repository.GetOrder(salesOrderId);
         }
 
-        public bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin)
+        public bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin = false)
         {
             return _repository.DeleteOrderWithZeroItems(tableId, employeeId, filter, isAdmin);
         }

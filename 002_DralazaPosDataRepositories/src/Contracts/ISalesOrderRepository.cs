@@ -30,7 +30,7 @@ namespace Dralaza.Pos.Data.Repositories.Contracts
         /// filter is an int order-type code shared with GetOrders and GetOrdersRaw. The same code
         /// must be passed for matching results.
         /// </summary>
-        bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin);
+        bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin = false);
         SalesOrderFetchModel CreateOrder(SalesOrder salesOrder);
         /// <summary>
         /// Closes the order with its payment. FromClockOut marks a close triggered by clock-out

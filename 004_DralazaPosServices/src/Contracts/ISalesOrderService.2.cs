@@ -82,7 +82,7 @@ namespace Dralaza.Pos.Services.Contracts
         /// <summary>
         /// Returns a bool, so callers learn only whether any order was deleted.
         /// </summary>
-        bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin);
+        bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin = false);
 
         SalesOrderFetchModel CreateOrder(SalesOrder salesOrder);
 

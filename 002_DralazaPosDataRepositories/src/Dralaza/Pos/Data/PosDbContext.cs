@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Dralaza.Pos.Data.MessageBroker.Models;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Entities.Reports;
+using ProductItem = Dralaza.Pos.Entities.ProductItem;
 
 namespace Dralaza.Pos.Data;
 

@@ -1,0 +1,11 @@
+using Dralaza.Pos.Entities;
+
+namespace Dralaza.Pos.Data.Repositories.Contracts
+{
+	/// <summary>
+	/// Audit events.
+	/// </summary>
+	public interface IAuditEventRepository : IGenericRepository<AuditEvent>
+	{
+	}
+}

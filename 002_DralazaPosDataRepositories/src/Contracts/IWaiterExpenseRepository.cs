@@ -1,0 +1,11 @@
+using Dralaza.Pos.Entities;
+
+namespace Dralaza.Pos.Data.Repositories.Contracts
+{
+	/// <summary>
+	/// Waiter expenses.
+	/// </summary>
+	public interface IWaiterExpenseRepository : IGenericRepository<WaiterExpense>
+	{
+	}
+}
