@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Dralaza.Pos.Data.MessageBroker.Models;
-using Dralaza.Pos.Data.MessageBroker.Repositories.Abstract;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Extensions;

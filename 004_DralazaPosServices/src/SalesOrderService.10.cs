@@ -1,14 +1,8 @@
 using ESCPOS_NET;
 using ESCPOS_NET.Emitters;
 using ESCPOS_NET.Utilities;
-using Framework.Std;
-using Fiscalization.HR.Helper.Sample;
-using Fiscalization.HR.Model.Request;
-using Fiscalization.HR.Processor;
-using QRCoder;
 using Twilio;
 using Twilio.Rest.Api.V2010.Account;
-using Dralaza.Pos.Entities.DTO;
 using Newtonsoft.Json;
 using Dralaza.Pos.Services.Contracts;
 using Dralaza.Pos.Entities;

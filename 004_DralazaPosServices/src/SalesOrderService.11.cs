@@ -6,16 +6,12 @@ using System.Drawing.Printing;
 using System.Linq;
 
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.DTOs;
-using Dralaza.Pos.Entities.Enums;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.Entities.Fiscal;
 using System.Net.Http;
 using Tiny.RestClient;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using Dralaza.Pos.Entities.Shared;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
 using System.Drawing;

@@ -1,12 +1,8 @@
 using Net.Codecrete.QrCodeGenerator;
 using SkiaSharp;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.Models;
 using Dralaza.Pos.Framework.Extensions;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.ViewModel.Base;
-using Dralaza.Pos.ViewModel.Employee;
-using Dralaza.Pos.ViewModel.SalesOrder;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -194,7 +194,7 @@ namespace Dralaza.Pos.Services
                 .ThenInclude(e => e.Vat)
                 .Include(e => e.Employee)
                 .Include(e => e.Table)
-                .Where(e => e.Status != OrderStatus.Completed)
+                .Where(e => e.Status != DocumentStatus.Completed)
                 .OrderByDescending(e => e.LastUpdated);
 
             return salesOrders;

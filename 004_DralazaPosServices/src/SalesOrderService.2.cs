@@ -1,7 +1,5 @@
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Fiscalization.Contracts;
-using Dralaza.Pos.Fiscalization.Enums;
 using Dralaza.Pos.Fiscalization.Helpers;
 using Dralaza.Pos.Fiscalization;
 using Microsoft.EntityFrameworkCore;
@@ -19,8 +17,6 @@ using SkiaSharp;
 using ESCPOS_NET.Emitters;
 using ESCPOS_NET.Utilities;
 using ESCPOS_NET;
-using ESCPOS_NET.Printers;
-using Dralaza.Pos.Fiscalization.Implementations;
 
 namespace Dralaza.Pos.Services
 {
@@ -97,7 +93,7 @@ namespace Dralaza.Pos.Services
                             if (posConfiguration.FiscalPrinter.FiscalPrinterType.NormalizedName.ToLower().Equals("fp550h"))
                             {
                                 // Result blocks this thread until the asynchronous send is done.
-                                salesOrder.FiscalId = FLink(items.ToList(), salesOrder, posConfiguration).Result;
+                                salesOrder.FiscalId = PrintFiscalAsync(items.ToList(), salesOrder, posConfiguration).Result;
                                 _repository.UpdateIssuedFiscal(salesOrder);
                             }
                             else if (posConfiguration.FiscalPrinter.FiscalPrinterType.NormalizedName.ToLower().Equals("delioprime"))
@@ -107,7 +103,7 @@ namespace Dralaza.Pos.Services
                             }
                             else if (posConfiguration.FiscalPrinter.FiscalPrinterType.NormalizedName.ToLower().Equals("fp15"))
                             {
-                                Fp15ks(items.ToList(), salesOrder, posConfiguration);
+                                MakeFiscalReceiptForDeliveryPeople(items.ToList(), salesOrder, posConfiguration);
                                 _repository.UpdateIssuedFiscal(salesOrder);
                             }
                         }

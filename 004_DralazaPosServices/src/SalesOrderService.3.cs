@@ -1,19 +1,13 @@
-using Dralaza.Pos.Data.RepositoriesApi;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Framework.Models.QueryStrings;
 using Dralaza.Pos.Framework;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Models;
-using Dralaza.Pos.Models.QueryStrings;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.Services.Contracts.IRepositoriesApi;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Dralaza.Pos.Data;
 using Dralaza.Pos.Framework.Helpers;
-using Dralaza.Pos.Resources;
 
 namespace Dralaza.Pos.Services
 {

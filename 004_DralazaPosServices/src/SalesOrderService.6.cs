@@ -1,21 +1,16 @@
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
-using QRCoderLibrary;
 using ESCPOS_NET.Emitters;
 using SkiaSharp;
-using Dralaza.Pos.Data.Exceptions;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Extensions;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.Services.Hubs;
-using Dralaza.Pos.Services.Models;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using Dralaza.Pos.Services.Helpers;
 using System.Net.Sockets;
 using System.Text.Json;
-using static Dralaza.Pos.Framework.Common.Constants.Constants;
 using System;
 using System.Drawing.Text;
 using ESCPOS_NET;
@@ -38,7 +33,7 @@ namespace Dralaza.Pos.Services
                 }
                 var items = _salesOrderItemService.SearchAll(order.Id).OrderBy(o => o.Product.Order).ToList();
                 var ids = items.Where(g => g.ComboParentId.IsNullOrEmpty()).Select(k => k.ProductId).ToList();
-                var allCompoundProducts = _productItemRepository.Search().AsNoTracking().Where(e => ids.Contains(e.ProductId)).Include(g => g.Product).Include(k => k.ParentProduct).AsNoTracking().ToList();
+                var allCompoundProducts = _productItemRepository.Search().AsNoTracking().Where(e => ids.Contains(e.ProductId.Value)).Include(g => g.Product).Include(k => k.ParentProduct).AsNoTracking().ToList();
                 var products =  _productRepository.Search().AsNoTracking().Where(e => items.Select(k => k.ProductId).Contains(e.Id))
                     .Include(e => e.Category)
                     .Include(k => k.Category.Parent)

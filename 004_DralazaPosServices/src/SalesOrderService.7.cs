@@ -32,7 +32,7 @@ namespace Dralaza.Pos.Services
                     // Keeps only orders whose payment method is not OSTALO_BEZGOTOVINSKO. If every
                     // order is filtered out, ids is empty and FirstOrDefault yields Guid.Empty for
                     // the header lookup.
-                    ids = _paymentRepository.Search().AsNoTracking().Where(e => salesOrderIds.Contains(e.DocumentId.Value) && e.PaymentMethod != Entities.Enums.PaymentMethodType.OSTALO_BEZGOTOVINSKO).Select(e => e.DocumentId.Value).ToList();
+                    ids = _paymentRepository.Search().AsNoTracking().Where(e => salesOrderIds.Contains(e.DocumentId.Value) && e.PaymentMethod != PaymentMethod.OSTALO_BEZGOTOVINSKO).Select(e => e.DocumentId.Value).ToList();
                 }
 
                 var printTotal = true;

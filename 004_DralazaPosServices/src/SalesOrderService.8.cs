@@ -1,5 +1,3 @@
-using Enums;
-using Framework;
 using Net.Codecrete.QrCodeGenerator;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
@@ -22,7 +20,7 @@ namespace Dralaza.Pos.Services
             // Only orders with a payment whose method is not NonCash count toward a combined
             // invoice. These ids feed the item list when multipleOrders is true and are also
             // passed to the page renderer.
-            var soIds = _paymentRepository.Search().AsNoTracking().Where(e => multipleOrdersIds.Contains((Guid)e.DocumentId) && (e.PaymentMethod != PaymentMethods.NonCash)).Select(e => (Guid)e.DocumentId).ToList();
+            var soIds = _paymentRepository.Search().AsNoTracking().Where(e => multipleOrdersIds.Contains((Guid)e.DocumentId) && (e.PaymentMethod != PaymentMethod.NonCash)).Select(e => (Guid)e.DocumentId).ToList();
 
             // This runs before the order is loaded, so the salesOrder read below already holds the
             // updated regular invoice number. It runs even when there are no items and nothing is

@@ -1,11 +1,9 @@
 using Microsoft.EntityFrameworkCore;
-using Shared.Services.Services;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
 using Dralaza.Pos.Framework.Extensions;
 using Dralaza.Pos.Framework.Helpers;
-using Dralaza.Pos.Framework.Models;
 using Dralaza.Pos.Services.Contracts;
 using System.Drawing.Printing;
 using System.Linq.Expressions;

@@ -2,9 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Framework.Exceptions.Basic;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.Services.Contracts.External;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,7 +134,7 @@ namespace Dralaza.Pos.Services
                     {
                         var coupon = BuildCoupon(salesOrder);
                         coupon.Items.Add(repeated);
-                        var t = await new FiscalizationService(null).SendPosCouponAsync(ModelBuilder.BuildCoupon(coupon));
+                        var t = await new FiscalizationService(null).SendPosCouponAsync(coupon);
                         json = t;
                     }
                 }

@@ -2,8 +2,6 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.Consts;
-using Dralaza.Pos.Entities.Context;
 using Dralaza.Pos.Framework.Exceptions;
 using Dralaza.Pos.Services.Contracts;
 using System;

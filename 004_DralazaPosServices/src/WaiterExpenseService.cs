@@ -27,7 +27,7 @@ namespace Dralaza.Pos.Services
             if (employeeId==null)
             return _repository.Search().Where(e=>e.EmployeeClockinId == employeeClockinId);
             else
-            return _repository.Search().Where(e => e.EmployeeClockin.EmployeeId == employeeId && e.EmployeeClockin.ClockTimeType==Entities.Enums.ClockTimeTypeEnum.Daily && e.EmployeeClockin.Status==false);
+            return _repository.Search().Where(e => e.EmployeeClockin.EmployeeId == employeeId && e.EmployeeClockin.ClockTimeType==ClockTimeType.Daily && e.EmployeeClockin.Status==false);
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Dralaza.Pos.Services
         {
             waiterExpense.Id = Guid.NewGuid();
             waiterExpense.Date = DateTime.Now;
-            var EmployeeClockTime = _employeeClockTimeRepository.Search().Where(e => e.EmployeeId == employeeId && e.ClockTimeType == Entities.Enums.ClockTimeTypeEnum.Daily && e.Status==false).FirstOrDefault();
+            var EmployeeClockTime = _employeeClockTimeRepository.Search().Where(e => e.EmployeeId == employeeId && e.ClockTimeType == ClockTimeType.Daily && e.Status==false).FirstOrDefault();
             if (EmployeeClockTime != null)
             {
                 waiterExpense.EmployeeClockinId = EmployeeClockTime.Id;

@@ -221,13 +221,6 @@ namespace Dralaza.Pos.Entities
         ExportMonthly = 5
     }
 
-    public enum OrderType
-    {
-        DineIn = 0,
-        Delivery = 1,
-        Takeaway = 2
-    }
-
     public enum SeatStatusFilter
     {
         Confirmed = 0,

@@ -1,5 +1,4 @@
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.EntitiesModels;
 using System;
 using System.Collections.Generic;
 

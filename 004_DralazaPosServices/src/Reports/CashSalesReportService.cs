@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Dralaza.Pos.Data.Repositories.Contracts;
 using Dralaza.Pos.Entities;
-using Dralaza.Pos.Entities.Enums;
 using Dralaza.Pos.Entities.Reports;
 using Dralaza.Pos.Services.Contracts.Reports;
 using System;
@@ -40,7 +39,7 @@ namespace Dralaza.Pos.Services.Reports
             // Both date bounds are inclusive. Canceled and unrecorded payments are dropped, and so
             // are payments whose order was canceled.
             var query = _paymentRepository.Search().Include(e => e.Document).Include(e => e.Employee).Include(e => e.Table).Include(e => e.Bank)
-                                    .Where(e => e.Date >= fromDate && e.Date <= toDate).Where(e => e.Status != PaymentStatus.Canceled && e.Status != PaymentStatus.Unrecorded && e.Document.Status != OrderStatus.Canceled);
+                                    .Where(e => e.Date >= fromDate && e.Date <= toDate).Where(e => e.Status != DocumentStatus.Cancelled && e.Status != DocumentStatus.Draft && e.Document.Status != DocumentStatus.Cancelled);
 
             if (employeeId != Guid.Empty)
             {

@@ -36,7 +36,7 @@ namespace Dralaza.Pos.Services.Reports
             // Draft and canceled purchases are left out, so only purchases in any other status
             // count toward the report.
             var purchases = _vendorPurchaseRepository.Search().Include(e => e.Vendor)
-                .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != PurchaseStatus.Draft && e.Status != PurchaseStatus.Canceled);
+                .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != DocumentStatus.Draft && e.Status != DocumentStatus.Cancelled);
                 
             // Guid.Empty is the "all vendors" value, so no vendor filter is added for it.
             if (vendorId != Guid.Empty)

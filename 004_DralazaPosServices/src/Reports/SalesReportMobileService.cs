@@ -53,7 +53,7 @@ namespace Dralaza.Pos.Services.Reports
         /// Offset and Limit are forwarded as given for paging. A null orderType is passed through
         /// as null.
         /// </summary>
-        public SalesOrderMobileMeta OrderReportMobile(DateTime StartDate, DateTime EndDate, int Offset, int Limit, OrderType? orderType, bool BySalesDay)
+        public SalesOrderMobileMeta OrderReportMobile(DateTime StartDate, DateTime EndDate, int Offset, int Limit, int? orderType, bool BySalesDay)
         {
             return _repository.OrderReportMobile(StartDate, EndDate, Offset, Limit, orderType, BySalesDay);
         }

@@ -37,7 +37,7 @@ public class SalesReportService : ISalesReportService
         var sales = _salesOrderRepository.Search()
             .Include(b => b.Employee)
             .Include(e => e.Table)
-            .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != OrderStatus.Canceled && e.Status != OrderStatus.Draft && e.Status != OrderStatus.Paid);
+            .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != DocumentStatus.Cancelled && e.Status != DocumentStatus.Draft && e.Status != DocumentStatus.Paid);
 
         if (tableId != Guid.Empty)
         {
@@ -107,7 +107,7 @@ public class SalesReportService : ISalesReportService
         var sales = _salesOrderRepository.Search()
             .Include(e => e.Table)
             .Include(b => b.Employee)
-            .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != OrderStatus.Canceled && e.Status != OrderStatus.Draft)
+            .Where(e => e.Date >= fromDate && e.Date <= toDate && e.Status != DocumentStatus.Cancelled && e.Status != DocumentStatus.Draft)
             .ToList ();
 
         // Cast to nullable so the list matches the nullable DocumentId and SalesOrderId keys when
