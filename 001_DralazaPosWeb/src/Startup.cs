@@ -1,7 +1,6 @@
 using AutoMapper;
 using ElectronNET.API;
 using ElectronNET.API.Entities;
-using Framework;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting; 
 using Microsoft.AspNetCore.Http;
@@ -249,7 +248,7 @@ namespace Dralaza.Pos.Web
                 countryService.SetCountry();
                 bankService.MigrateBanks();
                 printerService.SetFiscalPrintersByCountry();
-                posConfig.banks = bankService.Search().Select(item => new KeyValuePair<Guid?, string>(item.Id, item.Name)).ToDictionary(o => o.Key, o => o.Value);
+                posConfig.banks = bankService.Search(null).Select(item => new KeyValuePair<Guid?, string>(item.Id, item.Name)).ToDictionary(o => o.Key, o => o.Value);
                 _posConfigurationService = posConfigurationService;
                 tableService.ResetTables();
                 employeeClockTimeService.StaffEmployeeClockout();

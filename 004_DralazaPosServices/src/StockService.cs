@@ -30,6 +30,11 @@ namespace Dralaza.Pos.Services
             return _repository.ProductStock(productId);
         }
 
+        public object ProductsStock(List<Guid> productIds)
+        {
+            return productIds.Select(id => new { ProductId = id, Stock = _repository.ProductStock(id) }).ToList();
+        }
+
         #region IpTables
         public IEnumerable<IpTable> SearchIpTables()
         {

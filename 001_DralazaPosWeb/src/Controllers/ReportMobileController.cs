@@ -204,7 +204,7 @@ namespace Dralaza.Pos.Web.Controllers
             var mhost = ConfigHelper.GetSelectedEnvironment(ConfigHelper.allEnvironments(ConfigHelper.DBHost));
 
             return ShellHelper.Bash(@"pg_dump.exe -U dralaza --dbname=postgresql://dralaza:DB_PASSWORD@" + mhost + ":5432/dralaza_pos -f \"" + Path.Combine(path, filename) + "\"",
-                _service.getInstalledPathPSQL(),
+                (string)_service.getInstalledPathPSQL(),
                 Path.Combine(path, filename), key, sec, bname, filename);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Dralaza.Base;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Services.Contracts;
 

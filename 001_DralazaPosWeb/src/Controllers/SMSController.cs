@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Framework.Shared;
 using Dralaza.Pos.Services;
 using Dralaza.Pos.Services.Contracts;
 using Dralaza.Pos.Web.Models;

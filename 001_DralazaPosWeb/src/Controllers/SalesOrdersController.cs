@@ -42,7 +42,7 @@ namespace Dralaza.Pos.Web.Controllers
         [Authorize(Policy = "salesorders.read")]
         public IEnumerable<SalesOrderModel> SearchPOS([FromRoute] Guid tableId, [FromRoute] Guid employeeId, [FromRoute]int filter, [FromRoute]bool status)
         {
-            return SalesOrderMapper.Map(_service.SearchPOS(tableId, employeeId, status: status, filter: filter), _mapper);
+            return SalesOrderMapper.Map(_service.SearchPOS(tableId, employeeId, IsAdmin: status, filter: filter), _mapper);
         }
 
         [HttpGet("table/{tableId}/{filter}/{employeeId}/{status}/fetch/{deviceId}/{clid}")]
@@ -63,14 +63,14 @@ namespace Dralaza.Pos.Web.Controllers
         [Authorize(Policy = "salesorders.read")]
         public List<SalesOrderFetchModelLiveTicker> SearchLiveTicker([FromRoute] Guid tableId, [FromRoute] DateTime date, [FromRoute] DateTime? paginationValue, [FromRoute] string searchValue, [FromRoute] bool clientSearch, bool salesDayFilter, bool staffFilter, Guid? employeeId, bool deliveryFilter)
         {
-            return _service.GetLiveTicker(tableId, date, paginationValue, searchValue, clientSearch, salesDayFilter, staffFilter, employeeId, deliveryFilter);
+            return _service.GetLiveTicker(tableId, date, paginationValue, searchValue, clientSearch, salesDayFilter, staffFilter, employeeId, deliveryFilter, false);
         }
 
         [HttpGet("liveTickerMobile/{employeeId}")]
         [Authorize(Policy = "salesorders.read")]
         public List<SalesOrderFetchModelLiveTicker> SearchLiveTickerMobile(Guid? employeeId)
         {
-            return _service.GetLiveTicker(tableId: null, date: DateTime.Now, paginationValue: null, "", false, false, false, employeeId, false, true);
+            return _service.GetLiveTicker(tableId: null, date: DateTime.Now, PaginationValue: null, "", false, false, false, employeeId, false, true);
         }
 
         [HttpGet("{id}")]
@@ -154,7 +154,7 @@ namespace Dralaza.Pos.Web.Controllers
 
             if (fastConfigModel.Print) {
                 try {
-                    printed = _service.Print(salesOrderId, printTotal: false, deliveryType: 0, staffFlag);
+                    printed = _service.Print(salesOrderId, printTotal: false, deliverytype: 0, staffFlag);
                 } catch { }
             }
             

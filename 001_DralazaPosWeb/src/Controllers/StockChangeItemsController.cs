@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Framework.Shared;
 using Dralaza.Pos.Services;
 using Dralaza.Pos.Services.Contracts;
 using Dralaza.Pos.Web.Models;
@@ -16,6 +15,8 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using static System.Net.WebRequestMethods;
+
+using Mappers = Dralaza.Pos.Web.Models.Mappers;
 
 namespace Dralaza.Pos.Web.Controllers
 {

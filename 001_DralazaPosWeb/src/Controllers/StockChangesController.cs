@@ -3,10 +3,8 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Dralaza.Pos.Entities;
 using Dralaza.Pos.Framework.Exceptions;
-using Dralaza.Pos.Framework.Shared;
 using Dralaza.Pos.Services;
 using Dralaza.Pos.Services.Contracts;
-using Dralaza.Pos.Services.Implementations;
 using Dralaza.Pos.Web.Models;
 using Dralaza.Pos.Web.Models.Mappers;
 using System;
@@ -18,6 +16,8 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
+
+using Mappers = Dralaza.Pos.Web.Models.Mappers;
 
 namespace Dralaza.Pos.Web.Controllers
 {

@@ -5,12 +5,13 @@ using System.Collections.Generic;
 using Dralaza.Pos.Web.Models;
 using Dralaza.Pos.Entities;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 using Microsoft.AspNetCore.Http;
 
-using MigraDoc.Rendering;
+using MigraDocCore.Rendering;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 using System;
 using System.Linq;
 
@@ -27,7 +28,7 @@ namespace Dralaza.Pos.Web.Helpers
         {
             Table table = new Table();
             table.Style = "Table";
-            table.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+            table.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
             table.Borders.Width = 0.5;
             table.Rows.LeftIndent = 0;
             table.Format.Alignment = ParagraphAlignment.Left;
@@ -62,7 +63,7 @@ namespace Dralaza.Pos.Web.Helpers
 
             Row row = table.AddRow();
             row.VerticalAlignment = VerticalAlignment.Center;
-            row.Borders.Color =  MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            row.Borders.Color =  MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
             row.Cells[0].AddParagraph("#");
 
             row.Cells[1].AddParagraph("Artikulli");
@@ -128,7 +129,7 @@ namespace Dralaza.Pos.Web.Helpers
             items.OrderBy(x => x.Quantity - x.LastQuantity == 0 ? int.MaxValue : (x.Quantity - x.LastQuantity)).ToList().ForEach(item => {
                 Row footerRow = table.AddRow();
 
-                footerRow.Borders.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+                footerRow.Borders.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
                 footerRow.Height = "0.7cm";
                 footerRow.VerticalAlignment = VerticalAlignment.Center;
                 footerRow.Cells[0].AddParagraph(index.ToString());
@@ -212,7 +213,7 @@ namespace Dralaza.Pos.Web.Helpers
                 // absolute difference shown in the cell. So a shortfall is red, and zero or a
                 // surplus is black on grey.
                 if(item.Quantity - item.LastQuantity >= 0) {
-                    footerRow.Cells[4].Shading.Color = MigraDoc.DocumentObjectModel.Colors.LightGray;
+                    footerRow.Cells[4].Shading.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
                     parag.Style = "TableBlack";
                 } else {
                     parag.Style = "TableRed";
@@ -232,7 +233,7 @@ namespace Dralaza.Pos.Web.Helpers
             string enterName = model.EmployeeName.ToUpper();
             var now = DateTime.Now;
 
-            var document = new MigraDoc.DocumentObjectModel.Document();
+            var document = new MigraDocCore.DocumentObjectModel.Document();
 
             string title = "RAPORT MBI" + Environment.NewLine + "PRERJEN E STOKUT";
             string left = "Perdoruesi:" + Environment.NewLine + 
@@ -254,14 +255,14 @@ namespace Dralaza.Pos.Web.Helpers
             styleEnquadrado = document.Styles.AddStyle("Table","Normal");
             styleEnquadrado.Font.Name = "Rubik";
             styleEnquadrado.Font.Size = 10;
-            styleEnquadrado.Font.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            styleEnquadrado.Font.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
 
             var styleEnquadrado1 = document.Styles["Normal"];
             styleEnquadrado1.Font.Name = "Rubik";
             styleEnquadrado1 = document.Styles.AddStyle("TableBlack","Normal");
             styleEnquadrado1.Font.Name = "Rubik";
             styleEnquadrado1.Font.Size = 10;
-            styleEnquadrado1.Font.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+            styleEnquadrado1.Font.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
             styleEnquadrado1.Font.Bold = true;
             styleEnquadrado1.ParagraphFormat.Alignment = ParagraphAlignment.Center;
 
@@ -270,7 +271,7 @@ namespace Dralaza.Pos.Web.Helpers
             styleEnquadradoGrey = document.Styles.AddStyle("TableGrey","Normal");
             styleEnquadradoGrey.Font.Name = "Rubik";
             styleEnquadradoGrey.Font.Size = 10;
-            styleEnquadradoGrey.Font.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            styleEnquadradoGrey.Font.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
             styleEnquadradoGrey.Font.Bold = true;
             styleEnquadradoGrey.ParagraphFormat.Alignment = ParagraphAlignment.Center;
 
@@ -279,7 +280,7 @@ namespace Dralaza.Pos.Web.Helpers
             styleEnquadrado2 = document.Styles.AddStyle("TableRed","Normal");
             styleEnquadrado2.Font.Name = "Rubik";
             styleEnquadrado2.Font.Size = 10;
-            styleEnquadrado2.Font.Color = MigraDoc.DocumentObjectModel.Colors.Red;
+            styleEnquadrado2.Font.Color = MigraDocCore.DocumentObjectModel.Colors.Red;
             styleEnquadrado2.ParagraphFormat.Alignment = ParagraphAlignment.Center;
             styleEnquadrado2.Font.Bold = true;
 
@@ -289,7 +290,7 @@ namespace Dralaza.Pos.Web.Helpers
             styleEnquadradoHeader.Font.Name = "Rubik";
             styleEnquadradoHeader.Font.Size = 13;
             styleEnquadradoHeader.Font.Bold = true;
-            styleEnquadradoHeader.Font.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            styleEnquadradoHeader.Font.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
 
             Section section = document.AddSection();
             section.PageSetup.PageFormat = PageFormat.A4;
@@ -305,7 +306,7 @@ namespace Dralaza.Pos.Web.Helpers
             column2.Format.Alignment = ParagraphAlignment.Right;
 
             Row row = table.AddRow();
-            row.Borders.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            row.Borders.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
             row.Cells[0].AddParagraph(title);
             row.Cells[0].VerticalAlignment = VerticalAlignment.Top;
             
@@ -317,7 +318,7 @@ namespace Dralaza.Pos.Web.Helpers
             row.Cells[1].AddImage(logopathp);
 
             Row footerRow = table.AddRow();
-            footerRow.Borders.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(112,112,112);
+            footerRow.Borders.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb(112,112,112);
 
             Borders row1Coluna1 = row.Cells[0].Borders;
             Borders row1Coluna2 = row.Cells[1].Borders;
@@ -387,7 +388,7 @@ namespace Dralaza.Pos.Web.Helpers
             columnTableFinal2.Format.Alignment = ParagraphAlignment.Right;
 
             Row tableRowFinal = tableFinal.AddRow();
-            tableRowFinal.Borders.Color = MigraDoc.DocumentObjectModel.Colors.White;
+            tableRowFinal.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.White;
 
             
             tableRowFinal.Cells[0].AddParagraph("www.retailsuite.example");

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 
-using Dralaza.Pos.Framework.Api;
 
 namespace Dralaza.Pos.Web.Helpers
 {
@@ -19,7 +18,7 @@ namespace Dralaza.Pos.Web.Helpers
         /// </summary>
         public static object Bash(this string cmd1, string path, string createdPath, string key, string sec, string bname, string fileName)
         {
-            var result = new r<bool,int,string>(false, 1, "Started");
+            var result = new Tuple<bool, int, string>(false, 1, "Started");
 
             var process = new Process();
             process.StartInfo.FileName = "cmd.exe";
@@ -40,7 +39,7 @@ namespace Dralaza.Pos.Web.Helpers
             
             if(System.IO.File.Exists(createdPath))
             {
-                result = new r<bool, int, string>(false, 2, "Created Backup localy");
+                result = new Tuple<bool, int, string>(false, 2, "Created Backup localy");
             }
             
             // Errors during the part uploads are caught inside UploadObjectAsync, which aborts the
@@ -49,12 +48,12 @@ namespace Dralaza.Pos.Web.Helpers
             
             if(System.IO.File.Exists(createdPath))
             {
-                result = new r<bool, int, string>(true, 3, "Uploaded successfully");
+                result = new Tuple<bool, int, string>(true, 3, "Uploaded successfully");
             }
             
             try {
                 System.IO.File.Delete(createdPath);
-                result = new r<bool, int, string>(false, 4, "All steps finished successfully");
+                result = new Tuple<bool, int, string>(false, 4, "All steps finished successfully");
             } catch {}
 
             return result;

@@ -19,6 +19,11 @@ namespace Dralaza.Pos.Services.Contracts
         /// </summary>
         double ProductStock(Guid productId);
 
+        /// <summary>
+        /// The stock of each of the given products, as (ProductId, Stock) pairs.
+        /// </summary>
+        object ProductsStock(List<Guid> productIds);
+
         IEnumerable<IpTable> SearchIpTables();
 
         IpTable Details(Guid id);
