@@ -287,10 +287,12 @@ namespace Dralaza.Pos.Services
                     var users = _manager.Users;
                     if (users != null && !users.Any())
                     {
-                        var user = new User { Id = Guid.NewGuid(), UserName = "admin", Pin = "7800" };
+                        var user = new User { Id = Guid.NewGuid(), UserName = "admin", Pin = "7800", Active = true };
 
-                        // Create the user, should be successful
-                        Task.Run(async () => await _manager.CreateAsync(user, "admin"));
+                        // Create the user, should be successful; the seeding after this uses the same context, so it waits.
+                        _manager.CreateAsync(user, "admin").Wait();
+                        new Dralaza.Pos.Data.Repositories.SeedRepository(_managerRole).Init().Wait();
+                        _manager.AddToRoleAsync(user, Dralaza.Pos.Data.Repositories.SeedRepository.AdminRole).Wait();
                     }
                 }
                 catch

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201219215115_AddComboParentIdDisplayScreenOrderItem")]
     public partial class AddComboParentIdDisplayScreenOrderItem : Migration
     {
     }

@@ -19,11 +19,13 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("d93988e5-9491-4460-897c-d77f41943b9c"));
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("e9aa5958-03a3-42d1-9d65-74efd0ac762e"));
 
             // Nullable, so existing display screen items need no value. Items with no combo parent
@@ -37,6 +39,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                 table: "Language",
                 columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+                columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                 values: new object[,]
                 {
                     { new Guid("4bd2c301-10ef-49d3-a339-461d988f0f1f"), true, "sq", null, "SHQIP" },
@@ -53,11 +56,13 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("4bd2c301-10ef-49d3-a339-461d988f0f1f"));
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("8d22a6dc-6b59-4bb8-b3f7-5e26a49f51ee"));
 
             // Dropping the column discards every stored combo parent link, and rolling forward
@@ -69,6 +74,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                 table: "Language",
                 columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+                columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                 values: new object[,]
                 {
                     { new Guid("e9aa5958-03a3-42d1-9d65-74efd0ac762e"), true, "sq", null, "SHQIP" },

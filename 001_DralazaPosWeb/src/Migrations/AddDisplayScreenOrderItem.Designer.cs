@@ -10,6 +10,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20201130125954_AddDisplayScreenOrderItem")]
     public partial class AddDisplayScreenOrderItem : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         public AddDisplayScreenOrderItem() { }
     }
 }

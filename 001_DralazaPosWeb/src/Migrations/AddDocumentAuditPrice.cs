@@ -5,6 +5,14 @@ namespace Dralaza.Pos.Web.Migrations {
     [DbContext(typeof(Dralaza.Pos.Data.PosDbContext))]
     [Migration("20200622145023_AddDocumentAuditPrice")]
     public partial class AddDocumentAuditPrice : Migration {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <summary>
         /// EF Core creates migrations by reflection, so a public parameterless constructor must
         /// remain.

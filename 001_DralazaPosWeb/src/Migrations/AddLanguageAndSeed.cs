@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200303231321_AddLanguageAndSeed")]
     public partial class AddLanguageAndSeed : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -9,5 +9,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200624133602_AddLicenceInfo")]
     public partial class AddLicenceInfo : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

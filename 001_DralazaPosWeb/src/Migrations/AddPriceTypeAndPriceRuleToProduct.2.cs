@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201223132814_AddPriceTypeAndPriceRuleToProduct")]
     public partial class AddPriceTypeAndPriceRuleToProduct : Migration
     {
     }

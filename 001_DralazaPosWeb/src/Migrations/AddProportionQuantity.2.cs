@@ -4,8 +4,6 @@ using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(Dralaza.Pos.Data.PosDbContext))]
-    [Migration("20210120120316_AddProportionQuantity")]
     public partial class AddProportionQuantity : Migration
     {
     }

@@ -12,4 +12,12 @@ namespace Dralaza.Pos.Web.Migrations;
 [Migration("20250707120937_AddTagToProduct")]
 public partial class AddTagToProduct : Migration
 {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 }

@@ -8,8 +8,6 @@ using Dralaza.Pos.Web;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContextAttribute(typeof(PosDbContext))]
-    [Migration("20201130135722_AddTriggerMigration")]
     public partial class AddTriggerMigration : Migration
     { 
             

@@ -3,8 +3,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(Dralaza.Pos.Data.PosDbContext))]
-    [Migration("20210114155243_AddTwillioSupportConfigExtra")]
     public partial class AddTwillioSupportConfigExtra : Migration
     {
         /// <summary>

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201210153729_AddUpdatedDateDisplayScreenOrderItems")]
     public partial class AddUpdatedDateDisplayScreenOrderItems : Migration
     {
     }

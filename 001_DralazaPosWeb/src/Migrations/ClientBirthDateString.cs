@@ -10,6 +10,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20220208154553_ClientBirthDateString")]
     public partial class ClientBirthDateString : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200213144100_ClientCardSalesConfig")]
     public partial class ClientCardSalesConfig : Migration
     {
     }

@@ -16,6 +16,10 @@ namespace Dralaza.Pos.Web.Migrations
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // This body was written for another product's database (a clinic system's client groups, balances and visits); this schema has
+            // none of it, so the step records its id and changes nothing.
+            return;
+
             // Join table for a many-to-many link between client groups and users. It holds only
             // the two keys and no payload columns.
             migrationBuilder.CreateTable(
@@ -212,6 +216,10 @@ $BODY$;"
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            // This body was written for another product's database (a clinic system's client groups, balances and visits); this schema has
+            // none of it, so the step records its id and changes nothing.
+            return;
+
             // Dropping the table discards every stored group–user link, and the data cannot be
             // recovered by running Up again. The foreign keys and the UsersId index are removed
             // along with the table.

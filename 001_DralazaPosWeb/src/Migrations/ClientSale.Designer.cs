@@ -6,8 +6,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200212140734_ClientSale")]
     partial class ClientSale
     {
     }

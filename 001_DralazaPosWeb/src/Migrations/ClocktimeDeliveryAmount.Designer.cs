@@ -12,6 +12,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20221130123308_ClocktimeDeliveryAmount")]
     public partial class ClocktimeDeliveryAmount : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

@@ -5,7 +5,7 @@ namespace Dralaza.Pos.Web.Migrations {
 
     [DbContext(typeof(PosDbContext))]
     [Migration("20200316151128_ClosedToStockReset")]
-    public class ClosedToStockReset : Microsoft.EntityFrameworkCore.Migrations.Migration {
+    public partial class ClosedToStockReset : Microsoft.EntityFrameworkCore.Migrations.Migration {
         protected override void Up(MigrationBuilder migrationBuilder) {
             // Existing StockReset rows get true when the column is added, so all earlier resets
             // count as closed; false would reopen them.

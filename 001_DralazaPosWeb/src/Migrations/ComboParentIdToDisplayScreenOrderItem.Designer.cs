@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201204125858_ComboParentIdToDisplayScreenOrderItem")]
     public partial class ComboParentIdToDisplayScreenOrderItem : Migration
     {
     }

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201109135309_ConfgiFreePaymentConfirmation")]
     public partial class ConfgiFreePaymentConfirmation : Migration
     {
     }

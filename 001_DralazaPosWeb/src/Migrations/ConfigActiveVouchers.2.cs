@@ -5,8 +5,6 @@ using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200128135111_ConfigActiveVouchers")]
     public partial class ConfigActiveVouchers : Migration{
     }
 }

@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Newtonsoft.Json.Linq;
 using Dralaza.Pos.Data;
 
-[DbContext(typeof(PosDbContext))]
-[Migration("20200520131306_ConfigCodeAndMakers")]
 public partial class ConfigCodeAndMakers : Migration
 {
 }

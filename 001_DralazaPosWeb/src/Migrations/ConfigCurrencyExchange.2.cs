@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 namespace Dralaza.Pos.Web.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20240719094603_ConfigCurrencyExchange")]
     public partial class ConfigCurrencyExchange : Migration
     {
     }

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20211123111723_ConfigDirectOnlyFiscal")]
     public partial class ConfigDirectOnlyFiscal : Migration
     {
     }

@@ -5,7 +5,5 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200922092457_ConfigDisableComments")]
     public partial class ConfigDisableComments : Microsoft.EntityFrameworkCore.Migrations.Migration { }
 }

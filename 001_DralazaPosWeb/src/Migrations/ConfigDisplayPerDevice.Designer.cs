@@ -6,8 +6,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20230607114410_ConfigDisplayPerDevice")]
     public partial class ConfigDisplayPerDevice : Migration
     {
     }

@@ -9,7 +9,7 @@ namespace Dralaza.Pos.Web.Migrations
     /// <inheritdoc />
     [DbContext( typeof( PosDbContext ) )]
     [Migration( "20230607114410_ConfigDisplayPerDevice" )]
-    public class ConfigDisplayPerDevice : Migration
+    public partial class ConfigDisplayPerDevice : Migration
     {
 
         /// <inheritdoc />

@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 namespace Dralaza.Pos.Web.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20240515111629_ConfigFiscalExtraMessage")]
     public partial class ConfigFiscalExtraMessage : Migration
     {
     }

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20250513125522_ConfigFreePaymentFiscal")]
     public partial class ConfigFreePaymentFiscal : Migration
     {
     }

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201211110408_ConfigHasDisplays")]
     public partial class ConfigHasDisplays : Migration
     {
     }

@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-	[DbContext(typeof(PosDbContext))]
-	[Migration("20201221133914_ConfigIsService")]
 	public partial class ConfigIsService : Migration
 	{
 	}

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations;
 
-[DbContext(typeof(PosDbContext))]
-[Migration("20240109100628_ConfigMobileHideTotal")]
 public partial class ConfigMobileHideTotal : Migration
 {
 }

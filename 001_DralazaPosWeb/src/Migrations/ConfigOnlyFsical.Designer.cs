@@ -6,8 +6,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201217104934_ConfigOnlyFsical")]
     public partial class ConfigOnlyFsical : Migration {
     }
 }

@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20221102115820_ConfigOrdarTotalPrintOptional")]
     public partial class ConfigOrdarTotalPrintOptional
     {
     }

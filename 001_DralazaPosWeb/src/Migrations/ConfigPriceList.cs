@@ -7,5 +7,13 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class ConfigPriceList : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20220310094737_ConfigSearchClientCards")]
     public partial class ConfigSearchClientCards : Migration
 
     {

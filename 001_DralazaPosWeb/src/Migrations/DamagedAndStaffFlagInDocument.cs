@@ -9,5 +9,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200222185644_DamagedAndStaffFlagInDocument")]
     public partial class DamagedAndStaffFlagInDocument : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -10,6 +10,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200611130038_DeviceIdToDocuments")]
     public partial class DeviceIdToDocuments: Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

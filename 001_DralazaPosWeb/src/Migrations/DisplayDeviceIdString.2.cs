@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 namespace Dralaza.Pos.Web.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201201151802_DisplayDeviceIdString")]
 
     public partial class DisplayDeviceIdString : Migration
     {

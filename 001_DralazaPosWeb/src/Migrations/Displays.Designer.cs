@@ -8,5 +8,13 @@ namespace Dralaza.Pos.Web.Migrations
     [DbContext(typeof(PosDbContext))]
     [Migration("20201123161654_Displays")]
     public partial class Displays : Migration
-    { }
+    {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+ }
 }

@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20260119123948_DocumentItemsVoucherValueDouble")]
     public partial class DocumentItemsVoucherValueDouble : Migration
     {
     }

@@ -9,6 +9,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200219105107_DocumentsApprovedBy")]
     public partial class DocumentsApprovedBy : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <summary>
         /// EF Core creates migrations through reflection, so this public parameterless constructor
         /// must stay.

@@ -14,6 +14,10 @@ namespace Dralaza.Pos.Web.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // This body was written for another product's database (tables "tenant_employee" and "addresses" that this schema does not have); this schema has
+            // none of it, so the step records its id and changes nothing.
+            return;
+
             // PostgreSQL cannot alter a foreign key's delete rule in place, so the constraint is
             // dropped and re-added under the same name.
             migrationBuilder.DropForeignKey(
@@ -34,6 +38,10 @@ namespace Dralaza.Pos.Web.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            // This body was written for another product's database (tables "tenant_employee" and "addresses" that this schema does not have); this schema has
+            // none of it, so the step records its id and changes nothing.
+            return;
+
             migrationBuilder.DropForeignKey(
                 name: "FK_tenant_employee_address",
                 table: "tenant_employee");

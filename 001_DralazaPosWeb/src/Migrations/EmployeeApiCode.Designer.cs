@@ -10,7 +10,15 @@ namespace Dralaza.Pos.Web.Migrations
 {
     [DbContext(typeof(PosDbContext))]
     [Migration("20220527110119_EmployeeApiCode")]
-    partial class EmployeeApiCode
+    partial class EmployeeApiCode : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

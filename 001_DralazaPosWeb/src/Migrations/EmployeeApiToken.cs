@@ -9,6 +9,14 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class EmployeeApiToken : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20230925131115_EmployeeClocktimesDuePaymentAmount")]
     public partial class EmployeeClocktimesDuePaymentAmount : Migration
     {
     }

@@ -10,5 +10,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20231024121615_EmployeeDeleteOrderPermission")]
     public partial class EmployeeDeleteOrderPermission : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

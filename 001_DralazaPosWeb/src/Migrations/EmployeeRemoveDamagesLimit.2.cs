@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations;
 
-[DbContext(typeof(PosDbContext))]
-[Migration("20200129101901_EmployeeRemoveDamagesLimit")]
 public partial class EmployeeRemoveDamagesLimit : Migration
 {
 }

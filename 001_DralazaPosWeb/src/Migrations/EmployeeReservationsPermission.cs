@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20240403130005_EmployeeReservationsPermission")]
     public partial class EmployeeReservationsPermission : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20210629125904_EmployeeTablePlanId")]
     public partial class EmployeeTablePlanId : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -7,6 +7,14 @@ namespace Dralaza.Pos.Web.Migrations
     /// <inheritdoc />
     public partial class EmplyeeClockTimesServiceFee : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <inheritdoc />
 
         public EmplyeeClockTimesServiceFee()

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201208152051_HandleScreenOnDirectOrder")]
     public partial class HandleScreenOnDirectOrder : Migration
     {
     }

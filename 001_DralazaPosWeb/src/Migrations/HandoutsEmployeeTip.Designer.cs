@@ -3,8 +3,6 @@
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Dralaza.Pos.Data.PosDbContext))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20231109133240_HandoutsEmployeeTip")]
     public partial class HandoutsEmployeeTip : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
     }

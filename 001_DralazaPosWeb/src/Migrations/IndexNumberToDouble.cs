@@ -9,5 +9,13 @@ namespace Dralaza.Pos.Web.Migrations
     /// <inheritdoc />
     public partial class IndexNumberToDouble : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200728111552_InludeBankAmountHandoutsANDLiveTickerMyOrders")]
     public partial class InludeBankAmountHandoutsANDLiveTickerMyOrders : Migration
     {
     }

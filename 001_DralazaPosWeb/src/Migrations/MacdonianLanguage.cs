@@ -19,6 +19,7 @@ namespace Dralaza.Pos.Web.Migrations
                 {
                     "Id", "Name", "Code", "Currency", "CurrencyCode", "CurrencySymbol"
                 },
+                new[] { "uuid", "text", "text", "text", "text", "text" },
                 new object[]
                 {
                     Guid.Parse("06785c21-544f-4c22-a8f9-54811f7f650a"),
@@ -38,6 +39,7 @@ namespace Dralaza.Pos.Web.Migrations
                 {
                     "Id", "Active", "Code", "CountryId", "Name"
                 },
+                new[] { "uuid", "boolean", "text", "uuid", "text" },
                 new object[]
                 {
                     Guid.Parse("06785c21-544f-4c22-a8f9-54811f7f650a"),
@@ -56,9 +58,11 @@ namespace Dralaza.Pos.Web.Migrations
         {
             migrationBuilder.DeleteData("Countries",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("06785c21-544f-4c22-a8f9-54811f7f650a"));
             migrationBuilder.DeleteData("Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("06785c21-544f-4c22-a8f9-54811f7f650a"));
         }
     }

@@ -9,6 +9,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200520124729_Makers")]
     public partial class Makers : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

@@ -10,5 +10,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20221107145240_MenuBarcode")]
     public partial class MenuBarcode : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

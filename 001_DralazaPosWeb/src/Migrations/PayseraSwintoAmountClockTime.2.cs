@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20220715114706_PayseraSwintoAmountClockTime")]
     public partial class PayseraSwintoAmountClockTime : Migration
     {
     }

@@ -7,8 +7,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20220519093936_PosConfigEmployeeProductSales")]
     public partial class PosConfigEmployeeProductSales : Migration
     {
     }

@@ -6,8 +6,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20210214174506_PosConfigServiceClient")]
     public partial class PosConfigServiceClient : Migration
     {
     }

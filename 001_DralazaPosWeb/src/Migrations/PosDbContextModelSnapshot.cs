@@ -9,7 +9,11 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
+    [DbContext(typeof(PosDbContext))]
     partial class PosDbContextModelSnapshot : ModelSnapshot
     {
+        protected override void BuildModel(ModelBuilder modelBuilder)
+        {
+        }
     }
 }

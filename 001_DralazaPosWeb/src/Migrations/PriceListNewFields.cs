@@ -11,6 +11,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20220516085600_PriceListNewFields")]
     public partial class PriceListNewFields : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <summary>
         /// Partial class; Up/Down operations and the model snapshot live in other parts with the
         /// same name.

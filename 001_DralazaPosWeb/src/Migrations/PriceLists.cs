@@ -14,6 +14,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20220512111830_PriceLists")]
     public partial class PriceLists : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }
 #pragma warning restore 612, 618

@@ -12,5 +12,13 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class PriceListsName : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

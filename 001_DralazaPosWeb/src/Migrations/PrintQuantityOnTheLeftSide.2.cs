@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200806144143_PrintQuantityOnTheLeftSide")]
     public partial class PrintQuantityOnTheLeftSide : Migration
     {
     }

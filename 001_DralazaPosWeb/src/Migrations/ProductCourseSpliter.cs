@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20231215134957_ProductCourseSpliter")]
     public partial class ProductCourseSpliter : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -10,5 +10,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20220525104726_ProductItemDoNotPrintFlag")]
     public partial class ProductItemDoNotPrintFlag : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20230508152008_ProductItemsStockConditions")]
     public partial class ProductItemsStockConditions : Migration
     {
     }

@@ -8,5 +8,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200520141241_ProductMakerId")]
     public partial class ProductMakerId : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -12,5 +12,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20240404093554_ProductPluCode")]
     public partial class ProductPluCode : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -9,6 +9,14 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200323131152_ProductPurchasePrice")]
     public partial class ProductPurchasePrice : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         
     }
 }

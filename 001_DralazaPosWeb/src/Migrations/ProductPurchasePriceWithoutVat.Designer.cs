@@ -10,5 +10,13 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class ProductPurchasePriceWithoutVat : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

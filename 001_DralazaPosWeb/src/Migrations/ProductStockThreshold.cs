@@ -3,6 +3,14 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Dralaza.Pos.Web.Migrations
 {
     public partial class ProductStockThreshold : Migration
-    { 
+    {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+ 
     }
 }

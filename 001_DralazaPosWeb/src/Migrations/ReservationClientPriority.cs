@@ -10,6 +10,14 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class ReservationClientPriority : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
 
     }
 }

@@ -12,5 +12,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20240306131510_Reservations")]
     public partial class Reservations : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

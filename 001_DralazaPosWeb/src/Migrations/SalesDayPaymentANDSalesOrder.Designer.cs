@@ -6,8 +6,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200206144611_SalesDayPaymentANDSalesOrder")]
     public partial class SalesDayPaymentANDSalesOrder : Migration
     {        
     }

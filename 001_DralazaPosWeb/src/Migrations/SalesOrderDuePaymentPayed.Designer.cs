@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20230928115737_SalesOrderDuePaymentPayed")]
     public partial class SalesOrderDuePaymentPayed : Migration
     {
     }

@@ -9,8 +9,6 @@ using PosDbContext = Dralaza.Pos.Data.PosDbContext;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20231108112842_SalesOrderEmployeeTip")]
     public partial class SalesOrderEmployeeTip:Migration {
         /// <summary>
         /// EF Core creates migrations through a public parameterless constructor, so this one must

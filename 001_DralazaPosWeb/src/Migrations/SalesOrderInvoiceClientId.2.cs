@@ -8,8 +8,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20201008162329_SalesOrderInvoiceClientId")]
     public partial class SalesOrderInvoiceClientId : Migration
     {
     }

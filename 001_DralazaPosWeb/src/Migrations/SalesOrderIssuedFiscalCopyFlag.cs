@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class SalesOrderIssuedFiscalCopyFlag : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200311093523_SalesOrderItemHappyHourFlag")]
     public partial class SalesOrderItemHappyHourFlag : Migration
     {
     }

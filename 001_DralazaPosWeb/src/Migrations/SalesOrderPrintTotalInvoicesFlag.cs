@@ -8,5 +8,13 @@ namespace Dralaza.Pos.Web.Migrations
 {
     public partial class SalesOrderPrintTotalInvoicesFlag : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

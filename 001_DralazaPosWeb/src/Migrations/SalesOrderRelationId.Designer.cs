@@ -12,5 +12,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20230614130959_SalesOrderRelationId")]
     public partial class SalesOrderRelationId : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

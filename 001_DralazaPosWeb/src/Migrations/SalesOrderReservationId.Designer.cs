@@ -12,7 +12,15 @@ namespace Dralaza.Pos.Web.Migrations
 {
     [DbContext(typeof(PosDbContext))]
     [Migration("20240503090413_SalesOrderReservationId")]
-    partial class SalesOrderReservationId
+    partial class SalesOrderReservationId : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -4,8 +4,6 @@ using Microsoft.EntityFrameworkCore.Metadata;
 using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20200225144032_StockChangeItemLastQuantity")]
     public partial class StockChangeItemLastQuantity : Migration {
         /// <summary>
         /// EF Core creates migrations by reflection, so this public parameterless constructor must

@@ -9,5 +9,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20200221104458_StockResetEntity")]
     public partial class StockResetEntity : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -8,6 +8,14 @@ namespace Dralaza.Pos.Web.Migrations {
 	[Migration("20201222152418_TableIcon")]
 	public partial class TableIcon : Migration
 	{
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <summary>
         /// EF Core creates migrations by reflection, so this public parameterless constructor must
         /// stay.

@@ -11,5 +11,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20250514090455_TableTransfersLog")]
     public partial class TableTransfersLog : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -12,5 +12,13 @@ namespace Dralaza.Pos.Web.Migrations
     [Migration("20250514083009_TransferReason")]
     public partial class TransferReason : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20240424085615_VendorPurchaseExpense")]
     public partial class VendorPurchaseExpense : Migration
     {
     }

@@ -7,7 +7,15 @@ namespace Dralaza.Pos.Web.Migrations
 {
     [DbContext(typeof(PosDbContext))]
     [Migration("20200305134422_VendorPurchaseInvoiceDate")]
-    partial class VendorPurchaseInvoiceDate
+    partial class VendorPurchaseInvoiceDate : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
     }
 }

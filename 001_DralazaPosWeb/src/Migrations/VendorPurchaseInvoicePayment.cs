@@ -18,11 +18,13 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("289c47ef-1bbf-4628-9516-e65f794c4bfe"));
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("b90a5ee2-222a-48d6-b7de-20a786a81d87"));
 
             // Nullable, so existing Documents rows take no default and keep null.
@@ -34,6 +36,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                 table: "Language",
                 columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+                columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                 values: new object[,]
                 {
                     { new Guid("6620794b-40cf-4645-8fee-8f521d7e06a7"), true, "sq", null, "SHQIP" },
@@ -50,11 +53,13 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("6620794b-40cf-4645-8fee-8f521d7e06a7"));
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: new Guid("6c04811b-822a-423a-a435-5a0ed446d201"));
 
             // Dropping the column discards any payment values written after Up ran.
@@ -67,6 +72,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                 table: "Language",
                 columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+                columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                 values: new object[,]
                 {
                     { new Guid("b90a5ee2-222a-48d6-b7de-20a786a81d87"), true, "sq", null, "SHQIP" },

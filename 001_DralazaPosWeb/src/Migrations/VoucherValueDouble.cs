@@ -12,6 +12,14 @@ namespace Dralaza.Pos.Web.Migrations
     [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20260113140039_VoucherValueDouble")]
     public partial class VoucherValueDouble : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
+
         /// <summary>
         /// EF Core creates migrations by reflection through a public parameterless constructor, so
         /// this must stay and take no arguments.

@@ -5,8 +5,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20210920092753_newLanguages")]
     public partial class newLanguages : Migration
     {
     }

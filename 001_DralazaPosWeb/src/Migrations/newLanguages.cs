@@ -16,6 +16,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                table: "Countries",
                columns: new[] { "Id", "Name", "Code", "Currency", "CurrencyCode", "CurrencySymbol" },
+               columnTypes: new[] { "uuid", "text", "text", "text", "text", "text" },
                values: new object[] { Guid.Parse("fab65db3-0584-4fbc-9851-f4dd8d5e1e34"), "Croatia", "HR", "Kuna", "HRK", "kn" }
             );
 
@@ -24,6 +25,7 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                table: "Language",
                columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+               columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                values: new object[] { Guid.Parse("fab65db3-0584-4fbc-9851-f4dd8d5e1e34"), true, "hr", Guid.Parse("fab65db3-0584-4fbc-9851-f4dd8d5e1e34"), "Croatian" }
             );
 
@@ -32,12 +34,14 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.InsertData(
                table: "Countries",
                columns: new[] { "Id", "Name", "Code", "Currency", "CurrencyCode", "CurrencySymbol" },
+               columnTypes: new[] { "uuid", "text", "text", "text", "text", "text" },
                values: new object[] { Guid.Parse("5b21378d-cf75-47e9-a0a3-1791705a2f83"), "Montenegro", "ME", "Euro", "EUR", "€" }
             );
 
             migrationBuilder.InsertData(
                table: "Language",
                columns: new[] { "Id", "Active", "Code", "CountryId", "Name" },
+               columnTypes: new[] { "uuid", "boolean", "text", "uuid", "text" },
                values: new object[] { Guid.Parse("5b21378d-cf75-47e9-a0a3-1791705a2f83"), true, "sr", Guid.Parse("5b21378d-cf75-47e9-a0a3-1791705a2f83"), "Serbian" }
             );
         }
@@ -51,24 +55,28 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.DeleteData(
                 table: "Countries",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("fab65db3-0584-4fbc-9851-f4dd8d5e1e34")
             );
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("fab65db3-0584-4fbc-9851-f4dd8d5e1e34")
            );
 
             migrationBuilder.DeleteData(
                 table: "Countries",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("5b21378d-cf75-47e9-a0a3-1791705a2f83")
             );
 
             migrationBuilder.DeleteData(
                 table: "Language",
                 keyColumn: "Id",
+                keyColumnType: "uuid",
                 keyValue: Guid.Parse("5b21378d-cf75-47e9-a0a3-1791705a2f83")
            );
         }

@@ -9,8 +9,6 @@ using Dralaza.Pos.Data;
 
 namespace Dralaza.Pos.Web.Migrations
 {
-    [DbContext(typeof(PosDbContext))]
-    [Migration("20230605125509_sourceDeviceIdProductCategories")]
     public partial class sourceDeviceIdProductCategories : Migration
     {
     }

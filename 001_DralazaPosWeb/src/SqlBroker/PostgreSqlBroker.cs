@@ -33,7 +33,8 @@ namespace Dralaza.Pos.Web.SqlBroker
         /// <summary>Sends one notification to the screens of the devices it names.</summary>
         public Task Forward(string payload)
         {
-            var devices = (JObject.Parse(payload)["devices"] as JArray)?.Select(d => (string)d).Where(d => !string.IsNullOrEmpty(d)).Distinct().ToList();
+            var devices = (JObject.Parse(payload)["devices"] as JArray)?
+                .Select(d => d.Type == JTokenType.Object ? (string)d["DeviceId"] : (string)d).Where(d => !string.IsNullOrEmpty(d)).Distinct().ToList();
             return devices == null || devices.Count == 0
                 ? Task.CompletedTask
                 : _screens.Clients.Groups(devices).SendAsync("OrderScreenHub", payload);

@@ -59,27 +59,28 @@ namespace Dralaza.Pos.Entities
         FastDelivery = 5
     }
 
-    // Sales reports leave method 3 (staff meals) out unless all are asked for.
+    // The numbers follow the report SQL: 0 fiscal, 1 not fiscal, 2 card (shown with its bank),
+    // 3 no payment, 4 invoice, 5 bank, 7 debt.
     public enum PaymentMethod
     {
         Cash = 0,
-        Card = 1,
-        BankAccount = 2,
-        Bank = BankAccount,
-        Staff = 3,
-        Free = 4,
-        Pending = 5,
-        Unpaid = 6,
-        Account = 7,
+        Fiscal = Cash,
+        NonCash = 1,
+        OSTALO_BEZGOTOVINSKO = NonCash,
+        Card = 2,
+        BankAccount = Card,
+        PaymentCard = Card,
+        Free = 3,
+        Staff = Free,
+        CashInvoice = 4,
+        Bank = 5,
+        Virman = Bank,
+        Pending = 6,
+        Unpaid = 7,
+        Account = Unpaid,
         CardInvoice = 8,
         CashFiscal = 9,
-        CashInvoice = 10,
-        Fiscal = 11,
-        NonCash = 12,
-        OSTALO_BEZGOTOVINSKO = NonCash,
-        PaymentCard = 13,
-        Promocion = 14,
-        Virman = 15
+        Promocion = 10
     }
 
     public enum PaymentType

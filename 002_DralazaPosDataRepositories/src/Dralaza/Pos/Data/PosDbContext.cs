@@ -498,5 +498,6 @@ public class PosDbContext : IdentityDbContext<User, Role, Guid, UserClaim, UserR
         // the configuration above. Any setup of the Identity types placed before this call can be
         // overridden by it.
         base.OnModelCreating(builder);
+        Extensions.ValueExtensionsTranslation.Register(builder);
     }
 }
