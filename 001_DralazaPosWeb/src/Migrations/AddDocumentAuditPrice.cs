@@ -1,3 +1,4 @@
+using System;
 namespace Dralaza.Pos.Web.Migrations {
     using Microsoft.EntityFrameworkCore.Infrastructure;
     using Microsoft.EntityFrameworkCore.Migrations;
@@ -7,10 +8,19 @@ namespace Dralaza.Pos.Web.Migrations {
     public partial class AddDocumentAuditPrice : Migration {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AddColumn<double>(
+                name: "Price",
+                table: "DocumentAudits",
+                type: "double precision",
+                nullable: false,
+                defaultValue: 0.0);
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropColumn(
+                name: "Price",
+                table: "DocumentAudits");
         }
 
         /// <summary>

@@ -50,7 +50,6 @@ CREATE TABLE "AspNetUsers" (
     "OneTimeUse" boolean NOT NULL,
     "Deleted" boolean NOT NULL,
     "CreatedDate" timestamp without time zone,
-    "DisplayControllerPermission" boolean NOT NULL,
     "Active" boolean NOT NULL,
     "UserName" character varying(256),
     "NormalizedUserName" character varying(256),
@@ -102,7 +101,7 @@ CREATE TABLE "Clients" (
     "Code" text,
     "CardNumber" text,
     "PhoneNumber" text,
-    "BirthDate" text,
+    "BirthDate" timestamp without time zone,
     "Active" boolean NOT NULL,
     CONSTRAINT "PK_Clients" PRIMARY KEY ("Id")
 );
@@ -122,42 +121,6 @@ CREATE TABLE "DeliveryClients" (
     "Telephone" text,
     "AdditionalRequest" text,
     CONSTRAINT "PK_DeliveryClients" PRIMARY KEY ("Id")
-);
-CREATE TABLE "DisplayScreenOrderItems" (
-    "Id" uuid NOT NULL,
-    "DocumentId" uuid NOT NULL,
-    "DocumentItemId" uuid NOT NULL,
-    "ProductId" uuid NOT NULL,
-    "TableId" uuid NOT NULL,
-    "EmployeeId" uuid NOT NULL,
-    "Code" text,
-    "Date" timestamp without time zone NOT NULL,
-    "Quantity" double precision NOT NULL,
-    "Comment" text,
-    "IsStaff" boolean NOT NULL,
-    "DeliveryType" integer NOT NULL,
-    "Status" integer NOT NULL,
-    "IndexNumber" double precision NOT NULL,
-    CONSTRAINT "PK_DisplayScreenOrderItems" PRIMARY KEY ("Id")
-);
-CREATE TABLE "Displays" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "DeviceId" uuid,
-    CONSTRAINT "PK_Displays" PRIMARY KEY ("Id")
-);
-CREATE TABLE "DocumentAudits" (
-    "Id" uuid NOT NULL,
-    "DocumentId" uuid NOT NULL,
-    "Nr" integer,
-    "DocumentEmployeeId" uuid,
-    "DocumentEditEmployeeID" uuid NOT NULL,
-    "ProductId" uuid NOT NULL,
-    "Quantity" double precision NOT NULL,
-    "Price" double precision NOT NULL,
-    "OrderDate" timestamp without time zone,
-    "DeletedDate" timestamp without time zone NOT NULL,
-    CONSTRAINT "PK_DocumentAudits" PRIMARY KEY ("Id")
 );
 CREATE TABLE "DocumentItems" (
     "Id" uuid NOT NULL,
@@ -191,10 +154,6 @@ CREATE TABLE "Documents" (
     "Status" integer NOT NULL,
     "SubTotal" double precision,
     "VatAmount" double precision,
-    "FiscalId" text,
-    "DamagedFlag" boolean,
-    "StaffFlag" boolean,
-    "DeviceId" text,
     "BankId" uuid,
     "Discriminator" character varying(21) NOT NULL,
     "PaymentType" integer,
@@ -216,18 +175,13 @@ CREATE TABLE "Documents" (
     "DeliveryCompleted" boolean,
     "ReturnFlag" boolean,
     "ClientId" uuid,
-    "ApprovedBy" uuid,
-    "RegularInvoiceNumber" integer,
-    "OrdersRelationId" uuid,
     "IssuedFiscalCopy" boolean,
-    "ReservationId" uuid,
     "IssuedTotalOrdersInvoice" boolean,
     "StockChange_EmployeeId" uuid,
     "PointEmployeeName" text,
     "VendorId" uuid,
     "InvoiceNumber" text,
     "VendorPurchase_EmployeeId" uuid,
-    "InvoiceDate" timestamp without time zone,
     CONSTRAINT "PK_Documents" PRIMARY KEY ("Id")
 );
 CREATE TABLE "EmployeeClockTimes" (
@@ -245,7 +199,6 @@ CREATE TABLE "EmployeeClockTimes" (
     "Damages" double precision,
     "Status" boolean NOT NULL,
     "Description" text,
-    "DeliveryAmount" double precision,
     "ServiceFee" double precision,
     "UserId" uuid,
     CONSTRAINT "PK_EmployeeClockTimes" PRIMARY KEY ("Id")
@@ -263,12 +216,7 @@ CREATE TABLE "Employees" (
     "Deleted" boolean NOT NULL,
     "FoodLimit" double precision,
     "FreeTablePermission" boolean NOT NULL,
-    "TablePlanId" uuid,
-    "ApiCode" text,
     "ApiToken" text,
-    "DuePaymentPermission" boolean NOT NULL,
-    "DeleteOrderPermission" boolean NOT NULL,
-    "ReservationsPermission" boolean NOT NULL,
     "LiveTickerAllOrders" boolean NOT NULL,
     "DamagesLimit" double precision,
     CONSTRAINT "PK_Employees" PRIMARY KEY ("Id")
@@ -307,36 +255,6 @@ CREATE TABLE "IpTables" (
     "Name" text,
     CONSTRAINT "PK_IpTables" PRIMARY KEY ("Id")
 );
-CREATE TABLE "Language" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "Code" text,
-    "Active" boolean NOT NULL,
-    "CountryId" uuid,
-    CONSTRAINT "PK_Language" PRIMARY KEY ("Id")
-);
-CREATE TABLE "LicenceInfo" (
-    "Id" uuid NOT NULL,
-    "Type" text,
-    "From" timestamp without time zone NOT NULL,
-    "To" timestamp without time zone NOT NULL,
-    "Active" boolean NOT NULL,
-    CONSTRAINT "PK_LicenceInfo" PRIMARY KEY ("Id")
-);
-CREATE TABLE "Makers" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "Email" text,
-    "Telephone" text,
-    "Active" boolean NOT NULL,
-    "Deleted" boolean NOT NULL,
-    "Address" text NOT NULL,
-    "BusinessNumber" text NOT NULL,
-    "ContactPerson" text NOT NULL,
-    "FiscalNumber" text NOT NULL,
-    "Website" text NOT NULL,
-    CONSTRAINT "PK_Makers" PRIMARY KEY ("Id")
-);
 CREATE TABLE "MenuItems" (
     "Id" uuid NOT NULL,
     "MenuId" uuid NOT NULL,
@@ -351,7 +269,6 @@ CREATE TABLE "Menus" (
     "Order" integer NOT NULL,
     "Active" boolean NOT NULL,
     "Staff" boolean,
-    "Barcode" boolean,
     CONSTRAINT "PK_Menus" PRIMARY KEY ("Id")
 );
 CREATE TABLE "OrderDetailsModel" (
@@ -423,23 +340,8 @@ CREATE TABLE "PosConfiguations" (
     "AllowNegativeStock" boolean NOT NULL,
     "ClientCard" boolean NOT NULL,
     "OrderTotalNonFiscalItemComment" boolean NOT NULL,
-    "LanguageId" uuid,
     "PriceList" boolean NOT NULL,
     CONSTRAINT "PK_PosConfiguations" PRIMARY KEY ("Id")
-);
-CREATE TABLE "PriceListItems" (
-    "Id" uuid NOT NULL,
-    "Price" double precision NOT NULL,
-    "PriceListId" uuid NOT NULL,
-    "ProductId" uuid NOT NULL,
-    CONSTRAINT "PK_PriceListItems" PRIMARY KEY ("Id")
-);
-CREATE TABLE "PriceLists" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "BackupFlag" boolean NOT NULL,
-    "Active" boolean NOT NULL,
-    CONSTRAINT "PK_PriceLists" PRIMARY KEY ("Id")
 );
 CREATE TABLE "Printers" (
     "Id" uuid NOT NULL,
@@ -472,12 +374,6 @@ CREATE TABLE "ProductCategories" (
     "HasVouchers" boolean NOT NULL,
     CONSTRAINT "PK_ProductCategories" PRIMARY KEY ("Id")
 );
-CREATE TABLE "ProductCategoryDisplays" (
-    "Id" uuid NOT NULL,
-    "ProductCategoryId" uuid NOT NULL,
-    "DisplayId" uuid NOT NULL,
-    CONSTRAINT "PK_ProductCategoryDisplays" PRIMARY KEY ("Id")
-);
 CREATE TABLE "ProductCategoryPrinter" (
     "Id" uuid NOT NULL,
     "ProductCategoryId" uuid NOT NULL,
@@ -504,7 +400,6 @@ CREATE TABLE "ProductItems" (
     "PreselectedProductId" uuid,
     "PreselectedQuantity" double precision,
     "LockQuantity" boolean NOT NULL,
-    "DoNotPrint" boolean NOT NULL,
     CONSTRAINT "PK_ProductItems" PRIMARY KEY ("Id")
 );
 CREATE TABLE "ProductUnits" (
@@ -540,18 +435,13 @@ CREATE TABLE "Products" (
     "DynamicQuantityFlag" boolean NOT NULL,
     "DynamicQuantity" double precision,
     "StaffPrice" double precision,
-    "PurchasePrice" double precision,
     "PurchasePriceWithoutVat" double precision,
-    "MakerId" uuid,
     "StockThreshold" double precision,
     "Ingredient" boolean NOT NULL,
-    "CourseSpliter" boolean,
     "ServiceFee" jsonb,
-    "PluCode" text,
     "IntegrationData" jsonb,
     "IsExcludedVAT" boolean NOT NULL,
     "ExcludedVATCode" text,
-    "Tag" text,
     CONSTRAINT "PK_Products" PRIMARY KEY ("Id")
 );
 CREATE TABLE "ProductsVouchers" (
@@ -565,44 +455,12 @@ CREATE TABLE "ProductsVouchers" (
     "Repeats" boolean NOT NULL,
     CONSTRAINT "PK_ProductsVouchers" PRIMARY KEY ("Id")
 );
-CREATE TABLE "ReservationClients" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "Phone" text,
-    "Email" text,
-    "AdditionalInfo" text,
-    "Priority" boolean NOT NULL,
-    CONSTRAINT "PK_ReservationClients" PRIMARY KEY ("Id")
-);
-CREATE TABLE "ReservationTables" (
-    "Id" uuid NOT NULL,
-    "ReservationId" uuid NOT NULL,
-    "TableId" uuid NOT NULL,
-    CONSTRAINT "PK_ReservationTables" PRIMARY KEY ("Id")
-);
-CREATE TABLE "Reservations" (
-    "Id" uuid NOT NULL,
-    "Name" text,
-    "Description" text,
-    "NumberPersons" integer NOT NULL,
-    "Date" timestamp without time zone NOT NULL,
-    "ReservationClientId" uuid NOT NULL,
-    "Status" integer NOT NULL,
-    "CreatedDate" timestamp without time zone NOT NULL,
-    "CreatedBy" uuid NOT NULL,
-    CONSTRAINT "PK_Reservations" PRIMARY KEY ("Id")
-);
 CREATE TABLE "StockChangeItems" (
     "Id" uuid NOT NULL,
     "ProductId" uuid NOT NULL,
     "Quantity" double precision NOT NULL,
     "DocumentId" uuid NOT NULL,
     CONSTRAINT "PK_StockChangeItems" PRIMARY KEY ("Id")
-);
-CREATE TABLE "StockReset" (
-    "Id" uuid NOT NULL,
-    "Date" timestamp without time zone NOT NULL,
-    CONSTRAINT "PK_StockReset" PRIMARY KEY ("Id")
 );
 CREATE TABLE "Stocks" (
     "Id" uuid NOT NULL,
@@ -629,19 +487,7 @@ CREATE TABLE "TableTransfers" (
     "ToTableId" uuid NOT NULL,
     "SalesOrderId" uuid NOT NULL,
     "Date" timestamp without time zone NOT NULL,
-    "Reason" text,
     CONSTRAINT "PK_TableTransfers" PRIMARY KEY ("Id")
-);
-CREATE TABLE "TableTransfersLog" (
-    "Id" uuid NOT NULL,
-    "FromEmployeeId" uuid NOT NULL,
-    "ToEmployeeId" uuid NOT NULL,
-    "FromTableId" uuid NOT NULL,
-    "ToTableId" uuid NOT NULL,
-    "SalesOrderId" uuid NOT NULL,
-    "Date" timestamp without time zone NOT NULL,
-    "Reason" text,
-    CONSTRAINT "PK_TableTransfersLog" PRIMARY KEY ("Id")
 );
 CREATE TABLE "Tables" (
     "Id" uuid NOT NULL,
@@ -659,7 +505,6 @@ CREATE TABLE "Tables" (
     "Deleted" boolean NOT NULL,
     "Letter" text,
     "ProductId" uuid,
-    "Icon" text,
     CONSTRAINT "PK_Tables" PRIMARY KEY ("Id")
 );
 CREATE TABLE "Vats" (
@@ -685,7 +530,7 @@ CREATE TABLE "Vendors" (
 CREATE TABLE "Vouchers" (
     "Id" uuid NOT NULL,
     "Name" text,
-    "Value" double precision NOT NULL,
+    "Value" integer NOT NULL,
     "Active" boolean NOT NULL,
     CONSTRAINT "PK_Vouchers" PRIMARY KEY ("Id")
 );
@@ -729,27 +574,22 @@ ALTER TABLE "EmployeeClockTimes" ADD CONSTRAINT "FK_EmployeeClockTimes_Employees
 ALTER TABLE "Employees" ADD CONSTRAINT "FK_Employees_AspNetUsers_UserId" FOREIGN KEY ("UserId") REFERENCES "AspNetUsers"("Id") ON DELETE CASCADE;
 ALTER TABLE "FiscalPrinterTypes" ADD CONSTRAINT "FK_FiscalPrinterTypes_Countries_CountryId" FOREIGN KEY ("CountryId") REFERENCES "Countries"("Id");
 ALTER TABLE "GeneralPrinters" ADD CONSTRAINT "FK_GeneralPrinters_Printers_PrinterId" FOREIGN KEY ("PrinterId") REFERENCES "Printers"("Id") ON DELETE CASCADE;
-ALTER TABLE "Language" ADD CONSTRAINT "FK_Language_Countries_CountryId" FOREIGN KEY ("CountryId") REFERENCES "Countries"("Id");
 ALTER TABLE "MenuItems" ADD CONSTRAINT "FK_MenuItems_Menus_MenuId" FOREIGN KEY ("MenuId") REFERENCES "Menus"("Id") ON DELETE CASCADE;
 ALTER TABLE "MenuItems" ADD CONSTRAINT "FK_MenuItems_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id") ON DELETE CASCADE;
 ALTER TABLE "Menus" ADD CONSTRAINT "FK_Menus_Menus_ParentId" FOREIGN KEY ("ParentId") REFERENCES "Menus"("Id");
 ALTER TABLE "PaymentHistory" ADD CONSTRAINT "FK_PaymentHistory_Documents_DocumentId" FOREIGN KEY ("DocumentId") REFERENCES "Documents"("Id") ON DELETE CASCADE;
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Banks_BankId" FOREIGN KEY ("BankId") REFERENCES "Banks"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Countries_CountryId" FOREIGN KEY ("CountryId") REFERENCES "Countries"("Id");
-ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Language_LanguageId" FOREIGN KEY ("LanguageId") REFERENCES "Language"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Printers_ComboPrinterId" FOREIGN KEY ("ComboPrinterId") REFERENCES "Printers"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Printers_FiscalPrinterId" FOREIGN KEY ("FiscalPrinterId") REFERENCES "Printers"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Printers_NonFiscalInvoicePrinterId" FOREIGN KEY ("NonFiscalInvoicePrinterId") REFERENCES "Printers"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Printers_NonFiscalPrinterId" FOREIGN KEY ("NonFiscalPrinterId") REFERENCES "Printers"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Printers_RegularInvoicePrinterId" FOREIGN KEY ("RegularInvoicePrinterId") REFERENCES "Printers"("Id");
 ALTER TABLE "PosConfiguations" ADD CONSTRAINT "FK_PosConfiguations_Vats_DefaultVatId" FOREIGN KEY ("DefaultVatId") REFERENCES "Vats"("Id");
-ALTER TABLE "PriceListItems" ADD CONSTRAINT "FK_PriceListItems_PriceLists_PriceListId" FOREIGN KEY ("PriceListId") REFERENCES "PriceLists"("Id") ON DELETE CASCADE;
-ALTER TABLE "PriceListItems" ADD CONSTRAINT "FK_PriceListItems_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id") ON DELETE CASCADE;
 ALTER TABLE "Printers" ADD CONSTRAINT "FK_Printers_FiscalPrinterTypes_FiscalPrinterTypeId" FOREIGN KEY ("FiscalPrinterTypeId") REFERENCES "FiscalPrinterTypes"("Id");
 ALTER TABLE "ProductAddons" ADD CONSTRAINT "FK_ProductAddons_Products_ParentProductId" FOREIGN KEY ("ParentProductId") REFERENCES "Products"("Id");
 ALTER TABLE "ProductAddons" ADD CONSTRAINT "FK_ProductAddons_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id");
 ALTER TABLE "ProductCategories" ADD CONSTRAINT "FK_ProductCategories_ProductCategories_ParentId" FOREIGN KEY ("ParentId") REFERENCES "ProductCategories"("Id");
-ALTER TABLE "ProductCategoryDisplays" ADD CONSTRAINT "FK_ProductCategoryDisplays_Displays_DisplayId" FOREIGN KEY ("DisplayId") REFERENCES "Displays"("Id") ON DELETE CASCADE;
 ALTER TABLE "ProductCategoryPrinter" ADD CONSTRAINT "FK_ProductCategoryPrinter_Printers_PrinterId" FOREIGN KEY ("PrinterId") REFERENCES "Printers"("Id") ON DELETE CASCADE;
 ALTER TABLE "ProductCategoryPrinter" ADD CONSTRAINT "FK_ProductCategoryPrinter_ProductCategories_ProductCategoryId" FOREIGN KEY ("ProductCategoryId") REFERENCES "ProductCategories"("Id") ON DELETE CASCADE;
 ALTER TABLE "ProductHappyHour" ADD CONSTRAINT "FK_ProductHappyHour_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id");
@@ -757,16 +597,12 @@ ALTER TABLE "ProductItems" ADD CONSTRAINT "FK_ProductItems_Products_ParentProduc
 ALTER TABLE "ProductItems" ADD CONSTRAINT "FK_ProductItems_Products_PreselectedProductId" FOREIGN KEY ("PreselectedProductId") REFERENCES "Products"("Id");
 ALTER TABLE "ProductItems" ADD CONSTRAINT "FK_ProductItems_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id");
 ALTER TABLE "ProductUnits" ADD CONSTRAINT "FK_ProductUnits_ProductUnits_ParentUnitId" FOREIGN KEY ("ParentUnitId") REFERENCES "ProductUnits"("Id");
-ALTER TABLE "Products" ADD CONSTRAINT "FK_Products_Makers_MakerId" FOREIGN KEY ("MakerId") REFERENCES "Makers"("Id");
 ALTER TABLE "Products" ADD CONSTRAINT "FK_Products_ProductCategories_CategoryId" FOREIGN KEY ("CategoryId") REFERENCES "ProductCategories"("Id");
 ALTER TABLE "Products" ADD CONSTRAINT "FK_Products_ProductUnits_UnitId" FOREIGN KEY ("UnitId") REFERENCES "ProductUnits"("Id");
 ALTER TABLE "Products" ADD CONSTRAINT "FK_Products_Vats_VatId" FOREIGN KEY ("VatId") REFERENCES "Vats"("Id");
 ALTER TABLE "ProductsVouchers" ADD CONSTRAINT "FK_ProductsVouchers_ProductCategories_ProductCategoryId" FOREIGN KEY ("ProductCategoryId") REFERENCES "ProductCategories"("Id");
 ALTER TABLE "ProductsVouchers" ADD CONSTRAINT "FK_ProductsVouchers_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id");
 ALTER TABLE "ProductsVouchers" ADD CONSTRAINT "FK_ProductsVouchers_Vouchers_VoucherId" FOREIGN KEY ("VoucherId") REFERENCES "Vouchers"("Id") ON DELETE CASCADE;
-ALTER TABLE "ReservationTables" ADD CONSTRAINT "FK_ReservationTables_Reservations_ReservationId" FOREIGN KEY ("ReservationId") REFERENCES "Reservations"("Id") ON DELETE CASCADE;
-ALTER TABLE "ReservationTables" ADD CONSTRAINT "FK_ReservationTables_Tables_TableId" FOREIGN KEY ("TableId") REFERENCES "Tables"("Id") ON DELETE CASCADE;
-ALTER TABLE "Reservations" ADD CONSTRAINT "FK_Reservations_ReservationClients_ReservationClientId" FOREIGN KEY ("ReservationClientId") REFERENCES "ReservationClients"("Id") ON DELETE CASCADE;
 ALTER TABLE "StockChangeItems" ADD CONSTRAINT "FK_StockChangeItems_Documents_DocumentId" FOREIGN KEY ("DocumentId") REFERENCES "Documents"("Id") ON DELETE CASCADE;
 ALTER TABLE "StockChangeItems" ADD CONSTRAINT "FK_StockChangeItems_Products_ProductId" FOREIGN KEY ("ProductId") REFERENCES "Products"("Id") ON DELETE CASCADE;
 ALTER TABLE "Stocks" ADD CONSTRAINT "FK_Stocks_Documents_DocumentId" FOREIGN KEY ("DocumentId") REFERENCES "Documents"("Id") ON DELETE CASCADE;
@@ -776,11 +612,6 @@ ALTER TABLE "TableTransfers" ADD CONSTRAINT "FK_TableTransfers_Employees_FromEmp
 ALTER TABLE "TableTransfers" ADD CONSTRAINT "FK_TableTransfers_Employees_ToEmployeeId" FOREIGN KEY ("ToEmployeeId") REFERENCES "Employees"("Id") ON DELETE CASCADE;
 ALTER TABLE "TableTransfers" ADD CONSTRAINT "FK_TableTransfers_Tables_FromTableId" FOREIGN KEY ("FromTableId") REFERENCES "Tables"("Id") ON DELETE CASCADE;
 ALTER TABLE "TableTransfers" ADD CONSTRAINT "FK_TableTransfers_Tables_ToTableId" FOREIGN KEY ("ToTableId") REFERENCES "Tables"("Id") ON DELETE CASCADE;
-ALTER TABLE "TableTransfersLog" ADD CONSTRAINT "FK_TableTransfersLog_Documents_SalesOrderId" FOREIGN KEY ("SalesOrderId") REFERENCES "Documents"("Id") ON DELETE CASCADE;
-ALTER TABLE "TableTransfersLog" ADD CONSTRAINT "FK_TableTransfersLog_Employees_FromEmployeeId" FOREIGN KEY ("FromEmployeeId") REFERENCES "Employees"("Id") ON DELETE CASCADE;
-ALTER TABLE "TableTransfersLog" ADD CONSTRAINT "FK_TableTransfersLog_Employees_ToEmployeeId" FOREIGN KEY ("ToEmployeeId") REFERENCES "Employees"("Id") ON DELETE CASCADE;
-ALTER TABLE "TableTransfersLog" ADD CONSTRAINT "FK_TableTransfersLog_Tables_FromTableId" FOREIGN KEY ("FromTableId") REFERENCES "Tables"("Id") ON DELETE CASCADE;
-ALTER TABLE "TableTransfersLog" ADD CONSTRAINT "FK_TableTransfersLog_Tables_ToTableId" FOREIGN KEY ("ToTableId") REFERENCES "Tables"("Id") ON DELETE CASCADE;
 ALTER TABLE "Tables" ADD CONSTRAINT "FK_Tables_Employees_EmployeeId" FOREIGN KEY ("EmployeeId") REFERENCES "Employees"("Id");
 ALTER TABLE "Tables" ADD CONSTRAINT "FK_Tables_TablePlans_TablePlanId" FOREIGN KEY ("TablePlanId") REFERENCES "TablePlans"("Id");
 ALTER TABLE "WaiterExpenses" ADD CONSTRAINT "FK_WaiterExpenses_EmployeeClockTimes_EmployeeClockinId" FOREIGN KEY ("EmployeeClockinId") REFERENCES "EmployeeClockTimes"("Id") ON DELETE CASCADE;
@@ -813,7 +644,6 @@ CREATE INDEX "IX_EmployeeClockTimes_UserId" ON "EmployeeClockTimes" ("UserId");
 CREATE INDEX "IX_Employees_UserId" ON "Employees" ("UserId");
 CREATE INDEX "IX_FiscalPrinterTypes_CountryId" ON "FiscalPrinterTypes" ("CountryId");
 CREATE INDEX "IX_GeneralPrinters_PrinterId" ON "GeneralPrinters" ("PrinterId");
-CREATE INDEX "IX_Language_CountryId" ON "Language" ("CountryId");
 CREATE INDEX "IX_MenuItems_MenuId" ON "MenuItems" ("MenuId");
 CREATE INDEX "IX_MenuItems_ProductId" ON "MenuItems" ("ProductId");
 CREATE INDEX "IX_Menus_ParentId" ON "Menus" ("ParentId");
@@ -823,17 +653,13 @@ CREATE INDEX "IX_PosConfiguations_ComboPrinterId" ON "PosConfiguations" ("ComboP
 CREATE INDEX "IX_PosConfiguations_CountryId" ON "PosConfiguations" ("CountryId");
 CREATE INDEX "IX_PosConfiguations_DefaultVatId" ON "PosConfiguations" ("DefaultVatId");
 CREATE INDEX "IX_PosConfiguations_FiscalPrinterId" ON "PosConfiguations" ("FiscalPrinterId");
-CREATE INDEX "IX_PosConfiguations_LanguageId" ON "PosConfiguations" ("LanguageId");
 CREATE INDEX "IX_PosConfiguations_NonFiscalInvoicePrinterId" ON "PosConfiguations" ("NonFiscalInvoicePrinterId");
 CREATE INDEX "IX_PosConfiguations_NonFiscalPrinterId" ON "PosConfiguations" ("NonFiscalPrinterId");
 CREATE INDEX "IX_PosConfiguations_RegularInvoicePrinterId" ON "PosConfiguations" ("RegularInvoicePrinterId");
-CREATE INDEX "IX_PriceListItems_PriceListId" ON "PriceListItems" ("PriceListId");
-CREATE INDEX "IX_PriceListItems_ProductId" ON "PriceListItems" ("ProductId");
 CREATE INDEX "IX_Printers_FiscalPrinterTypeId" ON "Printers" ("FiscalPrinterTypeId");
 CREATE INDEX "IX_ProductAddons_ParentProductId" ON "ProductAddons" ("ParentProductId");
 CREATE INDEX "IX_ProductAddons_ProductId" ON "ProductAddons" ("ProductId");
 CREATE INDEX "IX_ProductCategories_ParentId" ON "ProductCategories" ("ParentId");
-CREATE INDEX "IX_ProductCategoryDisplays_DisplayId" ON "ProductCategoryDisplays" ("DisplayId");
 CREATE INDEX "IX_ProductCategoryPrinter_PrinterId" ON "ProductCategoryPrinter" ("PrinterId");
 CREATE INDEX "IX_ProductCategoryPrinter_ProductCategoryId" ON "ProductCategoryPrinter" ("ProductCategoryId");
 CREATE INDEX "IX_ProductHappyHour_ProductId" ON "ProductHappyHour" ("ProductId");
@@ -845,21 +671,12 @@ CREATE INDEX "IX_ProductsVouchers_ProductCategoryId" ON "ProductsVouchers" ("Pro
 CREATE INDEX "IX_ProductsVouchers_ProductId" ON "ProductsVouchers" ("ProductId");
 CREATE INDEX "IX_ProductsVouchers_VoucherId" ON "ProductsVouchers" ("VoucherId");
 CREATE INDEX "IX_Products_CategoryId" ON "Products" ("CategoryId");
-CREATE INDEX "IX_Products_MakerId" ON "Products" ("MakerId");
 CREATE INDEX "IX_Products_UnitId" ON "Products" ("UnitId");
 CREATE INDEX "IX_Products_VatId" ON "Products" ("VatId");
-CREATE INDEX "IX_ReservationTables_ReservationId" ON "ReservationTables" ("ReservationId");
-CREATE INDEX "IX_ReservationTables_TableId" ON "ReservationTables" ("TableId");
-CREATE INDEX "IX_Reservations_ReservationClientId" ON "Reservations" ("ReservationClientId");
 CREATE INDEX "IX_StockChangeItems_DocumentId" ON "StockChangeItems" ("DocumentId");
 CREATE INDEX "IX_StockChangeItems_ProductId" ON "StockChangeItems" ("ProductId");
 CREATE INDEX "IX_Stocks_DocumentId" ON "Stocks" ("DocumentId");
 CREATE INDEX "IX_Stocks_ProductId" ON "Stocks" ("ProductId");
-CREATE INDEX "IX_TableTransfersLog_FromEmployeeId" ON "TableTransfersLog" ("FromEmployeeId");
-CREATE INDEX "IX_TableTransfersLog_FromTableId" ON "TableTransfersLog" ("FromTableId");
-CREATE INDEX "IX_TableTransfersLog_SalesOrderId" ON "TableTransfersLog" ("SalesOrderId");
-CREATE INDEX "IX_TableTransfersLog_ToEmployeeId" ON "TableTransfersLog" ("ToEmployeeId");
-CREATE INDEX "IX_TableTransfersLog_ToTableId" ON "TableTransfersLog" ("ToTableId");
 CREATE INDEX "IX_TableTransfers_FromEmployeeId" ON "TableTransfers" ("FromEmployeeId");
 CREATE INDEX "IX_TableTransfers_FromTableId" ON "TableTransfers" ("FromTableId");
 CREATE INDEX "IX_TableTransfers_SalesOrderId" ON "TableTransfers" ("SalesOrderId");

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Dralaza.Pos.Data;
@@ -10,10 +11,38 @@ namespace Dralaza.Pos.Web.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AddColumn<Guid>(
+                name: "MakerId",
+                table: "Products",
+                type: "uuid",
+                nullable: true);
+
+            migrationBuilder.CreateIndex(
+                name: "IX_Products_MakerId",
+                table: "Products",
+                column: "MakerId");
+
+            migrationBuilder.AddForeignKey(
+                name: "FK_Products_Makers_MakerId",
+                table: "Products",
+                column: "MakerId",
+                principalTable: "Makers",
+                principalColumn: "Id");
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropForeignKey(
+                name: "FK_Products_Makers_MakerId",
+                table: "Products");
+
+            migrationBuilder.DropIndex(
+                name: "IX_Products_MakerId",
+                table: "Products");
+
+            migrationBuilder.DropColumn(
+                name: "MakerId",
+                table: "Products");
         }
 
     }

@@ -1,3 +1,4 @@
+using System;
 #pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
 #pragma warning disable SA1200
 
@@ -14,10 +15,24 @@ namespace Dralaza.Pos.Web.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AlterColumn<double>(
+                name: "Value",
+                table: "Vouchers",
+                type: "double precision",
+                nullable: false,
+                oldClrType: typeof(int),
+                oldType: "integer");
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AlterColumn<int>(
+                name: "Value",
+                table: "Vouchers",
+                type: "integer",
+                nullable: false,
+                oldClrType: typeof(double),
+                oldType: "double precision");
         }
 
         /// <summary>
