@@ -19,6 +19,10 @@ namespace DralazaPos.Tests
     {
         public const int SocketPort = 8200;
         public const int WebPort = 8201;
+        public const int SmtpPort = 2625;
+
+        /// <summary>Where the mail stand-in writes what the program sends.</summary>
+        public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "dralaza-pos-test-mail");
         private readonly List<Process> _standIns = new List<Process>();
         private readonly WebApplicationFactory<Program> _factory;
 
@@ -30,6 +34,9 @@ namespace DralazaPos.Tests
             var stubs = Path.Combine(RepositoryRoot(), "stubs", "electron-host");
             _standIns.Add(Node(stubs, "host.js", "--bridge-only", "--socket-port", SocketPort.ToString()));
             _standIns.Add(Node(stubs, "licence-server.js"));
+            _standIns.Add(Node(stubs, "smtp-sink.js", SmtpPort.ToString()));
+            Environment.SetEnvironmentVariable("DRALAZA_SMTP_HOST", "127.0.0.1");
+            Environment.SetEnvironmentVariable("DRALAZA_SMTP_PORT", SmtpPort.ToString());
             Thread.Sleep(1000);
 
             _factory = new ElectronStartedFactory().WithWebHostBuilder(b => b.UseEnvironment("Production"));
@@ -49,6 +56,29 @@ namespace DralazaPos.Tests
             return client;
         }
 
+        /// <summary>
+        /// A waiter as the back office makes one: a user with a PIN and the Staf role, and an
+        /// employee for it. Returns (user id, employee id, pin).
+        /// </summary>
+        public async Task<(string UserId, string EmployeeId, string Pin)> CreateStaff(HttpClient admin, string name)
+        {
+            var pin = Random.Shared.Next(100000, 999999).ToString();
+            var user = await Read(await admin.PostAsJsonAsync("/api/users", new { username = name + pin, password = "pass1", pin, active = true, email = $"{name}@example.test" }));
+            var roles = await admin.GetFromJsonAsync<JsonElement>("/api/roles");
+            var staf = roles.EnumerateArray().First(r => r.GetProperty("name").GetString() == "Staf").GetProperty("id").GetString();
+            await Read(await admin.PostAsJsonAsync("/api/user/roles", new { userId = user.GetProperty("id").GetString(), roleId = staf }));
+            var employee = await Read(await admin.PostAsJsonAsync("/api/employees", new { userId = user.GetProperty("id").GetString(), name, active = true }));
+            return (user.GetProperty("id").GetString(), employee.GetProperty("id").GetString(), pin);
+        }
+
+        /// <summary>The JSON body of a successful answer.</summary>
+        public static async Task<JsonElement> Read(HttpResponseMessage response)
+        {
+            var text = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode} {response.RequestMessage?.RequestUri}: {text}");
+            return string.IsNullOrEmpty(text) ? default : JsonDocument.Parse(text).RootElement.Clone();
+        }
+
         public static string ConnectionString(string database) =>
             $"User ID=posuser;Password=<db-password>;Host=localhost;Port=5432;Database={database};Pooling=false;";
 
@@ -63,6 +93,7 @@ namespace DralazaPos.Tests
         private static Process Node(string folder, params string[] args)
         {
             var start = new ProcessStartInfo("node") { WorkingDirectory = folder, UseShellExecute = false };
+            start.Environment["SMTP_SINK_DIR"] = MailFolder;
             foreach (var arg in args) start.ArgumentList.Add(arg);
             return Process.Start(start);
         }

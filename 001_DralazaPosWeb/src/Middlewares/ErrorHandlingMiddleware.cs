@@ -24,7 +24,8 @@ namespace Dralaza.Pos.Web.Middlewares
             }
             catch (Exception ex)
             {
-                await HandleExceptionAsync(context, ex);
+                // A service that waits on a task (.Result) wraps the error it throws; answer that error.
+                await HandleExceptionAsync(context, ex is AggregateException wrapped && wrapped.InnerExceptions.Count == 1 ? wrapped.InnerException : ex);
             }
         }
 
