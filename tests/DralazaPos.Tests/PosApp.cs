@@ -71,6 +71,20 @@ namespace DralazaPos.Tests
             return (user.GetProperty("id").GetString(), employee.GetProperty("id").GetString(), pin);
         }
 
+        /// <summary>A product with its own VAT rate and category. Returns (product, category id, VAT id).</summary>
+        public async Task<(JsonElement Product, string CategoryId, string VatId)> CreateProduct(HttpClient admin, string name, double price)
+        {
+            var vat = await Read(await admin.PostAsJsonAsync("/api/vats", new { level = 20 }));
+            var category = await Read(await admin.PostAsJsonAsync("/api/product/categories", new { name = name + " group", active = true }));
+            var product = await Read(await admin.PostAsJsonAsync("/api/products", new
+            {
+                name, price, active = true, productType = 0,
+                vatId = vat.GetProperty("id").GetString(),
+                categoryId = category.GetProperty("id").GetString()
+            }));
+            return (product, category.GetProperty("id").GetString(), vat.GetProperty("id").GetString());
+        }
+
         /// <summary>The JSON body of a successful answer.</summary>
         public static async Task<JsonElement> Read(HttpResponseMessage response)
         {
