@@ -93,11 +93,12 @@ namespace Dralaza.Pos.Data.Repositories
             DateTime cutLineHour = DateTime.Today.AddHours(5.5);
 
 
-            // This grouping is translated to SQL, unlike SearchBusyTables. By default paid orders
-            // are excluded. With fromMobile they are included, and then LastDayTotal covers every
+            // The filter runs in the database; the grouping and the Table projection run in memory,
+            // as in SearchBusyTables. By default paid orders are excluded. With fromMobile they are included, and then LastDayTotal covers every
             // order status in the window.
             Table cr = Context.SalesOrders
                 .Where(so => !so.Table.Deleted && so.TableId == tableId && (DateTime.Now >= cutLineHour ? so.Date >= cutLineHour : so.Date.Value.Date >= lastDay && so.Date <= cutLineHour) && (!fromMobile ? so.Status != DocumentStatus.Payed : true))
+               .Include(d => d.Table).Include(d => d.Employee).AsEnumerable()
                .GroupBy(so => so.TableId)
                .Select(tableOrders => new Table
                {

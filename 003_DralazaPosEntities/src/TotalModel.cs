@@ -5,5 +5,5 @@ namespace Dralaza.Pos.Entities;
 /// </summary>
 public class TotalModel
 {
-    public double Total { get; set; }
+    public double? Total { get; set; }
 }

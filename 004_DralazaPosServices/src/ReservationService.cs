@@ -114,7 +114,7 @@ namespace Dralaza.Pos.Services
             var total = _repository.GetReservationClientsTotals(reservationClientId);
             // The result is anonymous, so callers see it only as an object with members list and
             // total.
-            return new { list = listByStatus, total = total.Total };
+            return new { list = listByStatus, total = total?.Total };
         }
 
         public Reservation Create(CreateReservationModel reservationModel)

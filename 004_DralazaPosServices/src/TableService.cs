@@ -82,7 +82,7 @@ namespace Dralaza.Pos.Services
                 // LastDayTotal sums every order in the window, including cancelled ones. It is
                 // filled for inactive tables as well, although only active tables get their status
                 // refreshed.
-                tables[i].LastDayTotal = result.Where(g => g.TableId == tables[i].Id).Select(g => g.Total).Sum();
+                tables[i].LastDayTotal = result.Where(g => g.TableId == tables[i].Id).AsEnumerable().Select(g => g.Total).Sum();
             }
 
             return tables;

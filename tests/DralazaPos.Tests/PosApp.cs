@@ -30,6 +30,8 @@ namespace DralazaPos.Tests
 
         public PosApp()
         {
+            // Npgsql reads this once, at its first use: set it as Startup does before this class uses Npgsql.
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
             RecreateDatabase();
             var stubs = Path.Combine(RepositoryRoot(), "stubs", "electron-host");
             _standIns.Add(Node(stubs, "host.js", "--bridge-only", "--socket-port", SocketPort.ToString()));
@@ -83,6 +85,46 @@ namespace DralazaPos.Tests
                 categoryId = category.GetProperty("id").GetString()
             }));
             return (product, category.GetProperty("id").GetString(), vat.GetProperty("id").GetString());
+        }
+
+        /// <summary>A waiter on shift: (employee id, shift id).</summary>
+        public async Task<(string EmployeeId, string ShiftId)> WaiterOnShift(HttpClient admin, string name)
+        {
+            var (_, employeeId, pin) = await CreateStaff(admin, name);
+            var shift = await Read(await Client.PostAsJsonAsync("/api/employee/clocktimes", new { employeeId, pin, clockInTime = DateTime.Now }));
+            return (employeeId, shift.GetProperty("id").GetString());
+        }
+
+        /// <summary>A table plan with the given number of tables: (plan id, table ids).</summary>
+        public static async Task<(string PlanId, string[] TableIds)> CreateFloor(HttpClient admin, int tables)
+        {
+            var plan = await Read(await admin.PostAsJsonAsync("/api/table/plans", new { name = "Hall", active = true }));
+            var planId = plan.GetProperty("id").GetString();
+            var ids = new List<string>();
+            for (var i = 0; i < tables; i++)
+                ids.Add((await Read(await admin.PostAsJsonAsync($"/api/table/plans/{planId}/tables", new { name = $"T{i}", tablePlanId = planId, active = true }))).GetProperty("id").GetString());
+            return (planId, ids.ToArray());
+        }
+
+        /// <summary>
+        /// Opens the waiter's order on the table as the POS does and puts the products on it
+        /// (each as (product, quantity)); returns the order id.
+        /// </summary>
+        public static async Task<string> OpenOrder(HttpClient admin, string tableId, string employeeId, string shiftId, params (JsonElement Product, double Quantity)[] lines)
+        {
+            var orders = await Read(await admin.GetAsync($"/api/sales/orders/table/{tableId}/0/{employeeId}/false/fetch/pos1/{shiftId}"));
+            var orderId = orders[0].GetProperty("id").GetString();
+            var items = lines.Select(l => new
+            {
+                productId = l.Product.GetProperty("id").GetString(),
+                vatId = l.Product.GetProperty("vatId").GetString(),
+                quantity = l.Quantity,
+                pricePerUnit = l.Product.GetProperty("price").GetDouble(),
+                documentId = orderId,
+                lastUpdated = DateTime.Now
+            });
+            await Read(await admin.PostAsJsonAsync($"/api/sales/order/{orderId}/items/createBulk/{employeeId}/false/false/{employeeId}/pos1/{shiftId}", items));
+            return orderId;
         }
 
         /// <summary>The JSON body of a successful answer.</summary>
