@@ -182,7 +182,7 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
         if (!tableId.IsNullOrEmpty() && !Context.SalesOrders.Any(g => g.TableId == tableId && g.Id != documentId &&
                 (g.Status == DocumentStatus.Open || g.Status == DocumentStatus.Printed || g.Status == DocumentStatus.Ammended)))
         {
-            var table = Context.Tables.Find(tableId.Value);
+            var table = Context.Tables.AsTracking().FirstOrDefault(t => t.Id == tableId);
             if (table != null)
             {
                 table.Status = TableStatus.Free;

@@ -20,6 +20,10 @@ namespace DralazaPos.Tests
         public const int SocketPort = 8200;
         public const int WebPort = 8201;
         public const int SmtpPort = 2625;
+        public const int WebServicesPort = 5692;
+
+        /// <summary>The address of the payment-provider and fiscal-service stand-ins.</summary>
+        public static string WebServices => $"http://127.0.0.1:{WebServicesPort}";
 
         /// <summary>Where the mail stand-in writes what the program sends.</summary>
         public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "dralaza-pos-test-mail");
@@ -37,6 +41,7 @@ namespace DralazaPos.Tests
             _standIns.Add(Node(stubs, "host.js", "--bridge-only", "--socket-port", SocketPort.ToString()));
             _standIns.Add(Node(stubs, "licence-server.js"));
             _standIns.Add(Node(stubs, "smtp-sink.js", SmtpPort.ToString()));
+            _standIns.Add(Node(stubs, "web-services.js", WebServicesPort.ToString()));
             Environment.SetEnvironmentVariable("DRALAZA_SMTP_HOST", "127.0.0.1");
             Environment.SetEnvironmentVariable("DRALAZA_SMTP_PORT", SmtpPort.ToString());
             Thread.Sleep(1000);
@@ -80,7 +85,7 @@ namespace DralazaPos.Tests
             var category = await Read(await admin.PostAsJsonAsync("/api/product/categories", new { name = name + " group", active = true }));
             var product = await Read(await admin.PostAsJsonAsync("/api/products", new
             {
-                name, price, active = true, productType = 0,
+                name, price, active = true, productType = 0, stockDecrease = true,
                 vatId = vat.GetProperty("id").GetString(),
                 categoryId = category.GetProperty("id").GetString()
             }));
@@ -133,6 +138,16 @@ namespace DralazaPos.Tests
             var text = await response.Content.ReadAsStringAsync();
             Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode} {response.RequestMessage?.RequestUri}: {text}");
             return string.IsNullOrEmpty(text) ? default : JsonDocument.Parse(text).RootElement.Clone();
+        }
+
+        /// <summary>The id of a bank the start seeded (no route lists banks).</summary>
+        public static Guid BankId(string name)
+        {
+            using var connection = new NpgsqlConnection(ConnectionString("dralaza_pos"));
+            connection.Open();
+            using var command = new NpgsqlCommand("select \"Id\" from \"Banks\" where upper(\"Name\") = upper(@name) limit 1", connection);
+            command.Parameters.AddWithValue("name", name);
+            return (Guid)command.ExecuteScalar();
         }
 
         public static string ConnectionString(string database) =>
