@@ -32,12 +32,17 @@ namespace DralazaPos.Tests
             return (admin, waiter, shift, tables[0], order, cola);
         }
 
-        private static async Task<HttpResponseMessage> Pay(HttpClient admin, JsonElement order, object payment = null) =>
-            await admin.PutAsJsonAsync($"/api/sales/orders/{order.GetProperty("id").GetString()}/close/0", new
+        /// <summary>Closes the order as paid, as the POS does.</summary>
+        private static async Task<HttpResponseMessage> Pay(HttpClient admin, JsonElement order, object payment = null)
+        {
+            var paid = JsonSerializer.Deserialize<Dictionary<string, object>>(order.GetRawText());
+            paid["status"] = 1;
+            return await admin.PutAsJsonAsync($"/api/sales/orders/{order.GetProperty("id").GetString()}/close/0", new
             {
-                salesOrder = order,
+                salesOrder = paid,
                 payment = payment ?? new { paymentMethod = 0, documentId = order.GetProperty("id").GetString(), employeeId = order.GetProperty("employeeId").GetString(), tableId = order.GetProperty("tableId").GetString() }
             });
+        }
 
         [Fact]
         public async Task J19_a_waiter_without_an_open_order_gets_a_new_draft_and_its_header_can_change()
