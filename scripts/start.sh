@@ -5,8 +5,9 @@
 # API, ELECTRON_SOCKET_PORT (8100) for the bridge.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-command -v pg_ctlcluster >/dev/null || { apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q postgresql-15 libgdiplus; }
+command -v pg_ctlcluster >/dev/null && command -v cupsd >/dev/null || { apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q postgresql-15 libgdiplus cups printer-driver-cups-pdf; }
 bash scripts/db-start.sh
+bash scripts/printer-start.sh
 (cd stubs/electron-host && npm install --no-audit --no-fund --silent)
 dotnet build 001_DralazaPosWeb/DralazaPosWeb.csproj -c Release -v q -nologo
 node stubs/electron-host/licence-server.js & standins=$!

@@ -78,14 +78,23 @@ namespace DralazaPos.Tests
         }
 
         [Fact]
-        public async Task J21_J22_the_order_goes_to_the_kitchen_and_the_bill_prints()
+        public async Task J21_J22_the_order_goes_to_the_kitchen_printer_and_the_bill_prints()
         {
-            var (admin, _, _, _, order, _) = await OpenTable("nia");
+            var admin = await _app.AdminClient();
+            var (waiter, shift) = await _app.WaiterOnShift(admin, "nia");
+            var (_, tables) = await CreateFloor(admin, 1);
+            var (burger, _, _) = await _app.CreateProduct(admin, "Burger", 5, await CreatePrinter(admin, "Kitchen"));
+            var order = await OpenOrder(admin, tables[0], waiter, shift, (burger, 2));
+            var since = DateTime.Now.AddSeconds(-1);
 
             var kitchen = await Read(await admin.GetAsync($"/api/sales/orders/{order}/print/false/0/false"));
+            var printed = await PrintedSince(since);
             var bill = await Read(await admin.PostAsJsonAsync($"/api/sales/orders/{order}/print/total", new[] { order }));
+            var items = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch");
 
             Assert.True(kitchen.GetBoolean());
+            Assert.NotEmpty(printed);
+            Assert.Equal(2, items[0].GetProperty("lastQuantity").GetDouble());
             Assert.True(bill.GetBoolean());
         }
 

@@ -100,6 +100,10 @@ namespace DralazaPos.Tests
         {
             var admin = await _app.AdminClient();
             var (_, employeeId, pin) = await _app.CreateStaff(admin, "hana");
+            var config = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetRawText());
+            config["comboPrinterId"] = await CreatePrinter(admin, "Slips");
+            config["name"] = "Bar Test";
+            await Read(await admin.PutAsJsonAsync("/api/pos/configuration", config));
             var clockIn = new { employeeId, pin, startingAmount = 50, clockInTime = DateTime.Now };
 
             var shift = await Read(await _app.Client.PostAsJsonAsync("/api/employee/clocktimes", clockIn));
@@ -108,7 +112,9 @@ namespace DralazaPos.Tests
             var clockedIn = await admin.GetFromJsonAsync<JsonElement>("/api/employees/getClockedinEmployees");
             var unknown = await _app.Client.PostAsJsonAsync("/api/employee/clocktimes", new { employeeId = Guid.NewGuid(), pin, clockInTime = DateTime.Now });
             var info = await Read(await admin.GetAsync($"/api/sales/orders/sales/employee/info/{shift.GetProperty("id").GetString()}"));
+            var since = DateTime.Now.AddSeconds(-1);
             var closed = await Read(await admin.PostAsJsonAsync("/api/employee/clocktimes/clockout/0", shift));
+            var slip = await PrintedSince(since);
             var printed = await admin.GetAsync($"/api/employee/clocktimes/print/total/{DateTime.Today:yyyy-MM-dd}");
 
             Assert.Equal(shift.GetProperty("id").GetString(), again.GetProperty("id").GetString());
@@ -117,6 +123,7 @@ namespace DralazaPos.Tests
             Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
             Assert.Equal(0, info.GetProperty("totalAmount").GetDouble());
             Assert.NotEqual(JsonValueKind.Null, closed.GetProperty("clockOutTime").ValueKind);
+            Assert.NotEmpty(slip);
             Assert.Equal(HttpStatusCode.OK, printed.StatusCode);
         }
     }

@@ -78,11 +78,34 @@ namespace DralazaPos.Tests
             return (user.GetProperty("id").GetString(), employee.GetProperty("id").GetString(), pin);
         }
 
-        /// <summary>A product with its own VAT rate and category. Returns (product, category id, VAT id).</summary>
-        public async Task<(JsonElement Product, string CategoryId, string VatId)> CreateProduct(HttpClient admin, string name, double price)
+        /// <summary>Where the CUPS queue "PDF" (scripts/printer-start.sh) puts what is printed to it.</summary>
+        public static readonly string PrintedFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+        /// <summary>A printer on the CUPS queue "PDF", 45 characters a line; returns its id.</summary>
+        public static async Task<string> CreatePrinter(HttpClient admin, string name) =>
+            (await Read(await admin.PostAsJsonAsync("/api/printers", new { name, port = "PDF", printerType = 0, letterDimensionType = 10, letterDimensionValue = 45 }))).GetProperty("id").GetString();
+
+        /// <summary>Waits for the files printed after the given moment.</summary>
+        public static async Task<string[]> PrintedSince(DateTime since)
+        {
+            for (var i = 0; i < 40; i++)
+            {
+                var printed = Directory.Exists(PrintedFolder) ? Directory.GetFiles(PrintedFolder).Where(f => File.GetLastWriteTime(f) >= since).ToArray() : Array.Empty<string>();
+                if (printed.Length > 0) return printed;
+                await Task.Delay(250);
+            }
+            return Array.Empty<string>();
+        }
+
+        /// <summary>A product with its own VAT rate and category (printing to the printer, if one is given). Returns (product, category id, VAT id).</summary>
+        public async Task<(JsonElement Product, string CategoryId, string VatId)> CreateProduct(HttpClient admin, string name, double price, string printerId = null)
         {
             var vat = await Read(await admin.PostAsJsonAsync("/api/vats", new { level = 20 }));
-            var category = await Read(await admin.PostAsJsonAsync("/api/product/categories", new { name = name + " group", active = true }));
+            var category = await Read(await admin.PostAsJsonAsync("/api/product/categories", new
+            {
+                name = name + " group", active = true,
+                productCategoryPrinters = printerId == null ? Array.Empty<object>() : new object[] { new { printerId } }
+            }));
             var product = await Read(await admin.PostAsJsonAsync("/api/products", new
             {
                 name, price, active = true, productType = 0, stockDecrease = true,
