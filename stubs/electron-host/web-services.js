@@ -34,9 +34,14 @@ function handle(method, path, body) {
     case 'swinto-auth POST token':
       return [200, { access_token: newId('token') }];
     case 'fature POST invoices': {
-      const nivf = digest(body).slice(0, 36);
-      const invoice = { status: true, message: 'registered', id: body && (body.id || body.salesOrderId) || newId('invoice'), nivf, nslf: digest(nivf).slice(0, 32), data: { nivf } };
-      store.set(`fature/${invoice.id}`, invoice);
+      const iic = digest(body).slice(0, 32).toUpperCase();
+      const fic = digest(iic).slice(0, 36);
+      const id = newId('invoice');
+      const invoice = {
+        status: true, message: 'registered', id,
+        data: { invoice: { number: `${sequence}/${new Date().getFullYear()}`, iic, fic, fiscalizedAt: new Date().toISOString(), verifyURL: `https://verify.local/${iic}` } }
+      };
+      store.set(`fature/${invoice.id}`, { ...invoice, request: body });
       return [200, invoice];
     }
     case 'mojafirma POST sell': {
@@ -55,8 +60,8 @@ function handle(method, path, body) {
       return [200, { status: true, amount: body && body.amount }];
   }
   if (service === 'fature' && method === 'POST' && rest[0] === 'invoices' && rest[2]) {
-    const invoice = store.get(`fature/${rest[1]}`) || { id: rest[1], nivf: digest(rest[1]).slice(0, 36) };
-    return [200, { ...invoice, status: true, message: rest[2] === 'copy' ? 'copy' : 'cancelled' }];
+    const invoice = [...store.values()].find((i) => JSON.stringify(i.request || {}).includes(rest[1])) || handle('POST', '/fature/invoices', { copyOf: rest[1] })[1];
+    return [200, { ...invoice, request: undefined, status: true, message: rest[2] === 'copy' ? 'copy' : 'cancelled' }];
   }
   if (service === 'fature' && method === 'POST' && rest[0] === 'cash-balance') return [200, { status: true, message: rest[1] }];
   if (service === 'fature' && method === 'POST' && rest[0] === 'users') {

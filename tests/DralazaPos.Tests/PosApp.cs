@@ -164,13 +164,17 @@ namespace DralazaPos.Tests
         }
 
         /// <summary>The id of a bank the start seeded (no route lists banks).</summary>
-        public static Guid BankId(string name)
+        public static Guid BankId(string name) =>
+            (Guid)Scalar("select \"Id\" from \"Banks\" where upper(\"Name\") = upper(@p) limit 1", name);
+
+        /// <summary>One value read from the program's database, for what no route shows.</summary>
+        public static object Scalar(string sql, object parameter)
         {
             using var connection = new NpgsqlConnection(ConnectionString("dralaza_pos"));
             connection.Open();
-            using var command = new NpgsqlCommand("select \"Id\" from \"Banks\" where upper(\"Name\") = upper(@name) limit 1", connection);
-            command.Parameters.AddWithValue("name", name);
-            return (Guid)command.ExecuteScalar();
+            using var command = new NpgsqlCommand(sql, connection);
+            command.Parameters.AddWithValue("p", parameter);
+            return command.ExecuteScalar();
         }
 
         public static string ConnectionString(string database) =>

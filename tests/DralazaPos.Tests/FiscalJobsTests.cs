@@ -1,0 +1,93 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using Xunit;
+using static DralazaPos.Tests.PosApp;
+
+namespace DralazaPos.Tests
+{
+    /// <summary>Fiscalize an order, fiscal copy, B2B invoices (J25, J26).</summary>
+    [Collection(nameof(PosApp))]
+    public class FiscalJobsTests
+    {
+        private readonly PosApp _app;
+
+        public FiscalJobsTests(PosApp app)
+        {
+            _app = app;
+        }
+
+        private static async Task Configure(HttpClient admin, Action<Dictionary<string, object>> change)
+        {
+            var config = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetRawText());
+            config["country"] = null; config["fiscalPrinter"] = null; config["name"] = "Bar Test";
+            change(config);
+            await Read(await admin.PutAsJsonAsync("/api/pos/configuration", config));
+            await admin.GetAsync("/api/pos/configuration");
+        }
+
+        private static async Task<string> Paid(HttpClient admin, string order)
+        {
+            var header = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")).GetRawText());
+            header["status"] = 1;
+            await Read(await admin.PutAsJsonAsync($"/api/sales/orders/{order}/close/0", new
+            {
+                salesOrder = header,
+                payment = new { paymentMethod = 0, documentId = order, employeeId = header["employeeId"].ToString(), tableId = header["tableId"].ToString() }
+            }));
+            return order;
+        }
+
+        [Fact]
+        public async Task J25_in_albania_fature_al_registers_the_order_and_the_copy()
+        {
+            var admin = await _app.AdminClient();
+            var albania = (await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetProperty("countryId").GetString();
+            var kosovo = albania;
+            albania = Scalar("select \"Id\" from \"Countries\" where \"Code\" = @p", "AL").ToString();
+            var type = (await admin.GetFromJsonAsync<JsonElement>($"/api/printers/fiscalTypes/{albania}")).EnumerateArray().First(t => t.GetProperty("normalizedName").GetString() == "fature.al");
+            var fiscalPrinter = await Read(await admin.PostAsJsonAsync("/api/printers", new
+            {
+                name = "fature.al", port = "fature;op1;bu1", printerType = 1, fiscalPrinterTypeId = type.GetProperty("id").GetString(), dynamicPath = WebServices + "/fature"
+            }));
+            var receipts = await CreatePrinter(admin, "Receipts");
+            await Configure(admin, c => { c["countryId"] = albania; c["fiscalPrinterId"] = fiscalPrinter.GetProperty("id").GetString(); c["nonFiscalInvoicePrinterId"] = receipts; });
+            try
+            {
+                var (waiter, shift) = await _app.WaiterOnShift(admin, "vic");
+                var (_, tables) = await CreateFloor(admin, 1);
+                var (wine, _, _) = await _app.CreateProduct(admin, "Wine", 4);
+                var order = await Paid(admin, await OpenOrder(admin, tables[0], waiter, shift, (wine, 2)));
+
+                await Read(await admin.GetAsync($"/api/sales/orders/{order}/fiscal"));
+                await Read(await admin.GetAsync($"/api/sales/orders/{order}/fiscal/copy"));
+                var fiscalized = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}");
+
+                Assert.True(fiscalized.GetProperty("issuedFiscal").GetBoolean());
+                Assert.StartsWith("invoice-", (string)Scalar("select \"FiscalId\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order)));
+            }
+            finally
+            {
+                await Configure(admin, c => { c["countryId"] = kosovo; c["fiscalPrinterId"] = null; });
+            }
+        }
+
+        [Fact]
+        public async Task J26_a_b2b_invoice_creates_its_client_and_gets_the_next_number()
+        {
+            var admin = await _app.AdminClient();
+            var (waiter, shift) = await _app.WaiterOnShift(admin, "wes");
+            var (_, tables) = await CreateFloor(admin, 1);
+            var (beer, _, _) = await _app.CreateProduct(admin, "Beer", 3);
+            var order = await Paid(admin, await OpenOrder(admin, tables[0], waiter, shift, (beer, 4)));
+
+            var number = await admin.GetFromJsonAsync<int>($"/api/sales/orders/regularInvoiceNumber?id={order}");
+            var client = await Read(await admin.PutAsJsonAsync($"/api/sales/orders/{order}/printInvoice", new { name = "Acme Ltd", fiscalNumber = "K12345678A", address = "Main St 1" }));
+            var again = await admin.GetFromJsonAsync<int>($"/api/sales/orders/regularInvoiceNumber?id={order}");
+
+            Assert.True(number > 0);
+            Assert.Equal(number, again);
+            Assert.NotEqual(Guid.Empty, client.GetGuid());
+            Assert.Equal("Acme Ltd", (await admin.GetFromJsonAsync<JsonElement>($"/api/invoiceClients/{client.GetGuid()}")).GetProperty("name").GetString());
+        }
+    }
+}
