@@ -101,6 +101,8 @@ namespace Dralaza.Pos.Web
                 services.AddControllers().AddNewtonsoftJson(options =>
                 {
                     options.SerializerSettings.DateFormatString = "yyyy'-'MM'-'dd'T'HH':'mm':'ss.ffffff";
+                    // Entities loaded with their parents point back at them (a stock's document lists its stocks).
+                    options.SerializerSettings.ReferenceLoopHandling = ReferenceLoopHandling.Ignore;
                 });
                 
                 var conf = new PosConfig();

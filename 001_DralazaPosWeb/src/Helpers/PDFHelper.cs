@@ -313,7 +313,7 @@ namespace Dralaza.Pos.Web.Helpers
             // The logo path is built from the entry assembly location with the "Web.dll" or
             // "Web.exe" file name cut off. It therefore assumes the host executable uses one of
             // those names and that a build folder with the image sits beside it.
-            string logopathp = Assembly.GetEntryAssembly().Location.Replace("Web.dll","").Replace("Web.exe","") + @"build\" + "logopostom.jpg";
+            string logopathp = Assembly.GetEntryAssembly().Location.Replace("Web.dll","").Replace("Web.exe","") + Path.Combine("build", "logopostom.jpg");
 
             row.Cells[1].AddImage(logopathp);
 
