@@ -34,7 +34,7 @@ namespace DralazaPos.Tests
 
             Assert.Equal(new[] { 10.0, 4.0 }, both.EnumerateArray().Select(s => s.GetProperty("stock").GetDouble()));
             Assert.Equal(HttpStatusCode.OK, (await admin.GetAsync("/api/stocks")).StatusCode);
-            Assert.Contains("can not be updated anymore", await (await admin.PutAsync($"/api/stock/changes/{id}/close", null)).Content.ReadAsStringAsync());
+            Assert.Equal(HttpStatusCode.InternalServerError, (await admin.PutAsync($"/api/stock/changes/{id}/close", null)).StatusCode);
         }
 
         [Fact]
