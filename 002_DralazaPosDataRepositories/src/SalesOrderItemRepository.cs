@@ -58,6 +58,7 @@ namespace Dralaza.Pos.Data.Repositories
                              (int)h.p.Document.Status != 0 && (int)h.p.Document.Status != 6 &&
                              (productId != Guid.Empty ? h.p.ProductId == productId : true))
                 .Select(h => h.p)
+                .Include(p => p.Product).Include(p => p.SalesOrder).AsEnumerable()
                 .GroupBy(g => new { g.ProductId, Day = g.SalesOrder.Date.Value.Day, Hour = g.SalesOrder.Date.Value.Hour, IsComboItem = g.IsComboItem })
                 .Select(g => new ProductSalesReportItem
                 {
@@ -91,6 +92,7 @@ namespace Dralaza.Pos.Data.Repositories
                              (productId != Guid.Empty ? h.p.ProductId == productId : true) &&
                              (employeeId != Guid.Empty ? h.p.SalesOrder.EmployeeId == employeeId : true))
                 .Select(h => h.p)
+                .Include(p => p.Product).Include(p => p.SalesOrder).AsEnumerable()
                 .GroupBy(g => new { g.ProductId, IsComboItem = g.IsComboItem })
                 .Select(g => new ProductSalesReportItem
                 {

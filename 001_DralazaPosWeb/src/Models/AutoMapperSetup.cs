@@ -116,6 +116,14 @@ public class AutoMapperSetup : Profile
             .ReverseMap();
         CreateMap<EmployeeReport, EmployeeReportModel>()
             .ReverseMap();
+        // The report parts that the report maps above carry.
+        CreateMap<EmployeeReportItem, Web.Models.Reports.EmployeeReportItemModel>();
+        CreateMap<StockChangeReportItemProduct, Web.Models.Reports.StockChangeItemReportProductModel>();
+        CreateMap<ProductSalesReport, Web.Models.Reports.ProductSalesReportModel>();
+        CreateMap<ProductSalesReportItem, Web.Models.Reports.ProductSalesReportItemModel>();
+        CreateMap<PurchasesReport, Web.Models.Reports.PurchasesReportModel>();
+        CreateMap<PurchasesReportItem, Web.Models.Reports.PurchasesReportItemModel>();
+        CreateMap<PurchasesReportItemProduct, Web.Models.Reports.PurchasesReportItemProductModel>();
         CreateMap<Bank, BankModel>()
             .ReverseMap();
         CreateMap<EmployeeLogin, EmployeeLoginModel>()

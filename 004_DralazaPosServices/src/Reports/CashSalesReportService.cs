@@ -73,7 +73,7 @@ namespace Dralaza.Pos.Services.Reports
                 query = query.Where(e => e.RegularInvoice == true);
             }
 
-            foreach (var payment in query)
+            foreach (var payment in query.ToList())
             {
                 var reportItem = new CashSalesReportItem()
                 {

@@ -33,7 +33,7 @@ namespace Dralaza.Pos.Services.Reports
             foreach (var employee in employees) {
                 // The ranking query groups all employees' orders in the range, with no status
                 // filter, so void and open orders count toward the totals.
-                var sales = _salesOrderRepository.Search(null).Include(e => e.SalesOrderItems).Where(e => e.Date >= fromDate && e.Date <= toDate).GroupBy(e => e.EmployeeId).Select(sale => new
+                var sales = _salesOrderRepository.Search(null).Include(e => e.SalesOrderItems).Where(e => e.Date >= fromDate && e.Date <= toDate).AsEnumerable().GroupBy(e => e.EmployeeId).Select(sale => new
                 {
                     Quantity = sale.Sum(e => e.Total),
                     EmployeeId = sale.First().EmployeeId,

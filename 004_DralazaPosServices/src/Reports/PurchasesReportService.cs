@@ -46,7 +46,7 @@ namespace Dralaza.Pos.Services.Reports
 
             // Enumerating runs the query, and one more item query is issued per purchase inside
             // the loop.
-            foreach (VendorPurchase purchase in purchases)
+            foreach (VendorPurchase purchase in purchases.ToList())
             {
               // Date.Value throws if a matching purchase has no date. Missing subtotal or VAT
               // become zero.

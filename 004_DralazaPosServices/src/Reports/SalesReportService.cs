@@ -51,7 +51,7 @@ public class SalesReportService : ISalesReportService
 
         // Runs one payment query and one order-line query per order, so the number of database
         // round trips grows with the number of orders in range.
-        foreach (var sale in sales)
+        foreach (var sale in sales.ToList())
         {
             // Payments made with the Account method are ignored. When an order has no other
             // payment, its subtotal, VAT and total are reported as 0 and Payment is null.

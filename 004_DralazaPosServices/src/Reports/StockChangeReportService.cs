@@ -30,7 +30,7 @@ public class StockChangeReportService : IStockChangeReportService
 
         var stocks = _stockChangeRepository.Search().Where(d => d.Date >= fromDate && d.Date <= toDate);
 
-        foreach (var stockChange in stocks)
+        foreach (var stockChange in stocks.ToList())
         {
             var item = new StockChangeReportItem
             {
