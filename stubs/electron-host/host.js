@@ -59,11 +59,14 @@ io.on('connection', (socket) => {
     socket.emit('showMessageBoxComplete' + guid, [0, false]);
   });
   socket.on('appExit', () => {
-    // A relaunch that follows at once restarts the program instead of ending the host.
-    exitTimer = setTimeout(() => stopProgram(() => process.exit(0)), 1000);
+    console.log('[electron-host] exit');
+    // A relaunch that follows at once restarts the program instead of ending the host; with
+    // --bridge-only the program is not the host's to end.
+    if (!bridgeOnly) exitTimer = setTimeout(() => stopProgram(() => process.exit(0)), 1000);
   });
   socket.on('appQuit', () => stopProgram(() => process.exit(0)));
   socket.on('appRelaunch', () => {
+    console.log('[electron-host] relaunch');
     if (exitTimer) clearTimeout(exitTimer);
     relaunching = true;
     stopProgram();
