@@ -52,6 +52,15 @@ namespace DralazaPos.Tests
             Client = _factory.CreateClient();
         }
 
+        /// <summary>Starts the program a second time on the same database, as the next day's start does, and stops it.</summary>
+        public static void StartAgain()
+        {
+            const int port = WebPort + 1;
+            using var again = new ElectronStartedFactory(port).WithWebHostBuilder(b => b.UseEnvironment("Production"));
+            again.UseKestrel(port);
+            again.StartServer();
+        }
+
         /// <summary>A client signed in as the admin the program seeds, through the mobile login.</summary>
         public async Task<HttpClient> AdminClient()
         {
@@ -216,8 +225,15 @@ namespace DralazaPos.Tests
     /// <summary>Starts the program with the arguments the Electron host gives it.</summary>
     public class ElectronStartedFactory : WebApplicationFactory<Program>
     {
+        private readonly int _webPort;
+
+        public ElectronStartedFactory(int webPort = PosApp.WebPort)
+        {
+            _webPort = webPort;
+        }
+
         protected override IHostBuilder CreateHostBuilder() =>
-            Program.CreateHostBuilder(new[] { $"/electronPort={PosApp.SocketPort}", $"/electronWebPort={PosApp.WebPort}" });
+            Program.CreateHostBuilder(new[] { $"/electronPort={PosApp.SocketPort}", $"/electronWebPort={_webPort}" });
     }
 
     [CollectionDefinition(nameof(PosApp))]
