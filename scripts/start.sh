@@ -15,4 +15,5 @@ node stubs/electron-host/smtp-sink.js & standins="$standins $!"
 node stubs/electron-host/web-services.js & standins="$standins $!"
 trap 'kill $standins 2>/dev/null || true' EXIT
 export DRALAZA_SMTP_HOST=127.0.0.1 DRALAZA_SMTP_PORT=2525
-node stubs/electron-host/host.js -- dotnet 001_DralazaPosWeb/bin/Release/net10.0/Web.dll
+# Like the Electron host, start the program in its own folder (the Excel templates are found there).
+node stubs/electron-host/host.js -- bash -c 'cd 001_DralazaPosWeb/bin/Release/net10.0 && exec dotnet Web.dll "$@"' web

@@ -1666,7 +1666,7 @@ namespace Dralaza.Pos.Web.Controllers
 
             // The template is found under TemplateReports in the process's current working
             // directory. Starting the process from another directory changes which file is opened.
-            System.IO.FileInfo template = new FileInfo(Directory.GetCurrentDirectory() + @"\TemplateReports\" + fileName);
+            System.IO.FileInfo template = new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "TemplateReports", fileName));
             byte[] excelBytes;
             string base64Excel;
 
