@@ -53,12 +53,15 @@ namespace DralazaPos.Tests
         }
 
         /// <summary>Starts the program a second time on the same database, as the next day's start does, and stops it.</summary>
-        public static void StartAgain()
+        public static void StartAgain() => StartAnother(WebPort + 1).Dispose();
+
+        /// <summary>Another instance of the program on the same database, served on the given port.</summary>
+        public static IDisposable StartAnother(int port)
         {
-            const int port = WebPort + 1;
-            using var again = new ElectronStartedFactory(port).WithWebHostBuilder(b => b.UseEnvironment("Production"));
-            again.UseKestrel(port);
-            again.StartServer();
+            var another = new ElectronStartedFactory(port).WithWebHostBuilder(b => b.UseEnvironment("Production"));
+            another.UseKestrel(port);
+            another.StartServer();
+            return another;
         }
 
         /// <summary>A client signed in as the admin the program seeds, through the mobile login.</summary>
