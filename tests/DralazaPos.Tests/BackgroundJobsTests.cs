@@ -88,5 +88,24 @@ namespace DralazaPos.Tests
             Assert.Equal(1, Convert.ToInt32(Scalar("select \"Status\" from \"Tables\" where \"Id\" = @p", Guid.Parse(tables[0]))));
             Assert.NotNull(Scalar("select \"SalesDay\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order)) as DateTime?);
         }
+
+        [Fact]
+        public async Task J64_without_its_settings_file_the_program_starts_on_this_machine_defaults()
+        {
+            Environment.SetEnvironmentVariable("DRALAZA_POS_CONFIG", Path.Combine(Path.GetTempPath(), "no-such-folder", "posconfig.txt"));
+            try
+            {
+                using var bare = StartAnother(WebPort + 3);
+                using var client = new HttpClient();
+
+                Assert.Equal("true", await client.GetStringAsync($"http://localhost:{WebPort + 3}/api/pos/configuration/ping"));
+                Assert.Equal("", Dralaza.Pos.Web.Helpers.ConfigHelper.DeviceId);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DRALAZA_POS_CONFIG", null);
+                Dralaza.Pos.Web.Helpers.ConfigHelper.GetConfig();
+            }
+        }
     }
 }

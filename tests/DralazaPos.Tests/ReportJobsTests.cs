@@ -113,5 +113,38 @@ namespace DralazaPos.Tests
             Assert.True(orders.GetProperty("salesOrderMobile").GetArrayLength() >= 2);
             Assert.True(plans.GetArrayLength() >= 1);
         }
+
+        [Fact]
+        public async Task J48_J51_regular_invoices_and_table_transfers_are_reported()
+        {
+            var admin = await _app.AdminClient();
+            var (waiter, shift) = await _app.WaiterOnShift(admin, "fox");
+            var (to, _) = await _app.WaiterOnShift(admin, "gus");
+            var (_, tables) = await CreateFloor(admin, 2);
+            var (cake, _, _) = await _app.CreateProduct(admin, "Cake", 4);
+            foreach (var quantity in new[] { 2.0, 3.0 })
+            {
+                var order = await OpenOrder(admin, tables[0], waiter, shift, (cake, quantity));
+                var header = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")).GetRawText());
+                header["status"] = 1;
+                await Read(await admin.PutAsJsonAsync($"/api/sales/orders/{order}/close/0", new
+                {
+                    salesOrder = header,
+                    payment = new { paymentMethod = 0, documentId = order, employeeId = waiter, tableId = tables[0], regularInvoice = true, invoiceClient = new { name = "Fox Ltd", fiscalNumber = "FOX" + quantity } }
+                }));
+            }
+            var client = (await admin.GetFromJsonAsync<JsonElement>("/api/invoiceClients/searchByFiscal/FOX3")).GetProperty("id").GetString();
+            var moved = await OpenOrder(admin, tables[1], waiter, shift, (cake, 1));
+            await Read(await admin.PostAsJsonAsync("/api/table/transfer/confirm/log", new
+            {
+                fromEmployeeId = waiter, toEmployeeId = to, fromTableId = tables[1], toTableId = tables[0], salesOrderId = moved, date = DateTime.Now, reason = "end of shift"
+            }));
+
+            var invoices = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/regular/invoices/total/{From}/{To}/{client}");
+            var transfers = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/table/transfers/{From}/{To}/null/null");
+
+            Assert.Equal(12, invoices.GetProperty("total").GetDouble(), 6);
+            Assert.Contains(transfers.EnumerateArray(), t => t.GetRawText().Contains("end of shift"));
+        }
     }
 }
