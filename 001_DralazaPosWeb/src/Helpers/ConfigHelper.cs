@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
+using Dralaza.Pos.Framework.Helpers;
 
 namespace Dralaza.Pos.Web.Helpers
 {
@@ -142,33 +141,12 @@ namespace Dralaza.Pos.Web.Helpers
         /// <summary>AES under the device's default key; base64 of IV and cipher text.</summary>
         public static string Encrypt(string plainText) => Encrypt(plainText, DefaultKey);
 
-        public static string Encrypt(string plainText, string key)
-        {
-            using var aes = Aes.Create();
-            aes.Key = KeyFrom(key);
-            aes.GenerateIV();
-            var cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(plainText ?? ""), aes.IV);
-            return Convert.ToBase64String(aes.IV.Concat(cipher).ToArray());
-        }
+        public static string Encrypt(string plainText, string key) => SecretBox.Encrypt(plainText ?? "", KeyFrom(key));
 
         /// <summary>The plain text, or an empty string when the text was not made with this key.</summary>
-        public static string Decrypt(string cipherText, string key)
-        {
-            try
-            {
-                var all = Convert.FromBase64String(cipherText);
-                using var aes = Aes.Create();
-                aes.Key = KeyFrom(key);
-                return Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16), all.AsSpan(0, 16)));
-            }
-            catch (Exception ex) when (ex is FormatException || ex is CryptographicException || ex is ArgumentException)
-            {
-                return "";
-            }
-        }
+        public static string Decrypt(string cipherText, string key) => SecretBox.TryOpen(cipherText, KeyFrom(key), out var plain) ? plain : "";
 
-        private static byte[] KeyFrom(string key) =>
-            Rfc2898DeriveBytes.Pbkdf2(key ?? "", Encoding.UTF8.GetBytes("dralaza.pos"), 10000, HashAlgorithmName.SHA256, 32);
+        private static byte[] KeyFrom(string key) => SecretBox.DeriveKey(key, "dralaza.pos");
 
         private static bool Save()
         {

@@ -5,20 +5,28 @@ using System.Text;
 namespace Dralaza.Pos.Framework.Helpers
 {
     /// <summary>
-    /// Encrypts the payment providers' secrets for storage in the configuration row (AES-CBC,
-    /// key derived from the DRALAZA_POS_SECRET setting) and opens them again for a call. A value
-    /// that was never encrypted is used as it stands.
+    /// AES-CBC under a key derived from a password (base64 of IV and cipher text). The payment
+    /// providers' secrets are stored this way in the configuration row, under the key derived from
+    /// the DRALAZA_POS_SECRET setting, and opened again for a call; a value that was never
+    /// encrypted is used as it stands.
     /// </summary>
-    internal static class SecretBox
+    public static class SecretBox
     {
-        private static byte[] Key() =>
-            Rfc2898DeriveBytes.Pbkdf2(Environment.GetEnvironmentVariable("DRALAZA_POS_SECRET") ?? "dralaza-pos",
-                Encoding.UTF8.GetBytes("dralaza.pos.providers"), 10000, HashAlgorithmName.SHA256, 32);
+        private static readonly byte[] ProviderKey =
+            DeriveKey(Environment.GetEnvironmentVariable("DRALAZA_POS_SECRET") ?? "dralaza-pos", "dralaza.pos.providers");
 
-        internal static string Encrypt(string plain)
+        public static byte[] DeriveKey(string password, string salt) =>
+            Rfc2898DeriveBytes.Pbkdf2(password ?? "", Encoding.UTF8.GetBytes(salt), 10000, HashAlgorithmName.SHA256, 32);
+
+        internal static string Encrypt(string plain) => Encrypt(plain, ProviderKey);
+
+        internal static string Open(string stored) =>
+            string.IsNullOrEmpty(stored) || !TryOpen(stored, ProviderKey, out var plain) ? stored : plain;
+
+        public static string Encrypt(string plain, byte[] key)
         {
             using var aes = Aes.Create();
-            aes.Key = Key();
+            aes.Key = key;
             aes.GenerateIV();
             var cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(plain), aes.IV);
             var all = new byte[aes.IV.Length + cipher.Length];
@@ -27,19 +35,21 @@ namespace Dralaza.Pos.Framework.Helpers
             return Convert.ToBase64String(all);
         }
 
-        internal static string Open(string stored)
+        /// <summary>False when the text was not made with this key.</summary>
+        public static bool TryOpen(string stored, byte[] key, out string plain)
         {
-            if (string.IsNullOrEmpty(stored)) return stored;
             try
             {
                 var all = Convert.FromBase64String(stored);
                 using var aes = Aes.Create();
-                aes.Key = Key();
-                return Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16), all.AsSpan(0, 16)));
+                aes.Key = key;
+                plain = Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16), all.AsSpan(0, 16)));
+                return true;
             }
             catch (Exception ex) when (ex is FormatException || ex is CryptographicException || ex is ArgumentException)
             {
-                return stored;
+                plain = null;
+                return false;
             }
         }
     }
