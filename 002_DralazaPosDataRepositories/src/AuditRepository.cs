@@ -40,4 +40,22 @@ public class AuditRepository : GenericRepository<Audit>, IAuditRepository
                     audit.DeletedDate
                 }).AsEnumerable().Cast<object>().ToList();
     }
+
+    /// <summary>
+    /// The record kept of a deleted order line: the order's number, date and waiter, the product,
+    /// quantity and price, who deleted the line and when.
+    /// </summary>
+    internal static DocumentAudit DeletedLine(SalesOrderItem item, SalesOrder order, Guid deletedByEmployeeId) => new DocumentAudit
+    {
+        Id = Guid.NewGuid(),
+        DocumentId = item.DocumentId,
+        Nr = order?.Number,
+        DocumentEmployeeId = order?.EmployeeId,
+        DocumentEditEmployeeID = deletedByEmployeeId,
+        ProductId = item.ProductId,
+        Quantity = item.Quantity,
+        Price = item.PricePerUnit,
+        OrderDate = order?.Date,
+        DeletedDate = DateTime.Now
+    };
 }

@@ -658,19 +658,7 @@ namespace Dralaza.Pos.Data.Repositories
             var item = Context.SalesOrderItems.Include(g => g.SalesOrder).FirstOrDefault(g => g.Id == id);
             if (item == null) throw new DralazaPosNotFoundException($"Entity {typeof(SalesOrderItem)} not found");
 
-            Context.DocumentAudits.Add(new DocumentAudit
-            {
-                Id = Guid.NewGuid(),
-                DocumentId = item.DocumentId,
-                Nr = item.SalesOrder?.Number,
-                DocumentEmployeeId = item.SalesOrder?.EmployeeId,
-                DocumentEditEmployeeID = currentEmployeeId,
-                ProductId = item.ProductId,
-                Quantity = item.Quantity,
-                Price = item.PricePerUnit,
-                OrderDate = item.SalesOrder?.Date,
-                DeletedDate = DateTime.Now
-            });
+            Context.DocumentAudits.Add(AuditRepository.DeletedLine(item, item.SalesOrder, currentEmployeeId));
             Context.DisplayScreenOrderItems.RemoveRange(Context.DisplayScreenOrderItems.Where(g => g.DocumentItemId == id));
             Context.SalesOrderItems.Remove(item);
             return Context.SaveChanges() > 0;

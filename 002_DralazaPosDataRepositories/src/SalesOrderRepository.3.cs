@@ -159,21 +159,7 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
         if (salesOrder == null) return null;
 
         foreach (var item in salesOrder.SalesOrderItems)
-        {
-            Context.DocumentAudits.Add(new DocumentAudit
-            {
-                Id = Guid.NewGuid(),
-                DocumentId = documentId,
-                Nr = salesOrder.Number,
-                DocumentEmployeeId = salesOrder.EmployeeId,
-                DocumentEditEmployeeID = deletedByEmployeeId,
-                ProductId = item.ProductId,
-                Quantity = item.Quantity,
-                Price = item.PricePerUnit,
-                OrderDate = salesOrder.Date,
-                DeletedDate = DateTime.Now
-            });
-        }
+            Context.DocumentAudits.Add(AuditRepository.DeletedLine(item, salesOrder, deletedByEmployeeId));
         Context.DisplayScreenOrderItems.RemoveRange(Context.DisplayScreenOrderItems.Where(g => g.DocumentId == documentId));
         Context.Payments.RemoveRange(Context.Payments.Where(g => g.DocumentId == documentId));
         Context.SalesOrderItems.RemoveRange(salesOrder.SalesOrderItems);
