@@ -46,17 +46,15 @@ namespace DralazaPos.Tests
             Environment.SetEnvironmentVariable("DRALAZA_SMTP_PORT", SmtpPort.ToString());
             Thread.Sleep(1000);
 
-            _factory = new ElectronStartedFactory().WithWebHostBuilder(b => b.UseEnvironment("Production"));
-            _factory.UseKestrel(WebPort);
-            _factory.StartServer();
+            _factory = StartAnother(WebPort);
             Client = _factory.CreateClient();
         }
 
         /// <summary>Starts the program a second time on the same database, as the next day's start does, and stops it.</summary>
         public static void StartAgain() => StartAnother(WebPort + 1).Dispose();
 
-        /// <summary>Another instance of the program on the same database, served on the given port.</summary>
-        public static IDisposable StartAnother(int port)
+        /// <summary>An instance of the program on the test database, served on the given port.</summary>
+        public static WebApplicationFactory<Program> StartAnother(int port)
         {
             var another = new ElectronStartedFactory(port).WithWebHostBuilder(b => b.UseEnvironment("Production"));
             another.UseKestrel(port);
@@ -230,7 +228,7 @@ namespace DralazaPos.Tests
     {
         private readonly int _webPort;
 
-        public ElectronStartedFactory(int webPort = PosApp.WebPort)
+        public ElectronStartedFactory(int webPort)
         {
             _webPort = webPort;
         }
