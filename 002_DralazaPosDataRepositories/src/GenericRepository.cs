@@ -88,6 +88,15 @@ public class GenericRepository<TEntity> : IGenericRepository<TEntity> where TEnt
 		catch { }
 
 		Context.Set<TEntity>().Remove(entityToDelete);
-		Context.SaveChanges();
+		try
+		{
+			Context.SaveChanges();
+		}
+		catch
+		{
+			// A delete the database refuses leaves nothing tracked for the caller's next save.
+			Context.Entry(entityToDelete).State = EntityState.Detached;
+			throw;
+		}
 	}
 }

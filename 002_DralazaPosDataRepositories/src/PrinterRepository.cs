@@ -164,7 +164,7 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
     /// </summary>
     public void SetFiscalPrintersByCountry()
     {
-        // The countries are not created here; ks, shq and nmac must already exist or the Id
+        // The countries are not created here; ks, shq, nmac and me must already exist or the Id
         // lookups throw.
         var ks = Context.Countries.Where(e => e.Name == "Kosova").FirstOrDefault();
         // fp550h
@@ -259,6 +259,21 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
                 Name = "PF550",
                 NormalizedName = "pf550",
                 CountryId = nmac.Id,
+            };
+            Context.FiscalPrinterTypes.Add(ft);
+        }
+        // ME
+        var me = Context.Countries.Where(e => e.Name == "Montenegro").FirstOrDefault();
+        //mojafirma.me
+        var mojafirma = Context.FiscalPrinterTypes.Where(e => e.CountryId == me.Id && e.NormalizedName == "mojafirma.me").FirstOrDefault();
+        if (mojafirma == null)
+        {
+            var ft = new FiscalPrinterType()
+            {
+                Id = Guid.NewGuid(),
+                Name = "mojafirma.me",
+                NormalizedName = "mojafirma.me",
+                CountryId = me.Id,
             };
             Context.FiscalPrinterTypes.Add(ft);
         }

@@ -661,6 +661,14 @@ namespace Dralaza.Pos.Data.Repositories
             Context.DocumentAudits.Add(AuditRepository.DeletedLine(item, item.SalesOrder, currentEmployeeId));
             Context.DisplayScreenOrderItems.RemoveRange(Context.DisplayScreenOrderItems.Where(g => g.DocumentItemId == id));
             Context.SalesOrderItems.Remove(item);
+            // The order's totals follow its remaining lines, as CreateBulk computes them.
+            if (item.SalesOrder != null)
+            {
+                var rest = Context.SalesOrderItems.Include(g => g.Product).ThenInclude(p => p.Vat)
+                    .Where(g => g.DocumentId == item.DocumentId && g.Id != id && !g.IsComboItem).ToList();
+                item.SalesOrder.SubTotal = rest.Sum(g => g.PricePerUnit * g.Quantity / (1 + g.Product.Vat.Level / 100));
+                item.SalesOrder.VatAmount = rest.Sum(g => g.PricePerUnit * g.Quantity) - item.SalesOrder.SubTotal;
+            }
             return Context.SaveChanges() > 0;
         }
 }

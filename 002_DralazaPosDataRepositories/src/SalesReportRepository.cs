@@ -102,7 +102,7 @@ namespace Dralaza.Pos.Data.Repositories
 
             int offset = (page - 1) * pageSize;
 
-            var connString = Context.Database.GetDbConnection().ConnectionString;
+            var connString = Context.Database.GetConnectionString();
             long totalCount;
             var items = new List<object>();
 

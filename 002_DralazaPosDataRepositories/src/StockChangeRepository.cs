@@ -44,7 +44,7 @@ namespace Dralaza.Pos.Data.Repositories
             // Each row is one counted item. OtherSumStock is a window sum over every row of the
             // same product. ResetType takes one label when EmployeeId is null and the other when
             // it is set.
-            var sql = $@"select * from (select  SI.""Id"" as ""StockChangeItemId"", P.""Name"", P.""Barcode"", P.""InnerCode"", P.""Doser"", SI.""Quantity"" as ""Stock"", SI.""LastQuantity"" as ""LastStock"", PU.""Name"" as ""Unit"", P.""Id"", null as ""LastStockReset"", P.""Price"" as ""SellPrice"" ,  P.""PurchasePrice"",(ABS(SI.""LastQuantity"") - ABS(SI.""Quantity"")) as ""Difference"", sum(SI.""Quantity"") over (PARTITION BY P.""Id"") as ""OtherSumStock"",CASE WHEN (P.""Doser"" is null OR P.""Doser""=0) THEN (P.""Price"" * (ABS(SI.""LastQuantity"") - ABS(SI.""Quantity""))) ELSE (P.""Price"" * (ABS(SI.""LastQuantity"") - ABS(SI.""Quantity""))/P.""Doser"") END as ""SellPriceDifference"", (P.""PurchasePrice"" * ABS(SI.""LastQuantity"") - ABS(SI.""Quantity"")) as ""PurchasePriceDifference"", CASE WHEN SI.""EmployeeId"" is null THEN 'Bartur' ELSE 'Numeruar' END as ""ResetType"",SI.""EmployeeId"" from ""StockChangeItems"" as SI inner join ""Documents"" as D on D.""Id"" = SI.""DocumentId"" inner join ""Products"" as P on P.""Id"" = SI.""ProductId"" left join ""ProductUnits"" as PU on PU.""Id"" = P.""UnitId"" where D.""Discriminator"" = 'StockChange' and SI.""DocumentId"" = '{stockChangeId}' {(onlyReset ? dateFilter : " ")}order by SI.""EmployeeId"", P.""Name""  ) as countedItems {(employeeId == null ? " " : $" where \"EmployeeId\"='{employeeId}' ")}order by ""EmployeeId"", ""Name"" ";
+            var sql = $@"select * from (select  SI.""Id"" as ""StockChangeItemId"", P.""Name"", P.""Barcode"", P.""InnerCode"", P.""Doser"", SI.""Quantity"" as ""Stock"", SI.""LastQuantity"" as ""LastStock"", PU.""Name"" as ""Unit"", P.""Id"", null as ""LastStockReset"", P.""Price"" as ""SellPrice"" ,  P.""PurchasePrice"",(ABS(SI.""LastQuantity"") - ABS(SI.""Quantity"")) as ""Difference"", sum(SI.""Quantity"") over (PARTITION BY P.""Id"") as ""OtherSumStock"",CASE WHEN (P.""Doser"" is null OR P.""Doser""=0) THEN (P.""Price"" * (ABS(SI.""LastQuantity"") - ABS(SI.""Quantity""))) ELSE (P.""Price"" * (ABS(SI.""LastQuantity"") - ABS(SI.""Quantity""))/P.""Doser"") END as ""SellPriceDifference"", (P.""PurchasePrice"" * (ABS(SI.""LastQuantity"") - ABS(SI.""Quantity""))) as ""PurchasePriceDifference"", CASE WHEN SI.""EmployeeId"" is null THEN 'Bartur' ELSE 'Numeruar' END as ""ResetType"",SI.""EmployeeId"" from ""StockChangeItems"" as SI inner join ""Documents"" as D on D.""Id"" = SI.""DocumentId"" inner join ""Products"" as P on P.""Id"" = SI.""ProductId"" left join ""ProductUnits"" as PU on PU.""Id"" = P.""UnitId"" where D.""Discriminator"" = 'StockChange' and SI.""DocumentId"" = '{stockChangeId}' {(onlyReset ? dateFilter : " ")}order by SI.""EmployeeId"", P.""Name""  ) as countedItems {(employeeId == null ? " " : $" where \"EmployeeId\"='{employeeId}' ")}order by ""EmployeeId"", ""Name"" ";
             List<ProductWithStockModel> result = Context.ProductWithStockModel.FromSqlRaw(sql).AsNoTracking().ToList();
             if(employeeId == null)
             {
@@ -139,7 +139,7 @@ namespace Dralaza.Pos.Data.Repositories
                 {
 
                 }
-                Context.StockChangeItems.UpdateRange(resetItems);
+                Context.StockChangeItems.AddRange(resetItems);
                 return Context.SaveChanges() > 0 ? true : false;
             }
             else
@@ -231,7 +231,7 @@ namespace Dralaza.Pos.Data.Repositories
                 }
             }
 
-            stock.Status = DocumentStatus.Closed;
+            stock.Status = DocumentStatus.Completed;
             Context.StockChanges.Update(stock);
             // All movements, the new number and the status are written in one SaveChanges.
             Context.SaveChanges();

@@ -14,7 +14,7 @@ namespace Dralaza.Pos.Services
 {
     public partial class SalesOrderService : ISalesOrderService
     {
-        public async void MakeFiscalReceiptForDeliveryPeople(List<SalesOrderItem> items, SalesOrder salesOrder, PosConfiguration configuration)
+        public async Task MakeFiscalReceiptForDeliveryPeople(List<SalesOrderItem> items, SalesOrder salesOrder, PosConfiguration configuration)
         {
             // Items group only when product, subtotal and VAT amount all match; the order puts
             // non-negative totals first, then larger quantities first.

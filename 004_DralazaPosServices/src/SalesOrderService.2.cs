@@ -103,7 +103,8 @@ namespace Dralaza.Pos.Services
                             }
                             else if (posConfiguration.FiscalPrinter.FiscalPrinterType.NormalizedName.ToLower().Equals("fp15"))
                             {
-                                MakeFiscalReceiptForDeliveryPeople(items.ToList(), salesOrder, posConfiguration);
+                                // Wait blocks this thread until the driver has answered, as for fp550h.
+                                MakeFiscalReceiptForDeliveryPeople(items.ToList(), salesOrder, posConfiguration).Wait();
                                 _repository.UpdateIssuedFiscal(salesOrder);
                             }
                         }

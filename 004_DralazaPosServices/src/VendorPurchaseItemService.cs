@@ -34,7 +34,7 @@ namespace Dralaza.Pos.Services
             // Only closed documents count; Max yields null when the product has no closed
             // purchase, which selects the empty-item branch.
             var date = _repository.Search()
-                .Where(e => e.ProductId == productId && e.Document.Status == DocumentStatus.Closed)
+                .Where(e => e.ProductId == productId && e.Document.Status == DocumentStatus.Completed)
                 .Max(e => e.Document.Date);
 
             // Returns an empty item, not null, when nothing was found. The second query does not

@@ -17,6 +17,11 @@ function handle(method, path, body) {
   const [, service, ...rest] = path.split('?')[0].split('/');
   const query = new URLSearchParams(path.split('?')[1] || '');
   const key = rest.join('/');
+  // A copy or a cancellation answers for the invoice it names.
+  if (service === 'fature' && method === 'POST' && rest[0] === 'invoices' && rest[2]) {
+    const invoice = [...store.values()].find((i) => JSON.stringify(i.request || {}).includes(rest[1])) || handle('POST', '/fature/invoices', { copyOf: rest[1] })[1];
+    return [200, { ...invoice, request: undefined, status: true, message: rest[2] === 'copy' ? 'copy' : 'cancelled' }];
+  }
   switch (`${service} ${method} ${rest[0] || ''}`) {
     case 'paysera POST orders':
     case 'swinto POST payment-requests': {
@@ -58,10 +63,6 @@ function handle(method, path, body) {
     }
     case 'mojafirma POST deposit':
       return [200, { status: true, amount: body && body.amount }];
-  }
-  if (service === 'fature' && method === 'POST' && rest[0] === 'invoices' && rest[2]) {
-    const invoice = [...store.values()].find((i) => JSON.stringify(i.request || {}).includes(rest[1])) || handle('POST', '/fature/invoices', { copyOf: rest[1] })[1];
-    return [200, { ...invoice, request: undefined, status: true, message: rest[2] === 'copy' ? 'copy' : 'cancelled' }];
   }
   if (service === 'fature' && method === 'POST' && rest[0] === 'cash-balance') return [200, { status: true, message: rest[1] }];
   if (service === 'fature' && method === 'POST' && rest[0] === 'users') {

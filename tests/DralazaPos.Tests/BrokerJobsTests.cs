@@ -63,12 +63,14 @@ namespace DralazaPos.Tests
                 var forwarded = Ask(new { endpoint = "/api/pos/configuration/ping", method = "GET", header = Array.Empty<object>() });
                 var data = Ask(new { endpoint = "", method = "POST", header = new[] { Header("data") }, body = new { data = "select \"Name\" from \"Banks\"", page = 1, pageSize = 10 } });
                 var sales = Ask(new { endpoint = "", method = "POST", header = new[] { Header("syncsales"), Header("from", "2026-01-01"), Header("to", "2026-01-02") } });
+                var dataAgain = Ask(new { endpoint = "", method = "POST", header = new[] { Header("data") }, body = new { data = "select \"Name\" from \"Banks\"", page = 1, pageSize = 10 } });
                 var removed = Ask(new { endpoint = "", method = "POST", header = new[] { Header("rmlic") } });
 
                 Assert.Equal(200, forwarded.GetProperty("StatusCode").GetInt32());
                 Assert.Equal("true", forwarded.GetProperty("Response").GetString());
                 Assert.Contains("Paysera", data.GetProperty("Response").GetString());
                 Assert.Equal(500, sales.GetProperty("StatusCode").GetInt32());
+                Assert.Contains("Paysera", dataAgain.GetProperty("Response").GetString());
                 Assert.Equal(200, removed.GetProperty("StatusCode").GetInt32());
                 Assert.False(File.Exists(licence));
             }

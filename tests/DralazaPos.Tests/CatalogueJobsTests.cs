@@ -35,6 +35,8 @@ namespace DralazaPos.Tests
             Assert.Equal(1.8, repriced.GetProperty("price").GetDouble());
             Assert.False(off.GetProperty("active").GetBoolean());
             Assert.Equal(HttpStatusCode.NotFound, (await admin.GetAsync($"/api/products/{Guid.NewGuid()}")).StatusCode);
+            Assert.EndsWith(".png", await (await Upload(admin, "/api/products/upload", "photo.png", Png)).Content.ReadAsStringAsync());
+            Assert.Equal(HttpStatusCode.UnprocessableEntity, (await Upload(admin, "/api/products/upload", "notes.txt", "not an image"u8.ToArray())).StatusCode);
         }
 
         [Fact]
@@ -49,6 +51,24 @@ namespace DralazaPos.Tests
 
             Assert.Equal("#ff0000", updated.GetProperty("color").GetString());
             Assert.False((await admin.GetFromJsonAsync<JsonElement>($"/api/product/categories/{id}")).GetProperty("active").GetBoolean());
+        }
+
+        [Fact]
+        public async Task J10_a_category_with_happy_hours_and_products_is_deleted_softly_with_them()
+        {
+            var admin = await _app.AdminClient();
+            var (_, _, vat) = await _app.CreateProduct(admin, "Shot", 1);
+            var category = await Read(await admin.PostAsJsonAsync("/api/product/categories", new
+            {
+                name = "Happy", active = true, productHappyHour = new[] { new { price = 1.0, fromDate = DateTime.Today, toDate = DateTime.Today.AddDays(7), days = "1,2,3" } }
+            }));
+            var id = category.GetProperty("id").GetString();
+            var product = await Read(await admin.PostAsJsonAsync("/api/products", new { name = "Spritz", price = 4, active = true, productType = 0, vatId = vat, categoryId = id }));
+
+            await Read(await admin.DeleteAsync($"/api/product/categories/{id}"));
+
+            Assert.DoesNotContain((await admin.GetFromJsonAsync<JsonElement>("/api/product/categories")).EnumerateArray(), c => c.GetProperty("id").GetString() == id);
+            Assert.True((await admin.GetFromJsonAsync<JsonElement>($"/api/products/{product.GetProperty("id").GetString()}")).GetProperty("deleted").GetBoolean());
         }
 
         [Fact]
@@ -116,6 +136,13 @@ namespace DralazaPos.Tests
             Assert.False((await admin.GetFromJsonAsync<JsonElement>($"/api/product/units/{unit.GetProperty("id").GetString()}")).GetProperty("active").GetBoolean());
             Assert.Equal(HttpStatusCode.UnprocessableEntity, negative.StatusCode);
         }
+
+        /// <summary>A 1 x 1 PNG image.</summary>
+        internal static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+
+        /// <summary>Posts one file as the upload forms do.</summary>
+        internal static Task<HttpResponseMessage> Upload(HttpClient admin, string route, string name, byte[] content) =>
+            admin.PostAsync(route, new MultipartFormDataContent { { new ByteArrayContent(content), "file", name } });
 
         private static object Change(JsonElement body, string name, object value)
         {

@@ -19,6 +19,16 @@ namespace DralazaPos.Tests
         }
 
         [Fact]
+        public async Task J62_the_backup_reads_the_data_directory_and_stops_at_the_windows_dump()
+        {
+            var admin = await _app.AdminClient();
+
+            var backup = await admin.GetAsync("/api/mobile/backup/database/key/secret/daily/bucket");
+
+            Assert.Contains("cmd.exe", await backup.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
         public async Task J60_J67_the_desktop_calls_reach_the_host_and_the_settings_are_saved()
         {
             var admin = await _app.AdminClient();

@@ -54,9 +54,11 @@ namespace DralazaPos.Tests
             var (admin, waiter, _) = await PaidOrders("hal");
 
             var (_, values) = await Workbook(admin, $"excel/sales/{From}/{To}/{waiter}/null/null/null/false");
+            var (_, byMaker) = await Workbook(admin, $"excel/salesByMaker/{From}/{To}/null/false");
 
             Assert.Contains("14", values);
             Assert.Contains("7", values);
+            Assert.Contains("Prodhuesi", byMaker);
         }
 
         [Fact]

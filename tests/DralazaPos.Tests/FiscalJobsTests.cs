@@ -1,3 +1,5 @@
+using System.Collections.Concurrent;
+using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Xunit;
@@ -64,6 +66,53 @@ namespace DralazaPos.Tests
 
                 Assert.True(fiscalized.GetProperty("issuedFiscal").GetBoolean());
                 Assert.StartsWith("invoice-", (string)Scalar("select \"FiscalId\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order)));
+            }
+            finally
+            {
+                await Configure(admin, c => { c["countryId"] = kosovo; c["fiscalPrinterId"] = null; });
+            }
+        }
+
+        [Fact]
+        public async Task J25_in_kosovo_an_fp15_fiscalizes_through_its_driver_and_a_silent_driver_is_an_error()
+        {
+            var admin = await _app.AdminClient();
+            var kosovo = (await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetProperty("countryId").GetString();
+            var type = (await admin.GetFromJsonAsync<JsonElement>($"/api/printers/fiscalTypes/{kosovo}")).EnumerateArray().First(t => t.GetProperty("normalizedName").GetString() == "fp15");
+            const int driverPort = 5695;
+            var fiscalPrinter = await Read(await admin.PostAsJsonAsync("/api/printers", new
+            {
+                name = "FP15", port = "COM1", printerType = 1, fiscalPrinterTypeId = type.GetProperty("id").GetString(), dynamicPath = $"http://127.0.0.1:{driverPort}"
+            }));
+            await Configure(admin, c => { c["countryId"] = kosovo; c["fiscalPrinterId"] = fiscalPrinter.GetProperty("id").GetString(); });
+            try
+            {
+                var (waiter, shift) = await _app.WaiterOnShift(admin, "yul");
+                var (_, tables) = await CreateFloor(admin, 2);
+                var (rakia, _, _) = await _app.CreateProduct(admin, "Rakia", 2);
+                var unanswered = await Paid(admin, await OpenOrder(admin, tables[0], waiter, shift, (rakia, 1)));
+                var refused = await admin.GetAsync($"/api/sales/orders/{unanswered}/fiscal");
+                using var driver = new HttpListener();
+                driver.Prefixes.Add($"http://127.0.0.1:{driverPort}/");
+                driver.Start();
+                var commands = new ConcurrentQueue<string>();
+                _ = Task.Run(async () =>
+                {
+                    while (driver.IsListening)
+                    {
+                        var call = await driver.GetContextAsync();
+                        commands.Enqueue(call.Request.RawUrl);
+                        call.Response.Close();
+                    }
+                });
+                var order = await Paid(admin, await OpenOrder(admin, tables[1], waiter, shift, (rakia, 3)));
+
+                await Read(await admin.GetAsync($"/api/sales/orders/{order}/fiscal"));
+
+                Assert.Equal(HttpStatusCode.InternalServerError, refused.StatusCode);
+                Assert.False((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{unanswered}")).GetProperty("issuedFiscal").GetBoolean());
+                Assert.True((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")).GetProperty("issuedFiscal").GetBoolean());
+                Assert.Contains(commands, c => c.StartsWith("/SellPLUWithSpecifiedVat"));
             }
             finally
             {

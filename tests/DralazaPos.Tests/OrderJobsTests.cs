@@ -75,6 +75,7 @@ namespace DralazaPos.Tests
             Assert.Equal(2, items.GetArrayLength());
             Assert.Equal(1, tableNow.GetProperty("status").GetInt32());
             Assert.Single((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch")).EnumerateArray());
+            Assert.Equal(4, (await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")).GetProperty("total").GetDouble(), 6);
         }
 
         [Fact]
@@ -137,6 +138,32 @@ namespace DralazaPos.Tests
             }));
 
             Assert.StartsWith("paysera-", closed.GetProperty("integrationResponseId").GetString());
+        }
+
+        [Fact]
+        public async Task J23_a_product_with_integration_data_prints_a_service_ticket_per_unit()
+        {
+            var admin = await _app.AdminClient();
+            var (waiter, shift) = await _app.WaiterOnShift(admin, "ted");
+            var (_, tables) = await CreateFloor(admin, 1);
+            var (entry, _, _) = await _app.CreateProduct(admin, "Entry", 10);
+            var integration = JsonSerializer.Serialize(new
+            {
+                type = 1, printOneByOneQuantity = true, printerName = "PDF", useAPI = false, IdType = 0, headerKeys = Array.Empty<object>(), sendOneByOneQuantityAPI = false,
+                baseURL = WebServices, URI = "/paysera/spots?identifier=@id", HTTPMethod = "GET", body = new { }, printText = "Ticket @itemName", qrCodeText = "https://tickets.example/@id"
+            });
+            var fields = JsonSerializer.Deserialize<Dictionary<string, object>>(entry.GetRawText());
+            fields["integrationData"] = integration;
+            entry = await Read(await admin.PutAsJsonAsync($"/api/products/{entry.GetProperty("id").GetString()}", fields));
+            var order = await OpenOrder(admin, tables[0], waiter, shift, (entry, 2));
+            var since = DateTime.Now.AddSeconds(-1);
+
+            await Read(await Pay(admin, await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")));
+            await Task.Delay(3000);
+            var tickets = (await PrintedSince(since)).Select(f => File.ReadAllText(f)).ToList();
+
+            Assert.Equal(2, tickets.Count);
+            Assert.All(tickets, t => { Assert.Contains("/Type/Font", t); Assert.Contains("/Subtype/Image", t); });
         }
 
         [Fact]

@@ -93,6 +93,7 @@ namespace DralazaPos.Tests
             Assert.Equal(HttpStatusCode.Conflict, second.StatusCode);
             Assert.Equal(HttpStatusCode.UnprocessableEntity, nameless.StatusCode);
             Assert.Equal("Gustav", updated.GetProperty("name").GetString());
+            Assert.EndsWith(".png", await (await CatalogueJobsTests.Upload(admin, "/api/employees/upload", "face.png", CatalogueJobsTests.Png)).Content.ReadAsStringAsync());
         }
 
         [Fact]

@@ -83,17 +83,43 @@ namespace DralazaPos.Tests
             var (admin, waiter, soup, _) = await TwoPaidOrders("cal");
             var soupId = soup.GetProperty("id").GetString();
             var vendor = await Read(await admin.PostAsJsonAsync("/api/vendors", new { name = "Farm", fiscalNumber = "F1" }));
-            var purchase = (await Read(await admin.PostAsJsonAsync("/api/vendor/purchases", new { vendorId = vendor.GetProperty("id").GetString(), date = DateTime.Now, employeeId = waiter }))).GetProperty("id").GetString();
+            var purchase = (await Read(await admin.PostAsJsonAsync("/api/vendor/purchases", new { vendorId = vendor.GetProperty("id").GetString(), date = DateTime.Now, employeeId = waiter, invoiceDate = DateTime.Now, invoiceNumber = "FARM-1" }))).GetProperty("id").GetString();
             await Read(await admin.PostAsJsonAsync($"/api/vendor/purchase/{purchase}/items", new[] { new { productId = soupId, quantity = 10, pricePerUnit = 1.2, vatId = soup.GetProperty("vatId").GetString(), documentId = purchase } }));
             await Read(await admin.PutAsync($"/api/vendor/purchases/{purchase}/close", null));
+            var change = (await Read(await admin.PostAsJsonAsync("/api/stock/changes", new { description = "cal breakage", employeeId = waiter, date = DateTime.Now }))).GetProperty("id").GetString();
+            await Read(await admin.PostAsJsonAsync($"/api/stock/change/{change}/items", new { productId = soupId, quantity = -1, documentId = change }));
+            await Read(await admin.PutAsync($"/api/stock/changes/{change}/close", null));
 
             var purchases = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/old_purchases/{From}/{To}/{vendor.GetProperty("id").GetString()}");
+            var posted = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/purchases/{From}/{To}/{vendor.GetProperty("id").GetString()}/null/totals");
+            var book = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/purchaseBook/{From}/{To}");
+            var changes = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/stock/changes/{From}/{To}/null/null");
             var cash = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/cash/sales/{From}/{To}/{waiter}/0");
             var stock = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/stock/{To}/null/null");
 
             Assert.Equal(12, purchases.GetProperty("total").GetDouble(), 6);
+            Assert.Equal(12, posted.GetProperty("total").GetDouble(), 6);
+            Assert.Contains(book.EnumerateArray(), r => r.GetProperty("invoiceNumber").GetString() == "FARM-1");
+            Assert.Contains(changes.EnumerateArray(), r => r.GetProperty("description").GetString() == "cal breakage");
             Assert.Equal(21, cash.GetProperty("total").GetDouble(), 6);
-            Assert.Equal(7, stock.EnumerateArray().Single(r => r.GetProperty("productName").GetString() == soup.GetProperty("name").GetString()).GetProperty("quantity").GetDouble());
+            Assert.Equal(6, stock.EnumerateArray().Single(r => r.GetProperty("productName").GetString() == soup.GetProperty("name").GetString()).GetProperty("quantity").GetDouble());
+        }
+
+        [Fact]
+        public async Task J52_the_dashboard_counts_payments_as_cash_and_labels_purchases()
+        {
+            var (admin, waiter, soup, _) = await TwoPaidOrders("kit");
+            var vendor = await Read(await admin.PostAsJsonAsync("/api/vendors", new { name = "Dairy", fiscalNumber = "D1" }));
+            var purchase = (await Read(await admin.PostAsJsonAsync("/api/vendor/purchases", new { vendorId = vendor.GetProperty("id").GetString(), date = DateTime.Now, employeeId = waiter }))).GetProperty("id").GetString();
+            await Read(await admin.PostAsJsonAsync($"/api/vendor/purchase/{purchase}/items", new[] { new { productId = soup.GetProperty("id").GetString(), quantity = 1, pricePerUnit = 2, vatId = soup.GetProperty("vatId").GetString(), documentId = purchase } }));
+
+            var byMonth = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/transactions?from={From}&to={To}&group=Month");
+            var rows = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/transactions?from={From}&to={To}&group=Day");
+
+            Assert.True(byMonth.GetProperty("data")[0].GetProperty("cashTotal").GetDouble() >= 21);
+            var types = rows.GetProperty("data").EnumerateArray().Select(r => r.GetProperty("type").GetString()).ToList();
+            Assert.Contains("Sales", types);
+            Assert.Contains("Purchase", types);
         }
 
         [Fact]

@@ -43,12 +43,16 @@ namespace DralazaPos.Tests
             var admin = await _app.AdminClient();
             var (waiter, _) = await _app.WaiterOnShift(admin, "yan");
             var (rice, _, _) = await _app.CreateProduct(admin, "Rice", 1);
+            var (beans, _, _) = await _app.CreateProduct(admin, "Beans", 1);
             var productId = rice.GetProperty("id").GetString();
+            Scalar("update \"Products\" set \"PurchasePrice\" = 2 where \"Id\" = @p", Guid.Parse(productId));
 
             var draft = await Read(await admin.PostAsJsonAsync("/api/stock/changes/createStockReset", new { employeeId = waiter }));
             var same = await Read(await admin.PostAsJsonAsync("/api/stock/changes/createStockReset", new { employeeId = waiter }));
             var id = draft.GetProperty("value").GetString();
-            await Read(await admin.PostAsJsonAsync($"/api/stock/change/{id}/items/createStockResetItem", new[] { new { productId, quantity = 7, documentId = id } }));
+            await Read(await admin.PostAsJsonAsync($"/api/stock/change/{id}/items/createStockResetItem", new[] { new { productId, quantity = 7, lastQuantity = 10, documentId = id, employeeId = waiter } }));
+            var saved = await Read(await admin.PostAsJsonAsync("/api/stock/changes/saveStockResetBulk", new { documentId = id, items = new[] { new { productId = beans.GetProperty("id").GetString(), quantity = 3, lastQuantity = 0 } } }));
+            var counted = await admin.GetFromJsonAsync<JsonElement>($"/api/stock/changes/productsAndStockList/{id}/{waiter}/false");
             var closed = await Read(await admin.PutAsJsonAsync("/api/stock/changes/stockReset/close", new
             {
                 documentId = id, employeeId = waiter, date = DateTime.Now, items = new[] { new { productId, quantity = 7, lastQuantity = 0 } }
@@ -58,6 +62,9 @@ namespace DralazaPos.Tests
             Assert.True(closed.GetBoolean());
             Assert.Equal(0, await admin.GetFromJsonAsync<int>("/api/stock/changes/checkOpenStockReset"));
             Assert.Equal(7, await admin.GetFromJsonAsync<double>($"/api/stocks/{productId}"));
+            Assert.True(saved.GetBoolean());
+            Assert.Equal(3, await admin.GetFromJsonAsync<double>($"/api/stocks/{beans.GetProperty("id").GetString()}"));
+            Assert.Equal(6, counted.EnumerateArray().Single().GetProperty("purchasePriceDifference").GetDouble(), 6);
         }
 
         [Fact]
@@ -87,6 +94,7 @@ namespace DralazaPos.Tests
 
             Assert.Equal(HttpStatusCode.UnprocessableEntity, noFiscal.StatusCode);
             Assert.Equal(5, await admin.GetFromJsonAsync<double>($"/api/stocks/{productId}"));
+            Assert.Equal(2.4, (await admin.GetFromJsonAsync<JsonElement>($"/api/vendor/purchase/{id}/items/productLastPrice/{productId}")).GetProperty("pricePerUnit").GetDouble());
         }
 
         [Fact]
@@ -114,7 +122,9 @@ namespace DralazaPos.Tests
             var nameless = await admin.PutAsJsonAsync("/api/pos/configuration", config);
 
             Assert.Equal(printer, saved.GetProperty("nonFiscalPrinterId").GetString());
-            Assert.Contains(languages.EnumerateArray(), l => l.GetProperty("code").GetString() == "sq");
+            Assert.Single(languages.EnumerateArray(), l => l.GetProperty("code").GetString() == "sq");
+            var montenegro = Scalar("select \"Id\" from \"Countries\" where \"Code\" = @p", "ME").ToString();
+            Assert.Contains((await admin.GetFromJsonAsync<JsonElement>($"/api/printers/fiscalTypes/{montenegro}")).EnumerateArray(), t => t.GetProperty("normalizedName").GetString() == "mojafirma.me");
             Assert.Equal(HttpStatusCode.UnprocessableEntity, nameless.StatusCode);
             Assert.Contains((await admin.GetFromJsonAsync<JsonElement>("/api/printers")).EnumerateArray(), p => p.GetProperty("id").GetString() == printer);
         }

@@ -796,6 +796,7 @@ namespace Dralaza.Pos.Web.Controllers
             var headers = new string[]
             {
                 _posConfig.Localizator.Get("Produkti", _posConfig.LanguageCode),
+                _posConfig.Localizator.Get("Prodhuesi", _posConfig.LanguageCode),
                 _posConfig.Localizator.Get("Sasia", _posConfig.LanguageCode),
                 _posConfig.Localizator.Get("Totali", _posConfig.LanguageCode)
             };

@@ -1,8 +1,8 @@
 namespace Dralaza.Pos.Entities
 {
     // The stored numbers follow the raw SQL in the repositories: a sales order that is open is 0,
-    // paid 1, cancelled 3, closed 4, issued 5 and amended 6; names that spell one state twice
-    // share its number.
+    // paid 1, cancelled 3, closed 4, issued 5 and amended 6; a closed purchase or stock change is 1
+    // (Completed); names that spell one state twice share its number.
     public enum DocumentStatus
     {
         Draft = 0,
@@ -11,6 +11,7 @@ namespace Dralaza.Pos.Entities
         Opened = Draft,
         Paid = 1,
         Payed = Paid,
+        Completed = Paid,
         Printed = 2,
         Cancelled = 3,
         Cancel = Cancelled,
@@ -35,7 +36,6 @@ namespace Dralaza.Pos.Entities
         InProgress = 22,
         Held = 23,
         Finalized = 24,
-        Completed = 25,
         Comment = 26,
         Annulled = 27,
         OK_CREDIT = 28
@@ -142,21 +142,23 @@ namespace Dralaza.Pos.Entities
         Daily = 1
     }
 
+    // The codes follow the transactions SQL (DocumentRepository): 0 sales orders (payments in the
+    // totals), 1 purchases, 2 expense purchases, 3 waiter expenses.
     public enum TransactionType
     {
         Sales = 0,
-        Return = 1,
-        Purchase = 2,
-        Adjust = 3,
-        Wastage = 4,
+        Cash = Sales,
+        Purchase = 1,
+        Card = Purchase,
+        Wastage = 2,
+        Voucher = Wastage,
+        Return = 3,
+        Bill = Return,
+        Adjust = 4,
         Recover = 5,
         Complimentary = 6,
         Normal = 7,
-        Bill = 8,
-        Cash = 9,
-        Card = 10,
-        Bank = 11,
-        Voucher = 12
+        Bank = 8
     }
 
     // Every status before Done counts as still to prepare.
@@ -173,13 +175,15 @@ namespace Dralaza.Pos.Entities
         Fiscal = 1
     }
 
+    // A service ticket (text and QR code) is drawn as the fiscal-printer layout, a kitchen label
+    // as the QR-code-printer layout.
     public enum ServiceType
     {
-        SERVICE = 0,
-        FiscalPrinter = 1,
-        KDS = 2,
-        QrCodePrinter = 3,
-        Tripod = 4
+        FiscalPrinter = 0,
+        SERVICE = FiscalPrinter,
+        QrCodePrinter = 1,
+        KDS = QrCodePrinter,
+        Tripod = 2
     }
 
     public enum AuditEventAction
