@@ -63,6 +63,7 @@ namespace DralazaPos.Tests
                 var forwarded = Ask(new { endpoint = "/api/pos/configuration/ping", method = "GET", header = Array.Empty<object>() });
                 var data = Ask(new { endpoint = "", method = "POST", header = new[] { Header("data") }, body = new { data = "select \"Name\" from \"Banks\"", page = 1, pageSize = 10 } });
                 var sales = Ask(new { endpoint = "", method = "POST", header = new[] { Header("syncsales"), Header("from", "2026-01-01"), Header("to", "2026-01-02") } });
+                Ask(new { endpoint = "", method = "POST", header = new[] { Header("syncallproducts") } });
                 var dataAgain = Ask(new { endpoint = "", method = "POST", header = new[] { Header("data") }, body = new { data = "select \"Name\" from \"Banks\"", page = 1, pageSize = 10 } });
                 var removed = Ask(new { endpoint = "", method = "POST", header = new[] { Header("rmlic") } });
 
