@@ -190,11 +190,13 @@ namespace DralazaPos.Tests
         public static string ConnectionString(string database) =>
             $"User ID=posuser;Password=<db-password>;Host=localhost;Port=5432;Database={database};Pooling=false;";
 
-        private static void RecreateDatabase()
+        private static void RecreateDatabase() => OnServer("DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)", "CREATE DATABASE dralaza_pos OWNER posuser");
+
+        private static void OnServer(params string[] statements)
         {
             using var connection = new NpgsqlConnection(ConnectionString("postgres"));
             connection.Open();
-            foreach (var sql in new[] { "DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)", "CREATE DATABASE dralaza_pos OWNER posuser" })
+            foreach (var sql in statements)
                 using (var command = new NpgsqlCommand(sql, connection)) command.ExecuteNonQuery();
         }
 
@@ -220,6 +222,8 @@ namespace DralazaPos.Tests
             {
                 try { process.Kill(); } catch (InvalidOperationException) { }
             }
+            // The program's next start (scripts/start.sh) finds no database and begins on an empty one.
+            OnServer("DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)");
         }
     }
 
