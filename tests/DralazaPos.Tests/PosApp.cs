@@ -190,7 +190,9 @@ namespace DralazaPos.Tests
         public static string ConnectionString(string database) =>
             $"User ID=posuser;Password=<db-password>;Host=localhost;Port=5432;Database={database};Pooling=false;";
 
-        private static void RecreateDatabase() => OnServer("DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)", "CREATE DATABASE dralaza_pos OWNER posuser");
+        private const string DropDatabase = "DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)";
+
+        private static void RecreateDatabase() => OnServer(DropDatabase, "CREATE DATABASE dralaza_pos OWNER posuser");
 
         private static void OnServer(params string[] statements)
         {
@@ -223,7 +225,7 @@ namespace DralazaPos.Tests
                 try { process.Kill(); } catch (InvalidOperationException) { }
             }
             // The program's next start (scripts/start.sh) finds no database and begins on an empty one.
-            OnServer("DROP DATABASE IF EXISTS dralaza_pos WITH (FORCE)");
+            OnServer(DropDatabase);
         }
     }
 
