@@ -304,14 +304,12 @@ namespace Dralaza.Pos.Web.Controllers
             return _service.StockReportThreshold(byCount);
         }
 
-        [AllowAnonymous]
         [HttpGet("product/transactions/{ProductId}/{offset}")]
         public ProductTransactionsResultModel ProductTransactions([FromRoute] Guid ProductId, [FromRoute] int? offset)
         {
             return _service.ProductTransactions(ProductId, offset);
         }
 
-        [AllowAnonymous]
         [HttpGet("product/transactions/period/{ProductId}/{fromDate}/{toDate}/{offset}")]
         public ProductTransactionsResultModel ProductTransactionsPeriod([FromRoute] Guid ProductId, [FromRoute] DateTime fromDate, [FromRoute] DateTime toDate, [FromRoute] int? offset)
         {
