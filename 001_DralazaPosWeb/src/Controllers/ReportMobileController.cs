@@ -193,6 +193,7 @@ namespace Dralaza.Pos.Web.Controllers
             return _service.GetOrdersByNumber(OrderNumber, limit, offset, startDate, endDate, bySalesDay);
         }
         [HttpGet("backup/database/{key}/{sec}/{filename}/{bname}")]
+        [Authorize]
         public object BackupDatabase( string key, string sec, string filename, string bname)
         {
             var path = "";
@@ -209,6 +210,7 @@ namespace Dralaza.Pos.Web.Controllers
         }
 
         [HttpPost("config/postom")]
+        [Authorize]
         public object UpdatePosValue([FromBody] POSValue value)
         {
             return _service.UpdatePosValue(value.Value);
