@@ -362,7 +362,7 @@ namespace Dralaza.Pos.Web.Controllers
         }
 
         [HttpPost("mirror/screen")]
-        public async void mirrorScreen([FromBody] dynamic body) {
+        public async Task mirrorScreen([FromBody] dynamic body) {
             string bodyStr = body.ToString();
             await _contextScreenMirror.Clients.All.SendAsync("OrderScreenMirrorHub", bodyStr);
         }
@@ -382,14 +382,14 @@ namespace Dralaza.Pos.Web.Controllers
         }
 
         [HttpPut("duePayments/update/{salesOrderId}")]
-        [Authorize(Policy = "salesorders.read")]
+        [Authorize(Policy = "salesorders.write")]
         public bool UpdateSalesOrderDuePayment([FromRoute] Guid salesOrderId, [FromBody] dynamic body)
         {
             return _service.UpdateSalesOrderDuePayment(salesOrderId, (double)body.payment);
         }
 
         [HttpDelete("delete/order/{documentId}/{employeeId}/{tableId}/{printCoupon}")]
-        [Authorize(Policy = "salesorders.read")]
+        [Authorize(Policy = "salesorders.delete")]
         public bool? DeleteOrder([FromRoute] Guid documentId, [FromRoute] Guid employeeId, [FromRoute] Guid? tableId, [FromRoute] bool printCoupon)
         {
             return _service.DeleteOrder(documentId, employeeId, tableId, printCoupon);
