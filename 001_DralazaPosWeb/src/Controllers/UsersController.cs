@@ -166,10 +166,13 @@ namespace Dralaza.Pos.Web.Controllers
         {
             var claims = new List<Claim>();
             var userRole = _posDbContext.UserRoles.FirstOrDefault(e => e.UserId == user.Id);
-            var claimRoles = _posDbContext.RoleClaims.Where(e => e.RoleId == userRole.RoleId).ToList();
-            foreach (var role in claimRoles)
+            if (userRole != null)
             {
-                claims.Add(new Claim(role.ClaimType, role.ClaimValue));
+                var claimRoles = _posDbContext.RoleClaims.Where(e => e.RoleId == userRole.RoleId).ToList();
+                foreach (var role in claimRoles)
+                {
+                    claims.Add(new Claim(role.ClaimType, role.ClaimValue));
+                }
             }
             claims.Add(new Claim("pos/userId", user.Id.ToString()));
             return claims;
