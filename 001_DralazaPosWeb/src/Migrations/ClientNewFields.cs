@@ -195,8 +195,8 @@ p.id as doctor_id, p.name as doctor_name, p.company_id, vd.branch_id, vd.branch_
 vd.client_id, vd.client_name,
 vd.visit_code as code, vd.visit_ref_code as ref_code, vd.visit_timestamp as timestamp,
 vd.doc_begin_date as begin_date, vd.doc_begin_time as begin_time, vd.doc_end_date as end_date, vd.doc_end_time as end_time,
-vd.visit_number_state as visit_state, vd.visit_id, vack.header_id, 
-vack.kind_id, vk.name as data_kind, vi.cost as cost
+vd.visit_number_state as visit_state, vd.visit_id, 
+vk.name as data_kind, vi.cost as cost
 from vd 
 left join users as p on p.id = vd.doctor_id
 left join visits as vi on vd.visit_id = vi.id
