@@ -23,7 +23,9 @@ namespace Dralaza.Pos.Web.Migrations
             // table, so both must change together.
             migrationBuilder.AddColumn<bool>(
                 name: "IsExcludedVAT",
-                table: "StockProductDtos");
+                table: "StockProductDtos",
+                nullable: false,
+                defaultValue: false);
         }
 
         /// <inheritdoc />
