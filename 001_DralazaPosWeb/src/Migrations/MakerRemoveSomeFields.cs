@@ -51,27 +51,32 @@ namespace Dralaza.Pos.Web.Migrations
             migrationBuilder.AddColumn<string>(
                 name: "Address",
                 table: "Makers",
-                type: "text");
+                type: "text",
+                nullable: true);
 
             migrationBuilder.AddColumn<string>(
                 name: "BusinessNumber",
                 table: "Makers",
-                type: "text");
+                type: "text",
+                nullable: true);
 
             migrationBuilder.AddColumn<string>(
                 name: "ContactPerson",
                 table: "Makers",
-                type: "text");
+                type: "text",
+                nullable: true);
 
             migrationBuilder.AddColumn<string>(
                 name: "FiscalNumber",
                 table: "Makers",
-                type: "text");
+                type: "text",
+                nullable: true);
 
             migrationBuilder.AddColumn<string>(
                 name: "Website",
                 table: "Makers",
-                type: "text");
+                type: "text",
+                nullable: true);
         }
     }
 }
