@@ -37,7 +37,7 @@ namespace Dralaza.Pos.Web.Models.Reports
             get
             {
                 // An empty list returns 0, because Average on an empty sequence throws.
-                if (!Items.Any()) return 0;
+                if (Items != null && !Items.Any()) return 0;
                 return Items?.Average(e => (e.SubTotal + e.VatAmount));
             }
         }
@@ -46,7 +46,7 @@ namespace Dralaza.Pos.Web.Models.Reports
         {
             get
             {
-                if (!Items.Any()) return "";
+                if (Items != null && !Items.Any()) return "";
                 // Groups are ranked by summed Total. On a tie, the group seen first in Items wins,
                 // because OrderByDescending is a stable sort.
                 return Items?.GroupBy(x => x.EmployeeName).OrderByDescending(x => x.Sum(s => s.Total)).FirstOrDefault()?.FirstOrDefault()?.EmployeeName;
@@ -57,7 +57,7 @@ namespace Dralaza.Pos.Web.Models.Reports
         {
             get
             {
-                if (!Items.Any()) return 0;
+                if (Items != null && !Items.Any()) return 0;
                 // This ranks tables by the number of orders, not by sales value.
                 return Items?.GroupBy(x => x.Table).OrderByDescending(x => x.Count()).FirstOrDefault()?.First().Table;
             }
@@ -67,7 +67,7 @@ namespace Dralaza.Pos.Web.Models.Reports
         {
             get
             {
-                if (!Items.Any()) return 0;
+                if (Items != null && !Items.Any()) return 0;
                 // This ranks tables by summed Total, so it can come from a different table than
                 // MostUsedTable. For example, table 3 has 5 orders worth 50 and table 7 has 2
                 // orders worth 90, which gives 90.
