@@ -89,7 +89,7 @@ namespace Dralaza.Pos.Web.Server
         }
 
 
-        public async void Register()
+        public void Register()
         {
             channel.QueueDeclare(queue: "rpc_queue",
                                      durable: false,
@@ -164,7 +164,6 @@ namespace Dralaza.Pos.Web.Server
             };
             Console.WriteLine("Awaiting RPC requests");
             Registered = true;
-            await Task.Yield();
 
         }
 
