@@ -49,6 +49,10 @@ namespace Dralaza.Pos.Data.Repositories
                             {
                                 item.Status = DisplayScreenOrderItemStatus.Pending;
 
+                                soi.LastUpdatedQuantity -= item.Quantity;
+
+                                Context.SalesOrderItems.Update(soi);
+
                                 Context.DisplayScreenOrderItems.Update(item);
                             }
                             // move the status forward (to Done by default) if it isn't a revert request
