@@ -197,6 +197,7 @@ namespace Dralaza.Pos.Web.MessageBroker
                 }
             };
             this.consumer.Received += handler;
+            this.consumer.Shutdown += (model, ea) => tcs.TrySetException(new InvalidOperationException(ea.ReplyText));
             var messageBytes = Encoding.UTF8.GetBytes(message);
             var queueName = string.Format("{0}{1}{2}", "rpc", "_", "sync");
             // The default exchange routes by queue name, so the request goes straight to the fixed
