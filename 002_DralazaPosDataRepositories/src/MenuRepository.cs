@@ -73,8 +73,8 @@ where P.""Active""=true and P.""Deleted""=false ORDER BY  m.""Order"", C.""MenuO
           ProductServiceFee = t.FirstOrDefault().ProductServiceFee,
           CourseSpliter = t.FirstOrDefault().CourseSpliter,
           IntegrationData = t.FirstOrDefault().IntegrationData,
-          ProductsVouchers = gso.Select(g => new ProductsVouchersModel { VoucherId = g.VoucherId, ProductId = g.ProductId, Default = g.Default, FromDate = g.FromDate, ToDate = g.ToDate, Value = g.Value, Repeats = g.Repeats}).Where(e => e.ProductId == t.Key).ToList(),
-          ProductHappyHour = gso.Select(g => new ProductHappyHour() { ProductId = g.ProductId, Price = g.HappyHourPrice, FromDate = g.HappyHourFromDate, ToDate = g.HappyHourToDate, Days = g.HappyHourDays, DisplayInInterval = g.DisplayInInterval ?? false }).Where(e => e.ProductId == t.Key).ToList()
+          ProductsVouchers = t.Where(g => g.VoucherId != null).GroupBy(g => g.VoucherId).Select(v => v.First()).Select(g => new ProductsVouchersModel { VoucherId = g.VoucherId, ProductId = g.ProductId, Default = g.Default, FromDate = g.FromDate, ToDate = g.ToDate, Value = g.Value, Repeats = g.Repeats}).ToList(),
+          ProductHappyHour = t.Where(g => g.VoucherId == t.First().VoucherId && (g.HappyHourPrice != null || g.HappyHourFromDate != null || g.HappyHourToDate != null || g.HappyHourDays != null || g.DisplayInInterval != null)).Select(g => new ProductHappyHour() { ProductId = g.ProductId, Price = g.HappyHourPrice, FromDate = g.HappyHourFromDate, ToDate = g.HappyHourToDate, Days = g.HappyHourDays, DisplayInInterval = g.DisplayInInterval ?? false }).ToList()
         }).ToList()
       }).ToList();
       return menu;
