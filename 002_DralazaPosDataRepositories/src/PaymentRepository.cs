@@ -221,9 +221,9 @@ namespace Dralaza.Pos.Data.Repositories
 
         private List<OrderDetailsModel> GetOrderDetailsModel(Guid Id)
         {
-            // One row per order item and per linked payment, all carrying the same order Code, Id
+            // One row per order item, all carrying the same order Code, Id
             // and Total (SubTotal plus VatAmount), so any row can stand for the order.
-            var termFilter = string.Format("SELECT  \"Documents\".\"Id\", \"Documents\".\"Code\", payment.\"DocumentId\" as \"PaymentId\",(\"Documents\".\"SubTotal\"+\"Documents\".\"VatAmount\") as \"Total\", \"Documents\".\"IntegrationResponseId\" as \"TransactionKey\",\"DocumentItems\".\"ProductId\",p.\"Name\",\"Quantity\",\"PricePerUnit\",\"VoucherValue\" as \"Discount\",\"DocumentItems\".\"Id\" as \"DocumentItemId\" FROM \"Documents\" left join \"DocumentItems\" on \"Documents\".\"Id\" = \"DocumentItems\".\"DocumentId\" LEFT JOIN \"Documents\" payment on \"Documents\".\"Id\" = payment.\"DocumentId\" LEFT JOIN \"Products\" p on \"DocumentItems\".\"ProductId\" = p.\"Id\" LEFT JOIN \"Tables\" t on \"Documents\".\"SalesOrder_TableId\" = t.\"Id\" WHERE \"Documents\".\"Discriminator\"='SalesOrder' and \"Documents\".\"Id\"='{0}'", Id);
+            var termFilter = string.Format("SELECT DISTINCT \"Documents\".\"Id\", \"Documents\".\"Code\", payment.\"DocumentId\" as \"PaymentId\",(\"Documents\".\"SubTotal\"+\"Documents\".\"VatAmount\") as \"Total\", \"Documents\".\"IntegrationResponseId\" as \"TransactionKey\",\"DocumentItems\".\"ProductId\",p.\"Name\",\"Quantity\",\"PricePerUnit\",\"VoucherValue\" as \"Discount\",\"DocumentItems\".\"Id\" as \"DocumentItemId\" FROM \"Documents\" left join \"DocumentItems\" on \"Documents\".\"Id\" = \"DocumentItems\".\"DocumentId\" LEFT JOIN \"Documents\" payment on \"Documents\".\"Id\" = payment.\"DocumentId\" LEFT JOIN \"Products\" p on \"DocumentItems\".\"ProductId\" = p.\"Id\" LEFT JOIN \"Tables\" t on \"Documents\".\"SalesOrder_TableId\" = t.\"Id\" WHERE \"Documents\".\"Discriminator\"='SalesOrder' and \"Documents\".\"Id\"='{0}'", Id);
 
             var result = this.Context.OrderDetailsModel.FromSqlRaw(termFilter).ToList();
 
