@@ -36,9 +36,9 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
                 catch
                 {
                 }
-                // The language change is only written by a later SaveChanges in this method, and
-                // none is reached when a country is already set and both languages exist.
+                // The language change is written by the SaveChanges below.
                 Context.PosConfiguations.Update(posConfig);
+                Context.SaveChanges();
             }
         }
         if (!posConfig.CountryId.HasValue)
@@ -68,6 +68,7 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
             {
             }
             Context.PosConfiguations.Update(posConfig);
+            Context.SaveChanges();
 
             // Fiscal printers and banks are backfilled only the first time the FP550H type is
             // created for this country.
@@ -85,7 +86,8 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
                 Context.FiscalPrinterTypes.Add(ft);
                 // Fiscal printers with no type get the new FP550H type so they stay linked to a
                 // valid type for the country.
-                var printers = Context.Printers.Where(e => e.PrinterType == PrinterType.Fiscal && e.FiscalPrinterTypeId.IsNullOrEmpty());
+                var printers = Context.Printers.Where(e => e.PrinterType == PrinterType.Fiscal).AsEnumerable()
+                    .Where(e => e.FiscalPrinterTypeId.IsNullOrEmpty());
                 foreach (var printer in printers)
                 {
                     try
@@ -98,7 +100,7 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
                     printer.FiscalPrinterTypeId = ft.Id;
                 }
                 // Banks with no country are assigned to the default country.
-                var banks = Context.Banks.Where(e => e.CountryId.IsNullOrEmpty());
+                var banks = Context.Banks.AsEnumerable().Where(e => e.CountryId.IsNullOrEmpty());
                 foreach (var bank in banks)
                 {
                     try
@@ -110,7 +112,7 @@ public class PrinterRepository : GenericRepository<Printer>, IPrinterRepository
                     }
                     bank.CountryId = country.Id;
                 }
-                // This SaveChanges also writes the pending configuration and country changes.
+                // This SaveChanges writes the printer type, printer and bank changes.
                 Context.SaveChanges();
             }
         }
