@@ -85,8 +85,8 @@ public class ProductCategoryRepository : ActivatableGenericRepository<ProductCat
                 productIds.Add(pr.Id);
             }
 
-            // When no product vouchers are found, or the category has no vouchers, true is
-            // returned before SaveChanges, so the removals of the listed ids are never saved.
+            // When no product vouchers are found, or the category has no vouchers, the removals
+            // of the listed ids are saved and true is returned.
             if (category.HasVouchers)
             {
                 var pos = Context.ProductsVouchers.Where(g => productIds.Contains(g.ProductId.Value));
@@ -96,11 +96,13 @@ public class ProductCategoryRepository : ActivatableGenericRepository<ProductCat
                 }
                 else 
                 {
+                    Context.SaveChanges();
                     return true;
                 }
             }
             else
             {
+                Context.SaveChanges();
                 return true;
             }
         }
@@ -138,13 +140,14 @@ public class ProductCategoryRepository : ActivatableGenericRepository<ProductCat
                 }
                 else 
                 {
-                    // Returning here skips SaveChanges, so the removals queued above are not
-                    // saved.
+                    // The removals queued above are saved before returning.
+                    Context.SaveChanges();
                     return true;
                 }
             }
             else
             {
+                Context.SaveChanges();
                 return true;
             }
         }
