@@ -176,7 +176,8 @@ namespace Dralaza.Pos.Data.Repositories
 
             // Without GROUP BY the aggregate yields exactly one row, with a NULL total when
             // nothing matches.
-            string str = "select " + total_str + "from \"Documents\" so left join \"Documents\" payments on so.\"Id\" = payments.\"DocumentId\" inner join \"Employees\" E on so.\"SalesOrder_EmployeeId\" = E.\"Id\" left join \"Tables\" T on so.\"SalesOrder_TableId\" = T.\"Id\" left join \"Banks\" B on payments.\"BankId\" = B.\"Id\" where so.\"Discriminator\"='SalesOrder' AND (so.\"DamagedFlag\"=false or so.\"DamagedFlag\" is null) AND (so.\"StaffFlag\"=false or so.\"StaffFlag\" is null) AND " + filters_date_str + ((EmployeeId.IsNullOrEmpty()) ? ("") : ("  AND so.\"SalesOrder_EmployeeId\"='" + EmployeeId.ToString() + "' ")) + payment_filter + ((DeliveryType == null) ? ("") : ("  AND so.\"DeliveryType\"=" + ((int)DeliveryType) + " ")) + search_filter;
+            string from_where = "from \"Documents\" so left join \"Documents\" payments on so.\"Id\" = payments.\"DocumentId\" inner join \"Employees\" E on so.\"SalesOrder_EmployeeId\" = E.\"Id\" left join \"Tables\" T on so.\"SalesOrder_TableId\" = T.\"Id\" left join \"Banks\" B on payments.\"BankId\" = B.\"Id\" where so.\"Discriminator\"='SalesOrder' AND (so.\"DamagedFlag\"=false or so.\"DamagedFlag\" is null) AND (so.\"StaffFlag\"=false or so.\"StaffFlag\" is null) AND " + filters_date_str + ((EmployeeId.IsNullOrEmpty()) ? ("") : ("  AND so.\"SalesOrder_EmployeeId\"='" + EmployeeId.ToString() + "' ")) + payment_filter + ((DeliveryType == null) ? ("") : ("  AND so.\"DeliveryType\"=" + ((int)DeliveryType) + " ")) + search_filter;
+            string str = countTotal ? ("select " + total_str + from_where) : ("select " + total_str + "from \"Documents\" so where so.\"Id\" in (select so.\"Id\" " + from_where + ")");
 
             return Context.SalesOrderPaymentTotalsModelReport.FromSqlRaw(str, parameters.ToArray()).FirstOrDefault();
         }
@@ -505,13 +506,14 @@ namespace Dralaza.Pos.Data.Repositories
             // the example above gives 120 − 100 = 20.
             if (posConfig != null && !posConfig.IncludeBankAmountHandouts)
                 difference = "ROUND((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"BankAmount\" - EC.\"Expenses\"))::numeric, 2) as \"Difference\" ";
+            var bank_term = (posConfig != null && !posConfig.IncludeBankAmountHandouts) ? " - EC.\"BankAmount\"" : "";
 
             String str = "select EC.\"Id\" as \"EmployeeClocktimeId\", EC.\"EmployeeId\", EC.\"ClockInTime\",  EC.\"ClockOutTime\", EC.\"StartingAmount\", EC.\"ClockTimeType\", EC.\"SalesAmount\", EC.\"FreeAmount\", EC.\"BankAmount\", EC.\"HandoverAmount\", EC.\"Expenses\", EC.\"Description\", EC.\"Damages\", E.\"Name\" as \"EmployeeName\", EM.\"Name\" as \"UserName\", EC.\"PayseraAmount\", EC.\"SwintoAmount\", EC.\"DeliveryAmount\", EC.\"DuePaymentAmount\", EC.\"ServiceFee\",  CASE WHEN EC.\"Status\"=true THEN 'Barazuar' ELSE 'Jo barazuar' END as \"Status\", " +
                             difference +
                             "from \"EmployeeClockTimes\" EC left join \"Employees\" E on E.\"Id\" = EC.\"EmployeeId\" left join \"Employees\" EM on EM.\"UserId\" = EC.\"UserId\" where EC.\"ClockInTime\"<= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND EC.\"ClockInTime\">=  '" + StartDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' " +
                             ((Type == 0 || Type == 1) ? ("  AND EC.\"Status\"=" + Convert.ToBoolean(Type).ToString()) : ("")) +
-                            ((Type != null && Type == 2) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"Expenses\"))::numeric, 2) < 0)") : ("")) +
-                            ((Type != null && Type == 3) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"Expenses\"))::numeric, 2) > 0)") : ("")) +
+                            ((Type != null && Type == 2) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\")" + bank_term + " - EC.\"Expenses\"))::numeric, 2) < 0)") : ("")) +
+                            ((Type != null && Type == 3) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\")" + bank_term + " - EC.\"Expenses\"))::numeric, 2) > 0)") : ("")) +
                             search_filter +
                             ((PaginationValue == null) ? ("") : ("  AND EC.\"ClockInTime\">'" + ((DateTime)PaginationValue).ToString("yyyy-MM-dd HH:mm:ss.ffffff") + "' ")) +
                             " ORDER BY EC.\"ClockInTime\" " +
@@ -538,13 +540,14 @@ namespace Dralaza.Pos.Data.Repositories
             var difference = "SUM((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") -EC.\"Expenses\"))::numeric) as \"Difference\" ";
             if (posConfig != null && !posConfig.IncludeBankAmountHandouts)
                 difference = "SUM((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"BankAmount\" - EC.\"Expenses\"))::numeric) as \"Difference\" ";
+            var bank_term = (posConfig != null && !posConfig.IncludeBankAmountHandouts) ? " - EC.\"BankAmount\"" : "";
 
             String str = "select SUM(EC.\"StartingAmount\") as \"StartingAmount\", SUM(EC.\"Expenses\") as \"Expenses\", SUM(EC.\"BankAmount\") as \"BankAmount\", SUM(EC.\"SalesAmount\") as \"SalesAmount\", SUM(EC.\"FreeAmount\") as \"FreeAmount\", SUM(EC.\"DuePaymentAmount\") as \"DuePaymentAmount\", SUM(EC.\"HandoverAmount\") as \"HandoverAmount\", SUM(EC.\"Damages\") as \"Damages\", SUM(EC.\"ServiceFee\") as \"ServiceFee\", " +
                            difference +
                            "from \"EmployeeClockTimes\" EC left join \"Employees\" E on E.\"Id\" = EC.\"EmployeeId\" left join \"Employees\" EM on EM.\"UserId\" = EC.\"UserId\" where EC.\"ClockInTime\"<= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND EC.\"ClockInTime\">=  '" + StartDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' " +
                            ((Type == 0 || Type == 1) ? ("  AND EC.\"Status\"=" + Convert.ToBoolean(Type).ToString()) : ("")) +
-                           ((Type != null && Type == 2) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"Expenses\" ))::numeric, 2) < 0)") : ("")) +
-                           ((Type != null && Type == 3) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"Expenses\"))::numeric, 2) > 0)") : ("")) +
+                           ((Type != null && Type == 2) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\")" + bank_term + " - EC.\"Expenses\" ))::numeric, 2) < 0)") : ("")) +
+                           ((Type != null && Type == 3) ? ("  AND (ROUND((COALESCE(EC.\"HandoverAmount\", 0) - ((EC.\"SalesAmount\" + EC.\"StartingAmount\")" + bank_term + " - EC.\"Expenses\"))::numeric, 2) > 0)") : ("")) +
                            search_filter;
 
 
@@ -955,7 +958,7 @@ namespace Dralaza.Pos.Data.Repositories
                          filters_date_str +
                          " AND (d.\"DamagedFlag\"=false or d.\"DamagedFlag\" is null) AND (d.\"StaffFlag\"=false or d.\"StaffFlag\" is null) and PD.\"PaymentMethod\" != 3 and DI.\"IsComboItem\"=false " +
                          ((MakerId.IsNullOrEmpty()) ? (" ") : (" AND P.\"MakerId\"='" + MakerId + "'")) +
-                         "group by P.\"Name\", P.\"MakerId\", C.\"Name\", d.\"DeliveryType\" order by P.\"Name\", C.\"Name\" asc ";
+                         "group by P.\"Name\", P.\"MakerId\", C.\"Name\" order by P.\"Name\", C.\"Name\" asc ";
 
             return Context.SalesByMakerReportModel.FromSqlRaw(str).AsNoTracking().ToList();
         }
@@ -1238,7 +1241,7 @@ namespace Dralaza.Pos.Data.Repositories
                             ((!ClientId.IsNotNull()) ? ("") : (" and r.\"ReservationClientId\"='" + ClientId + "' ")) +
                             ((!TableId.IsNotNull()) ? ("") : (" and rt.\"TableId\"='" + TableId + "' ")) +
                             ((Status == null) ? ("") : (" and r.\"Status\"=" + Status + " ")) +
-                            ((PaginationValue == null) ? ("") : ("  AND r.\"Date\">'" + ((DateTime)PaginationValue).ToString("yyyy-MM-dd HH:mm:ss.ffffff") + "' ")) +
+                            ((PaginationValue == null) ? ("") : ("  AND r.\"Date\"<'" + ((DateTime)PaginationValue).ToString("yyyy-MM-dd HH:mm:ss.ffffff") + "' ")) +
                             " group by r.\"Id\", rc.\"Id\", t.\"Id\"  ORDER BY r.\"Date\" DESC " +
                             ((pagination == false) ? ("") : (" LIMIT 100"));
 
