@@ -45,18 +45,18 @@ namespace Dralaza.Pos.Data.Repositories
             DateTime fromDate,
             DateTime toDate, Guid? productId)
         {
-            // The report joins payments to lines, so an order paid in several payments counts each
-            // line once per payment row. Without showAll, payments of method value 3 are left out.
+            // The report joins the ids of paid orders to lines, so each line counts once. Without
+            // showAll, payments of method value 3 are left out.
             // Orders with status values 0, 3 and 6 are always excluded.
-            return Context.Payments.Join(
+            return Context.Payments.Where(k => showAll || (int)k.PaymentMethod != 3).Select(k => k.DocumentId).Distinct().Join(
                     Context.SalesOrderItems,
-                    k => k.DocumentId,
+                    k => k,
                     p => p.DocumentId,
                     (k, p) => new { k, p }
-                ).Where(h => (showAll ? true : (int)h.k.PaymentMethod != 3) && h.p.Document.Date >= fromDate &&
+                ).Where(h => h.p.Document.Date >= fromDate &&
                              h.p.Document.Date <= toDate && (int)h.p.Document.Status != 3 &&
                              (int)h.p.Document.Status != 0 && (int)h.p.Document.Status != 6 &&
-                             (productId != Guid.Empty ? h.p.ProductId == productId : true))
+                             (productId != null && productId != Guid.Empty ? h.p.ProductId == productId : true))
                 .Select(h => h.p)
                 .Include(p => p.Product).Include(p => p.SalesOrder).AsEnumerable()
                 .GroupBy(g => new { g.ProductId, Day = g.SalesOrder.Date.Value.Day, Hour = g.SalesOrder.Date.Value.Hour, IsComboItem = g.IsComboItem })
@@ -81,16 +81,16 @@ namespace Dralaza.Pos.Data.Repositories
             DateTime fromDate,
             DateTime toDate, Guid? productId, Guid? employeeId)
         {
-            return Context.Payments.Join(
+            return Context.Payments.Where(k => showAll || (int)k.PaymentMethod != 3).Select(k => k.DocumentId).Distinct().Join(
                     Context.SalesOrderItems,
-                    k => k.DocumentId,
+                    k => k,
                     p => p.DocumentId,
                     (k, p) => new { k, p }
-                ).Where(h => (showAll ? true : (int)h.k.PaymentMethod != 3) && h.p.Document.Date >= fromDate &&
+                ).Where(h => h.p.Document.Date >= fromDate &&
                              h.p.Document.Date <= toDate && (int)h.p.Document.Status != 3 &&
                              (int)h.p.Document.Status != 0 && (int)h.p.Document.Status != 6 &&
-                             (productId != Guid.Empty ? h.p.ProductId == productId : true) &&
-                             (employeeId != Guid.Empty ? h.p.SalesOrder.EmployeeId == employeeId : true))
+                             (productId != null && productId != Guid.Empty ? h.p.ProductId == productId : true) &&
+                             (employeeId != null && employeeId != Guid.Empty ? h.p.SalesOrder.EmployeeId == employeeId : true))
                 .Select(h => h.p)
                 .Include(p => p.Product).Include(p => p.SalesOrder).AsEnumerable()
                 .GroupBy(g => new { g.ProductId, IsComboItem = g.IsComboItem })
@@ -213,6 +213,7 @@ namespace Dralaza.Pos.Data.Repositories
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
@@ -550,6 +551,7 @@ namespace Dralaza.Pos.Data.Repositories
             }
             catch
             {
+                throw;
             }
 
             var result = GetOrderItemsRaw(salesOrder.Id);
