@@ -113,7 +113,9 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
     /// </summary>
     public double CalculateServicePrice(DateTime date, PriceType priceType, double? basePrice, string priceRule)
     {
-        List<PriceRule>? rules = JsonSerializer.Deserialize<List<PriceRule>>(priceRule);
+        List<PriceRule>? rules = string.IsNullOrEmpty(priceRule)
+            ? new List<PriceRule>()
+            : JsonSerializer.Deserialize<List<PriceRule>>(priceRule);
         // Elapsed time runs from the order item's date up to the local current time, so the price
         // grows while the service stays open.
         double minute = (DateTime.Now - date).TotalMinutes;
