@@ -16,6 +16,7 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
     public bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter,bool isAdmin = false)
     {
         var allOrders = GetOrdersWithoutItemsRaw(tableId, employeeId,filter);
+        var deletedCount = 0;
 
         var allCurrentEmployeeOrders = allOrders
             .Where(g => g.EmployeeId == employeeId).ToList();
@@ -47,6 +48,7 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
                 // deleted, and the table is freed only if at least one row was actually removed.
                 var _isDeleted = Context.SalesOrders.Where(g => allOtherEmployeeOrders.Select(k => k.Id).Contains(g.Id) &&
                !g.SalesOrderItems.Any()).Delete();
+                deletedCount += _isDeleted;
                 if (_isDeleted > 0)
                 {
                     Context.Tables.Where(g => g.Id == tableId).Update(t => new Table { Status = TableStatus.Free });
@@ -61,13 +63,13 @@ public partial class SalesOrderRepository : GenericRepository<SalesOrder>, ISale
 
             // Deletes the current employee's orders only if they still have no lines when the
             // statement runs, so lines added after the read are kept.
-            Context.SalesOrders.Where(g => allCurrentEmployeeOrders.Select(k => k.Id).Contains(g.Id) &&
+            deletedCount += Context.SalesOrders.Where(g => allCurrentEmployeeOrders.Select(k => k.Id).Contains(g.Id) &&
             !g.SalesOrderItems.Any()).Delete();
         }
         
         try
         {
-            return Context.SaveChanges() > 0;
+            return Context.SaveChanges() > 0 || deletedCount > 0;
         }
         catch
         {
