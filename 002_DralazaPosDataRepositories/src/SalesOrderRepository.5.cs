@@ -60,6 +60,8 @@ namespace Dralaza.Pos.Data.Repositories
                         JsonElement itemHeaders = document.RootElement.GetProperty("headerKeys");
                         JsonElement hKeys = document.RootElement.GetProperty("headerKeys");
                         bool sendOneByOneQuantityAPI = document.RootElement.GetProperty("sendOneByOneQuantityAPI").GetBoolean();
+                        // Random ids are drawn once per item so the API call and the printed ticket share them.
+                        var randomIds = Enumerable.Range(0, Math.Max(1, (int)Math.Ceiling(salesOrderItemTypeOne.Quantity) + 1)).Select(_ => Guid.NewGuid().ToString()).ToList();
 
                         List<Tuple<string, string>> list_headerkeys = new List<Tuple<string, string>>();
                         // Each header entry is expected as a two-element array of name and value
@@ -84,7 +86,7 @@ namespace Dralaza.Pos.Data.Repositories
                                 if (idType == IdType.SEVENDIGITS)
                                     id = GeneralHelper.GenerateUniqueId(salesOrderObj.Number, (i + 1) + preSerial, salesOrderObj.Date, idType);
                                 else if (idType == IdType.RANDOMUUID)
-                                    id = Guid.NewGuid().ToString();
+                                    id = randomIds[i + 1];
 
                                 string url = document.RootElement.GetProperty("baseURL").GetString()
                                     .Replace("@id", id)
@@ -129,7 +131,7 @@ namespace Dralaza.Pos.Data.Repositories
                             if (idType == IdType.SEVENDIGITS)
                                 id = Helpers.GeneralHelper.GenerateUniqueId(salesOrderObj.Number, 0, salesOrderObj.Date, idType);
                             else if (idType == IdType.RANDOMUUID)
-                                id = Guid.NewGuid().ToString();
+                                id = randomIds[0];
 
                             string url = document.RootElement.GetProperty("baseURL").GetString()
                                     .Replace("@id", id)
@@ -140,7 +142,7 @@ namespace Dralaza.Pos.Data.Repositories
 
                             string uri = document.RootElement.GetProperty("URI").GetString()
                                 .Replace("@id", id)
-                                .Replace("@quantity", "1")
+                                .Replace("@quantity", salesOrderItemTypeOne.Quantity.ToString())
                                 .Replace("@itemName", salesOrderItemTypeOne.ProductName)
                                 .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                 .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
@@ -166,8 +168,8 @@ namespace Dralaza.Pos.Data.Repositories
 
 
                         // Printing follows its own one-by-one flag, independent of how the API was
-                        // called. Ids generated here are produced anew and are only shared with
-                        // the API call when the id type is the plain item id.
+                        // called. Ids generated here match those sent to the API when both
+                        // one-by-one flags agree.
                         if (printOneByOneQuantity)
                         {
                             for (int i = 0; i < salesOrderItemTypeOne.Quantity; i++)
@@ -180,7 +182,7 @@ namespace Dralaza.Pos.Data.Repositories
                                     if (idType == IdType.SEVENDIGITS)
                                         id = Helpers.GeneralHelper.GenerateUniqueId(salesOrderObj.Number, (i + 1) + preSerial, salesOrderObj.Date, idType);
                                     else if (idType == IdType.RANDOMUUID)
-                                        id = Guid.NewGuid().ToString();
+                                        id = randomIds[i + 1];
 
                                     string bodyStr = document.RootElement.GetProperty("printText").GetString()
                                         .Replace("@id", id)
@@ -222,7 +224,7 @@ namespace Dralaza.Pos.Data.Repositories
                             if (idType == IdType.SEVENDIGITS)
                                 id = Helpers.GeneralHelper.GenerateUniqueId(salesOrderObj.Number, 0, salesOrderObj.Date, idType);
                             else if (idType == IdType.RANDOMUUID)
-                                id = Guid.NewGuid().ToString();
+                                id = randomIds[0];
 
                             string bodyStr = document.RootElement.GetProperty("printText").GetString()
                                 .Replace("@id", id)
