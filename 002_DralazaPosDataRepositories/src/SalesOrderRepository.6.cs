@@ -42,6 +42,7 @@ namespace Dralaza.Pos.Data.Repositories
             }
 
             oldSo.DeviceId = salesOrderOld.DeviceId;
+            this.Context.Entry(oldSo).Property(g => g.DeviceId).IsModified = true;
 
             var newSo  = q.AsNoTracking().FirstOrDefault(g => g.Id.Equals(salesOrderNew.Id));
             newSo.DeviceId = salesOrderNew.DeviceId;
@@ -125,7 +126,7 @@ namespace Dralaza.Pos.Data.Repositories
                                         displayScreenItemsUpdate.Add(oi);
                                         stop = true;
                                     }
-                                    deleteCount += oi.Quantity;
+                                    deleteCount -= oi.Quantity;
                                     
                                 }
                             });
@@ -229,7 +230,7 @@ namespace Dralaza.Pos.Data.Repositories
                             newChild.LastUpdatedQuantity = addItem.LastUpdatedQuantity;
                             newChild.ComboParentId = item.Id;
                             newChild.DocumentId = item.DocumentId;
-                            var itemOldChild = salesOrderOld.SalesOrderItems.FirstOrDefault(e => e.Id == newChild.ComboParentId);
+                            var itemOldChild = salesOrderOld.SalesOrderItems.FirstOrDefault(e => e.Id == oldId);
                             var itemNewChild = salesOrderNew.SalesOrderItems.FirstOrDefault(e => e.Id == newChild.ComboParentId);
                             double newParentQuantity = 0;
                             double oldParentQuantity = 0;
@@ -241,9 +242,10 @@ namespace Dralaza.Pos.Data.Repositories
                             else
                                 newParentQuantity = itemNewChild.Quantity;
 
-                            // The child quantity is scaled by its parent's combined quantity
-                            // across both orders.
-                            newChild.Quantity = newChild.Quantity * newParentQuantity;
+                            // The child takes the share that matches what its parent moves. A
+                            // child whose parent partly stays already holds the kept share.
+                            if (itemOldChild != null)
+                                newChild.Quantity = newChild.Quantity / (newParentQuantity - oldParentQuantity) * oldParentQuantity;
                             if (!printAfterOrder && addItem.ComboParent.LastQuantity > 0)
                             {
                                 newChild.LastQuantity = newChild.Quantity;
