@@ -210,7 +210,7 @@ namespace Dralaza.Pos.Data.Repositories
             (fiscal ? h.payment.PaymentMethod == PaymentMethod.Card || h.k.IssuedFiscal == true : true) &&
             h.payment.PaymentMethod != PaymentMethod.Promocion && (h.k.DamagedFlag == false || h.k.DamagedFlag == null)
              && (h.k.StaffFlag == false || h.k.StaffFlag == null))
-            .Select(h => h.k).ToList().GroupBy(x =>
+            .Select(h => h.k).ToList().GroupBy(o => o.Id).Select(o => o.First()).GroupBy(x =>
                                   x.SalesDay.Value.Date
                           ).Select(x => new SalesDayReportModel
                           {
@@ -228,7 +228,7 @@ namespace Dralaza.Pos.Data.Repositories
             (fiscal ? h.payment.PaymentMethod == PaymentMethod.Card || h.k.IssuedFiscal == true : true) &&
             h.payment.PaymentMethod != PaymentMethod.Promocion && (h.k.DamagedFlag == false || h.k.DamagedFlag == null)
              && (h.k.StaffFlag == false || h.k.StaffFlag == null))
-            .Select(h => h.k).ToList().GroupBy(x =>
+            .Select(h => h.k).ToList().GroupBy(o => o.Id).Select(o => o.First()).GroupBy(x =>
                                   x.SalesDay.Value.Date
                           ).Select(x => new SalesDayReportModel
                           {
