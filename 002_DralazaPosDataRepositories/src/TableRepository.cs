@@ -44,7 +44,7 @@ namespace Dralaza.Pos.Data.Repositories
                .Include(d => d.Table)
                .Include(d => d.Employee)
                .Where(so => !so.Table.Deleted && (!tablePlanId.IsNullOrEmpty() ? so.Table.TablePlanId == tablePlanId : true) &&
-                (DateTime.Now >= cutLineHour ? so.Date >= cutLineHour : (so.Date.Value.Date >= lastDay && so.Date <= cutLineHour)))
+                (DateTime.Now >= cutLineHour ? so.Date >= cutLineHour : (so.Date >= lastDay && so.Date <= cutLineHour)))
                .ToList()
                .GroupBy(so => so.TableId)
                .Select(tableOrders => new Table
@@ -97,7 +97,7 @@ namespace Dralaza.Pos.Data.Repositories
             // as in SearchBusyTables. By default paid orders are excluded. With fromMobile they are included, and then LastDayTotal covers every
             // order status in the window.
             Table cr = Context.SalesOrders
-                .Where(so => !so.Table.Deleted && so.TableId == tableId && (DateTime.Now >= cutLineHour ? so.Date >= cutLineHour : so.Date.Value.Date >= lastDay && so.Date <= cutLineHour) && (!fromMobile ? so.Status != DocumentStatus.Payed : true))
+                .Where(so => !so.Table.Deleted && so.TableId == tableId && (DateTime.Now >= cutLineHour ? so.Date >= cutLineHour : so.Date >= lastDay && so.Date <= cutLineHour) && (!fromMobile ? so.Status != DocumentStatus.Payed : true))
                .Include(d => d.Table).Include(d => d.Employee).AsEnumerable()
                .GroupBy(so => so.TableId)
                .Select(tableOrders => new Table
@@ -386,7 +386,7 @@ namespace Dralaza.Pos.Data.Repositories
             }
             else
             {
-                var numbers = Context.SalesOrders.Where(e => (e.Date.Value.Date >= lastDay) && e.Date <= cutLineHour).Select(e => e.Number).ToList();
+                var numbers = Context.SalesOrders.Where(e => (e.Date >= lastDay) && e.Date <= cutLineHour).Select(e => e.Number).ToList();
 
                 if (numbers.Any())
                     return numbers.Max() + 1;
