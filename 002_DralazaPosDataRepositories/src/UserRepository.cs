@@ -158,7 +158,7 @@ namespace Dralaza.Pos.Data.Repositories
                                                         END LOOP;
                                                     END $$;");
 
-                return revoke > 0;
+                return true;
             }
             catch
             {
