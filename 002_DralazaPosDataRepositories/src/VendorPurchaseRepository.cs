@@ -88,7 +88,8 @@ namespace Dralaza.Pos.Data.Repositories
             Product product;
             foreach (var item in items)
             {
-                product = Context.Products.AsNoTracking().Include(p => p.Vat).Where(p => p.Id == item.ProductId).AsNoTracking().FirstOrDefault(); ;
+                product = Context.Products.Local.FirstOrDefault(p => p.Id == item.ProductId)
+                    ?? Context.Products.AsNoTracking().Include(p => p.Vat).Where(p => p.Id == item.ProductId).AsNoTracking().FirstOrDefault(); ;
                 totalWithoutVat += item.PricePerUnit * item.Quantity / (1 + item.Vat.Level / 100);
                 total += item.PricePerUnit * item.Quantity;
                 // If a product appears on several items, the last item in the loop sets its
