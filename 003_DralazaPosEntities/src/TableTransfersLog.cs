@@ -38,6 +38,11 @@ public class TableTransfersLog : IEntity
             errors.Add(nameof(Id), ValidationMessage.Required());
         }
 
+        if (errors.Count > 0)
+        {
+            throw new DralazaPosValidationException(errors);
+        }
+
         return this;
     }
 }
