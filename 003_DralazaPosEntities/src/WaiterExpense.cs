@@ -38,6 +38,11 @@ public class WaiterExpense : IEntity
             errors.Add(nameof(EmployeeClockinId), ValidationMessage.Required());
         }
 
+        if (errors.Count > 0)
+        {
+            throw new DralazaPosValidationException(errors);
+        }
+
         return this;
     }
 }
