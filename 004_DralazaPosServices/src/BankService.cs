@@ -93,9 +93,10 @@ namespace Dralaza.Pos.Services
             // take its Id through "?.", so they get a null CountryId when no country has this
             // code.
             var countryKs = _countryRepository.Search().Where(c => c.Code == "KS").FirstOrDefault();
+            var countryKsId = countryKs?.Id;
             // Matching is on Name plus CountryId, so a bank of the same name under a different
             // country does not count as already present.
-            var paysera = _repository.Search().Where(e => e.Name == "Paysera" && e.CountryId == countryKs.Id).FirstOrDefault();
+            var paysera = _repository.Search().Where(e => e.Name == "Paysera" && e.CountryId == countryKsId).FirstOrDefault();
             if(paysera == null)
             {
 
@@ -111,7 +112,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryKs?.Id
                 });
             }
-            var swinto = _repository.Search().Where(e => e.Name == "Swinto"&& e.CountryId == countryKs.Id).FirstOrDefault();
+            var swinto = _repository.Search().Where(e => e.Name == "Swinto"&& e.CountryId == countryKsId).FirstOrDefault();
             if (swinto == null)
             {
 
@@ -141,7 +142,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryKs?.Id
                 });
             }
-            var Credins = _repository.Search().Where(e => e.Name == "Credins" && e.CountryId == countryKs.Id).FirstOrDefault();
+            var Credins = _repository.Search().Where(e => e.Name == "Credins" && e.CountryId == countryKsId).FirstOrDefault();
             if (Credins == null)
             {
 
@@ -157,7 +158,8 @@ namespace Dralaza.Pos.Services
             }
             // Albania gets its own lookup here, and only POK is seeded for it.
             var countryAl = _countryRepository.Search().Where(c => c.Code == "AL").FirstOrDefault();
-            var POK = _repository.Search().Where(e => e.Name == "POK" && e.CountryId == countryAl.Id).FirstOrDefault();
+            var countryAlId = countryAl?.Id;
+            var POK = _repository.Search().Where(e => e.Name == "POK" && e.CountryId == countryAlId).FirstOrDefault();
             if (POK == null)
             {
 
@@ -173,7 +175,8 @@ namespace Dralaza.Pos.Services
             }
             // Every entry from here to the end belongs to the country coded "ME".
             var countryMe = _countryRepository.Search().Where(c => c.Code == "ME").FirstOrDefault();
-            var Addiko_bank = _repository.Search().Where(e => e.Name == "Addiko bank" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var countryMeId = countryMe?.Id;
+            var Addiko_bank = _repository.Search().Where(e => e.Name == "Addiko bank" && e.CountryId == countryMeId).FirstOrDefault();
             if (Addiko_bank == null)
             {
 
@@ -187,7 +190,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Adriatic_bank = _repository.Search().Where(e => e.Name == "Adriatic bank" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Adriatic_bank = _repository.Search().Where(e => e.Name == "Adriatic bank" && e.CountryId == countryMeId).FirstOrDefault();
             if (Adriatic_bank == null)
             {
 
@@ -201,7 +204,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var AtlasMont_banka = _repository.Search().Where(e => e.Name == "AtlasMont Banka" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var AtlasMont_banka = _repository.Search().Where(e => e.Name == "AtlasMont Banka" && e.CountryId == countryMeId).FirstOrDefault();
             if (AtlasMont_banka == null)
             {
 
@@ -215,7 +218,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Crnogorska_komercijalna_banka = _repository.Search().Where(e => e.Name == "Crnogorska komercijalna banka" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Crnogorska_komercijalna_banka = _repository.Search().Where(e => e.Name == "Crnogorska komercijalna banka" && e.CountryId == countryMeId).FirstOrDefault();
             if (Crnogorska_komercijalna_banka == null)
             {
 
@@ -229,7 +232,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Erste_Bank_AD_Podgorica = _repository.Search().Where(e => e.Name == "Erste Bank AD Podgorica" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Erste_Bank_AD_Podgorica = _repository.Search().Where(e => e.Name == "Erste Bank AD Podgorica" && e.CountryId == countryMeId).FirstOrDefault();
             if (Erste_Bank_AD_Podgorica == null)
             {
 
@@ -243,7 +246,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Hipotekarna_banka = _repository.Search().Where(e => e.Name == "Hipotekarna banka" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Hipotekarna_banka = _repository.Search().Where(e => e.Name == "Hipotekarna banka" && e.CountryId == countryMeId).FirstOrDefault();
             if (Hipotekarna_banka == null)
             {
 
@@ -257,7 +260,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Prva_banka_Crne_Gore = _repository.Search().Where(e => e.Name == "Prva banka Crne Gore" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Prva_banka_Crne_Gore = _repository.Search().Where(e => e.Name == "Prva banka Crne Gore" && e.CountryId == countryMeId).FirstOrDefault();
             if (Prva_banka_Crne_Gore == null)
             {
 
@@ -271,7 +274,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var NLB_Banka_Podgorica = _repository.Search().Where(e => e.Name == "NLB Banka Podgorica" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var NLB_Banka_Podgorica = _repository.Search().Where(e => e.Name == "NLB Banka Podgorica" && e.CountryId == countryMeId).FirstOrDefault();
             if (NLB_Banka_Podgorica == null)
             {
 
@@ -285,7 +288,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Invest_Banka_Montenegro = _repository.Search().Where(e => e.Name == "Invest Banka Montenegro" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Invest_Banka_Montenegro = _repository.Search().Where(e => e.Name == "Invest Banka Montenegro" && e.CountryId == countryMeId).FirstOrDefault();
             if (Invest_Banka_Montenegro == null)
             {
 
@@ -299,7 +302,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Podgorička_banka = _repository.Search().Where(e => e.Name == "Podgorička banka" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Podgorička_banka = _repository.Search().Where(e => e.Name == "Podgorička banka" && e.CountryId == countryMeId).FirstOrDefault();
             if (Podgorička_banka == null)
             {
 
@@ -315,7 +318,7 @@ namespace Dralaza.Pos.Services
             }
             // The variable name differs from the stored name; the lookup and the insert both use
             // "Lovćen banka AD", which keeps the duplicate check and the created row in step.
-            var Lovce_banka = _repository.Search().Where(e => e.Name == "Lovćen banka AD" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Lovce_banka = _repository.Search().Where(e => e.Name == "Lovćen banka AD" && e.CountryId == countryMeId).FirstOrDefault();
             if (Lovce_banka == null)
             {
 
@@ -329,7 +332,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Zapad_banka_AD = _repository.Search().Where(e => e.Name == "Zapad banka AD" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Zapad_banka_AD = _repository.Search().Where(e => e.Name == "Zapad banka AD" && e.CountryId == countryMeId).FirstOrDefault();
             if (Zapad_banka_AD == null)
             {
 
@@ -343,7 +346,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var ZIRAAT_Bank_Montenegro = _repository.Search().Where(e => e.Name == "ZIRAAT Bank Montenegro" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var ZIRAAT_Bank_Montenegro = _repository.Search().Where(e => e.Name == "ZIRAAT Bank Montenegro" && e.CountryId == countryMeId).FirstOrDefault();
             if (ZIRAAT_Bank_Montenegro == null)
             {
 
@@ -357,7 +360,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Universal_Capital_Bank = _repository.Search().Where(e => e.Name == "Universal Capital Bank AD Podgorica" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Universal_Capital_Bank = _repository.Search().Where(e => e.Name == "Universal Capital Bank AD Podgorica" && e.CountryId == countryMeId).FirstOrDefault();
             if (Universal_Capital_Bank == null)
             {
 
@@ -371,7 +374,7 @@ namespace Dralaza.Pos.Services
                     CountryId = countryMe?.Id
                 });
             }
-            var Glovo = _repository.Search().Where(e => e.Name == "Glovo" && e.CountryId == countryMe.Id).FirstOrDefault();
+            var Glovo = _repository.Search().Where(e => e.Name == "Glovo" && e.CountryId == countryMeId).FirstOrDefault();
             if (Glovo == null)
             {
 
