@@ -45,9 +45,9 @@ namespace Dralaza.Pos.Services
                 }
             }
 
-            // The CardNumber != "" test lets many clients share an empty card number. A null card
-            // number is not excluded, so a second client with null fails this check.
-            var tempt = _repository.Search().Where(e=> e.CardNumber == client.CardNumber && e.CardNumber != "");
+            // The CardNumber != "" and != null tests let many clients share an empty or missing
+            // card number.
+            var tempt = _repository.Search().Where(e=> e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
             if (tempt.Any())
             {
                 throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Ky numer eshte ne perdorim.", _posConfig.LanguageCode));
@@ -76,7 +76,7 @@ namespace Dralaza.Pos.Services
                 var temp = _repository.Search()
                                 .Where(e => e.Code == client.Code);
 
-                if (temp.Any())
+                if (client.Code != null && temp.Any())
                 {
                     throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Ky kod eshte ne perdorim.", _posConfig.LanguageCode));
                 }
@@ -88,7 +88,7 @@ namespace Dralaza.Pos.Services
             // An empty card number is not checked against other clients, as in Create.
             if (originalClient.CardNumber != client.CardNumber)
             {
-                var temp = _repository.Search().Where(e => e.CardNumber == client.CardNumber && e.CardNumber != "");
+                var temp = _repository.Search().Where(e => e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
                 if (temp.Any())
                 {
                     throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Kjo kartele eshte ne perdorim.", _posConfig.LanguageCode));
