@@ -560,7 +560,7 @@ namespace Dralaza.Pos.Services
                     expenses = _waiterExpensesRepository.Search().Where(e => e.Date >= cutLineHour).Sum(e => e.Amount);
                 } else
                 {
-                    expenses = _waiterExpensesRepository.Search().Where(e => e.Date <= cutLineHour && e.Date >= lastDayDate).Sum(e => e.Amount);
+                    expenses = _waiterExpensesRepository.Search().Where(e => e.Date <= cutLineHour && e.Date >= cutLineHour.AddDays(-1)).Sum(e => e.Amount);
                 }
             } else
             {
