@@ -32,7 +32,7 @@ public class EmployeeService : IEmployeeService
     public IEnumerable<Employee> Search()
     {
         return _repository.Search()
-            .Where(e => !e.User.Deleted)
+            .Where(e => !e.Deleted && !e.User.Deleted)
             .OrderBy(e => e.Name);
     }
 
