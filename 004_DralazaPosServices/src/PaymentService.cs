@@ -78,13 +78,12 @@ namespace Dralaza.Pos.Services
 		}
 
 		/// <summary>
-		/// The next number is one more than the current draft count, so 3 drafts give 4; as drafts
-		/// close the count drops and numbers can repeat.
+		/// The next number is one more than the highest number held by any payment, draft or closed.
 		/// </summary>
 		private int Number()
 		{
-			var number = this._repository.Search().Count(e => e.Status == DocumentStatus.Draft);
-			// With no drafts this gives 1, the same as the increment below would.
+			var number = this._repository.Search().Select(e => (int?)e.Number).Max() ?? 0;
+			// With no payments this gives 1, the same as the increment below would.
 			if (number == 0)
 			{
 				return 1;
@@ -163,14 +162,14 @@ namespace Dralaza.Pos.Services
 				somethingChanged = true;
 			}
 			
+			// Validation runs before the save, so an invalid result is never stored.
+			currentPayment.IsValid(false);
+
 			if (somethingChanged)
 			{
 				this._repository.Update(currentPayment);
 			}
 
-			// Validation runs after the save, so an invalid result is already stored when it
-			// throws.
-			currentPayment.IsValid(false);
 			return currentPayment;
 		}
 
