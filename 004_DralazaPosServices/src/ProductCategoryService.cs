@@ -140,7 +140,7 @@ namespace Dralaza.Pos.Services
             
             // This runs on every update, whether or not anything else changed, and is scoped to
             // this device's id from PosConfig.
-            this._repository.RemoveDisplays(category.Id, this._posConfig.DeviceId, category.ProductCategoryDisplays.ToList());
+            this._repository.RemoveDisplays(id, this._posConfig.DeviceId, category.ProductCategoryDisplays.ToList());
             
 
             if (result.Active != category.Active)
@@ -185,7 +185,7 @@ namespace Dralaza.Pos.Services
                 result.CategoryVouchers = category.CategoryVouchers;
                 // Deleted and inactive products are included, because the only filter is
                 // CategoryId.
-                var products = this._productRepository.Search().Where(p => p.CategoryId == category.Id).ToList();
+                var products = this._productRepository.Search().Where(p => p.CategoryId == id).ToList();
                 foreach (var voucher in category.CategoryVouchers)
                 {
                     foreach (var product in products)
@@ -239,7 +239,7 @@ namespace Dralaza.Pos.Services
                 result.ProductHappyHour = category.ProductHappyHour;
                 
                 
-                var products = this._productRepository.Search().Where(p => p.CategoryId == category.Id).ToList();
+                var products = this._productRepository.Search().Where(p => p.CategoryId == id).ToList();
                 foreach (var happyHour in category.ProductHappyHour)
                 {
                     foreach (var product in products)
