@@ -39,13 +39,14 @@ public class StockReportService : IStockReportService
             })
             .ToList();
 
-        // Both lookups below run over all stock rows, not only those up to toDate. Each product
+        // Both lookups below only see stock rows up to toDate. Each product
         // costs two more queries.
         foreach (var stock in stocks)
         {
             // Find last stock movement
             var lastStockMovementDate = _stockRepository.Search()
-                .Where(e => e.ProductId == stock.Product.Id).Max(e => e.Document.Date);
+                .Where(e => e.ProductId == stock.Product.Id && e.Document.Date <= toDate.Date)
+                .Max(e => e.Document.Date);
 
             // Find stock movement quantity
             var lastStock =
