@@ -149,8 +149,9 @@ namespace Dralaza.Pos.Services
         {
             var rez = Details(id);
             var model = reservationModel.Reservation;
-            // Table assignments are written using the id carried in the model, not the id
-            // parameter. CreatedDate, CreatedBy and Status are then copied from the stored record,
+            model.Id = id;
+            // The model takes the id parameter, and table assignments are written against that id.
+            // CreatedDate, CreatedBy and Status are then copied from the stored record,
             // so this call cannot change them.
             _repository.CreateReservationTable(reservationModel.Reservation.Id, reservationModel.ReservationTableIds);
             model.CreatedDate = rez.CreatedDate;
