@@ -177,7 +177,7 @@ namespace Dralaza.Pos.Services
             {
                 //only in staff order mode
                 var sStats = _salesOrderRepository.GetStaffOrders(employeeId, documentId);
-                var foodLimit = sStats != null ? Math.Round((decimal)sStats.FoodLimit, 2) : decimal.Zero;
+                var foodLimit = sStats != null && sStats.FoodLimit != null ? Math.Round((decimal)sStats.FoodLimit, 2) : decimal.Zero;
                 var dbCalculatedTotal = sStats != null ? Math.Round((decimal)sStats.Total, 2) : decimal.Zero;
                 var newCalculatedTotal = Math.Round((decimal)(salesOrder.SubTotal + salesOrder.VatAmount),2);
                 if (sStats != null && sStats.FoodLimit!=null &&  foodLimit - (dbCalculatedTotal + newCalculatedTotal) < decimal.Zero)
