@@ -204,13 +204,13 @@ namespace Dralaza.Pos.Services
 
                 if (item.VoucherValue.HasValue && !product.IsMultiCombo)
                 {
-                    // Adds one unit's discount per row on the VAT-inclusive catalogue price, with
-                    // no quantity factor. This is the figure printed under Zbritje.
-                    totalVoucher += product.Price * (item.VoucherValue.Value / 100.0);
+                    // Adds the row's discount on the VAT-inclusive catalogue price, times the row
+                    // quantity. This is the figure printed under Zbritje.
+                    totalVoucher += quantity * product.Price * (item.VoucherValue.Value / 100.0);
                 }
                 else if (item.VoucherValue.HasValue && product.IsMultiCombo)
                 {
-                    totalVoucher += items.Where(k => k.IsComboItem && k.ComboParentId == item.Id).Sum(g => g.Product.Price) * (item.VoucherValue.Value / 100.0);
+                    totalVoucher += quantity * items.Where(k => k.IsComboItem && k.ComboParentId == item.Id).Sum(g => g.Product.Price) * (item.VoucherValue.Value / 100.0);
                 }
 
                 stomi += verticalLineSpace;
