@@ -276,12 +276,12 @@ namespace Dralaza.Pos.Services
                                 // the parent quantity to show a per-combo count. Example: a child
                                 // of 4 under a parent of 2 shows "x2".
                                 description = description + childProduct.Name + " x" + (subItem.Quantity / item.Quantity).ToString() + Environment.NewLine;
-                            }
-                            // This tests the parent's Description but appends the child's. It runs
-                            // for every child, even ones skipped above.
-                            if (!(item.Description.IsNullOrEmpty() || printTotal == true) || (!item.Description.IsNullOrEmpty() && configuration.OrderTotalNonFiscalItemComment) && printTotal == true)
-                            {
-                                description = description + " - " + subItem.Description + Environment.NewLine;
+                                // The child's own comment follows its line, and only for children
+                                // that are drawn.
+                                if (!(subItem.Description.IsNullOrEmpty() || printTotal == true) || (!subItem.Description.IsNullOrEmpty() && configuration.OrderTotalNonFiscalItemComment) && printTotal == true)
+                                {
+                                    description = description + " - " + subItem.Description + Environment.NewLine;
+                                }
                             }
                         }
                         offset += extraHeigth - 20;
