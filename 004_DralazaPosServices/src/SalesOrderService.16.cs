@@ -44,9 +44,8 @@ namespace Dralaza.Pos.Services
             }
             if (!lastTo.HasValue)
             {
-                // lastTo is midnight at the start of the day before from. Unlike to, it is not
-                // extended to the end of that day.
-                lastTo = from.Value.AddDays(-1);
+                // lastTo is the day before from. Like to, it is extended to the end of that day.
+                lastTo = from.Value.AddDays(-1).AddHours(23.9999);
             }
             // This relies on the numeric order of GroupBy: None and Day, plus anything declared
             // before Day, return raw rows. Reordering the enum changes which branch runs.
