@@ -193,8 +193,8 @@ namespace Dralaza.Pos.Services
             // separate rows. Count sums the quantities of all transaction types, including returns
             // and adjustments. The averages use Normal rows only and come out null when a group
             // has no Normal rows. The (double?) cast followed by ?? 0 makes an empty filtered sum
-            // yield 0 instead of failing. Complimentary rows are counted in both CashPayment and
-            // CardPayment. Company falls back to "General Tax" when the item has no company or the
+            // yield 0 instead of failing. Complimentary rows are counted in CardPayment, not in
+            // CashPayment. Company falls back to "General Tax" when the item has no company or the
             // company is not in the loaded list.
             var items = context.Context.Set<TransactionsItem>()                                
                 .Where(item => item.DateAdded.Date >= from.Date && item.DateAdded.Date <= to.Date)
@@ -214,7 +214,7 @@ namespace Dralaza.Pos.Services
                         .Sum(s => (System.Double?)s.Total) ?? 0,
                     LastSold = g.OrderByDescending(s => s.DateAdded).FirstOrDefault().DateAdded,
                     CashPayment = g
-                        .Where(s => s.Type == TransactionType.Normal || s.Type == TransactionType.Recover || s.Type == TransactionType.Complimentary)
+                        .Where(s => s.Type == TransactionType.Normal || s.Type == TransactionType.Recover)
                         .Sum(s => (System.Double?)s.Total) ?? 0,
                     CardPayment = g                        
                         .Where(s => s.Type == TransactionType.Card || s.Type == TransactionType.Complimentary)
@@ -366,8 +366,9 @@ namespace Dralaza.Pos.Services
         public async Task<IEnumerable<ItemsGrouping>> GetItemsGroupedByPaymentMethod(Guid id, DateTime from, DateTime to)
         {          
             // Rows are grouped by the PaymentMethod string, so methods that differ only in letter
-            // case form separate groups. Code, Description, BankName and BankReference all come
-            // from the first row of the group. Rows with a null PaymentMethod form their own
+            // case form separate groups. Code and Description hold the payment method, while
+            // BankName and BankReference come from the first row of the group. Rows with a null
+            // PaymentMethod form their own
             // group, and in that group Count, Payment and the averages come out as zero or null.
             // The Cash, Card and Bank columns use case-insensitive substring matches on the method
             // name. "Efectivo" and "Complimentary" count as cash, and "Debit" or "Credit" count as
@@ -378,8 +379,8 @@ namespace Dralaza.Pos.Services
                 .GroupBy(item => item.PaymentMethod)
                 .Select(g => new ItemsGrouping
                 {
-                    Code = $"{g.FirstOrDefault().BankName}",
-                    Description = $"{g.FirstOrDefault().BankName}",
+                    Code = $"{g.Key}",
+                    Description = $"{g.Key}",
                     Count = g.Where(g => g.PaymentMethod != null).Sum(s => s.Quantity),
                     AverageCostPrice = g.Where(g => g.PaymentMethod != null).Average(s => s.CostPrice),
                     AveragePrice = g.Where(g => g.PaymentMethod != null).Average(s => s.AveragePrice),
@@ -524,8 +525,7 @@ namespace Dralaza.Pos.Services
                 (await _companyservice.GetPageAsync(0, ushort.MaxValue)).Models;
 
             // A group is one item name, one GroupedDate and one company, and groups are ordered by
-            // their latest sale. Skip(1) then drops the first row, which is the group with the
-            // most recent LastSold, so a range with a single group returns nothing. TaxCost is
+            // their latest sale, with the most recent LastSold first. TaxCost is
             // always 0, for the same "< 0" reason as in GetItems. The Include calls bring in User,
             // ApplicationUser and Terminal, none of which the projection reads.
             var items = context.Context.Set<TransactionsItem>()
@@ -571,7 +571,7 @@ namespace Dralaza.Pos.Services
                     ContainsTax = g.Count(g => g.CompanyId.HasValue) >= 1,
                     Company = _companies.FirstOrDefault(a => a.Id == g.Key.Extra)?.Name ?? "General Tax",
                 })
-                .OrderByDescending(a => a.LastSold).Skip(1);
+                .OrderByDescending(a => a.LastSold);
 
             // This entry duplicates the one already defined in groupTitles.
             var group = new TransactionItemsGroupTitle { Name = "General Tax", Values = new[] { "IVG", "IV5", "IV7", "IV16" }, IsDefaultValue = false, ColspanTitle = 6};
@@ -595,18 +595,18 @@ namespace Dralaza.Pos.Services
                 await context.Context.Set<Company>().Where(a => companies.Contains(a.Id)).ToListAsync() :                 
                 (await _companyservice.GetPageAsync(0, ushort.MaxValue)).Models;
 
-            // The grouping key combines GroupedDate, CompanyId and an array holding the User,
-            // ApplicationUser and Terminal entities. The Collaborator lookups then match ids
-            // against entries of that array cast to Guid?, falling back from User email to
+            // The grouping key combines GroupedDate, CompanyId and the ids of the User,
+            // ApplicationUser and Terminal. The Collaborator lookups then match those ids,
+            // falling back from User email to
             // ApplicationUser email to Terminal name, and finally to "N/a". The lookups use
             // IgnoreQueryFilters, so rows that are otherwise filtered out can still supply the
-            // name. Skip(1) drops the first group after ordering by latest DateAdded.
+            // name. Groups are ordered by latest DateAdded.
             var items = context.Context.Set<TransactionsItem>()
                 .Include(s => s.User)
                 .Include(s => s.ApplicationUser)
                 .Include(s => s.Terminal)
                 .Where(item => item.DateAdded.Date >= from.Date && item.DateAdded.Date <= to.Date)
-                .GroupBy(item => new { item.GroupedDate, Names = new object[]{ item.User, item.ApplicationUser, item.Terminal }, Extra = item.CompanyId })
+                .GroupBy(item => new { item.GroupedDate, UserId = (Guid?)item.User.Id, ApplicationUserId = (Guid?)item.ApplicationUser.Id, TerminalId = (Guid?)item.Terminal.Id, Extra = item.CompanyId })
                 .OrderByDescending(a => a.FirstOrDefault().DateAdded)
                 .Select(g => new ItemsGrouping
                 {
@@ -645,14 +645,12 @@ namespace Dralaza.Pos.Services
                     CompanyId = (Guid?)g.Key.Extra,
                     ContainsTax = g.Count(g => g.CompanyId.HasValue) >= 1,
                     Company = _companies.FirstOrDefault(a => a.Id == g.Key.Extra)?.Name ?? "General Tax",
-                    Collaborator = context.Context.Set<User>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.Names[0] as Guid?)?.Email ??
-                                    context.Context.Set<ApplicationUser>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.Names[1] as Guid?)?.Email ??
-                                    context.Context.Set<Terminal>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.Names[2] as Guid?)?.Name ?? "N/a"
-                })
-                .Skip(1);
+                    Collaborator = context.Context.Set<User>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.UserId)?.Email ??
+                                    context.Context.Set<ApplicationUser>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.ApplicationUserId)?.Email ??
+                                    context.Context.Set<Terminal>().AsNoTracking().IgnoreQueryFilters().FirstOrDefault(u => u.Id == g.Key.TerminalId)?.Name ?? "N/a"
+                });
 
-            // Runs the grouped query and returns it as an array. Grouping on an object-array key
-            // is resolved when this runs.
+            // Runs the grouped query and returns it as an array.
             return items.ToArray();
         }
 
