@@ -292,7 +292,7 @@ namespace Dralaza.Pos.Services
                 // order line.
                 Product product = itemss[i].FirstOrDefault().Product;
                 var item = itemss[i].FirstOrDefault();
-                sw.WriteLine("SALE DPT=" + GetTaxCode(product.Vat.Level, "aed") + ",QTY=" + itemss[i].Sum(k => k.Quantity) + ",PREZZO=" + item.PricePerUnit.ToString() + ",DES='" + product.Name + "'");
+                sw.WriteLine("SALE DPT=" + GetTaxCode(product.Vat != null ? product.Vat.Level : 0, "aed") + ",QTY=" + itemss[i].Sum(k => k.Quantity) + ",PREZZO=" + item.PricePerUnit.ToString() + ",DES='" + product.Name + "'");
 
             }
             // The footer line shows the table number when there is one, otherwise the order
@@ -364,9 +364,9 @@ namespace Dralaza.Pos.Services
             process.StartInfo.UseShellExecute = false;
             process.Start();
 
-            // The driver is started from C:\Temp even when DynamicPath sent the command file
-            // somewhere else.
-            process.StandardInput.WriteLine(@"cd C:\Temp");
+            // The driver is started from the folder the command file was written to, C:\Temp
+            // unless DynamicPath sets another one.
+            process.StandardInput.WriteLine("cd /d \"" + path + "\"");
             process.StandardInput.WriteLine("start /b cmd /c " + "ecrprint.exe");
             process.StandardInput.Flush();
             process.StandardInput.Close();
