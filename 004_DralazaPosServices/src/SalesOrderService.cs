@@ -116,8 +116,8 @@ namespace Dralaza.Pos.Services
 
         public SalesOrder Details(Guid id)
         {
-            // FirstOrDefault returns null for an unknown id, and the next line dereferences it. An
-            // unknown id therefore throws instead of returning null.
+            // FirstOrDefault returns null for an unknown id, and that null is returned to the
+            // caller.
             var salesOrder = _repository.Search()
                   .Include(e => e.Employee)
                   .Include(e => e.Table)
@@ -125,6 +125,11 @@ namespace Dralaza.Pos.Services
                   .ThenInclude(c => c.Product)
                   .ThenInclude(e => e.Vat)
                   .FirstOrDefault(e => e.Id == id);
+
+            if (salesOrder == null)
+            {
+                return null;
+            }
 
             // Combo sub-items are removed from the returned list and the rest are ordered by
             // IndexNumber, so callers see only top-level lines in entry order.
@@ -276,6 +281,10 @@ namespace Dralaza.Pos.Services
 
 
             var existingSalesOrder = Details(id);
+            if (existingSalesOrder == null)
+            {
+                return null;
+            }
             var changedTable = false;
             // Many fields below change only when the incoming value is non-empty or non-null, so a
             // partial update cannot clear them. DeliveryType, DeliveryLocation, DeliveryClientId,
