@@ -75,7 +75,7 @@ namespace Dralaza.Pos.Services
                         Name = namePerUnit,
                         Price = Helper.ToInt((price)),
                         Unit = "Copë",
-                        Quantity = (float)(int)quantity,
+                        Quantity = (float)quantity,
                         TaxRate = GetTaxCode(group[i].First().Vat?.Level ?? 0, "dralaza"),
                         Total = Helper.ToInt(price * quantity),
                         Type = "TT"
