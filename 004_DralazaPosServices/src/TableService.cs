@@ -40,7 +40,7 @@ namespace Dralaza.Pos.Services
             // This query is deferred and is evaluated again for each table below, so every
             // iteration runs its own database query.
             var result = _salesOrderRepository.Search()
-                .Where(e => DateTime.Now >= cutLineHour ? e.Date >= cutLineHour : e.Date.Value.Date >= (lastDay) && e.Date <= cutLineHour);
+                .Where(e => DateTime.Now >= cutLineHour ? e.Date >= cutLineHour : e.Date >= (lastDay) && e.Date <= cutLineHour);
 
             foreach (var table in activeTables)
             {
@@ -96,9 +96,9 @@ namespace Dralaza.Pos.Services
             var tables = tablesQuery.OrderBy(e => e.Number).ToList();
             var activeTables = tablesQuery.Where(e => e.Status == TableStatus.Busy).OrderBy(e => e.Number).ToList();
 
-            // The orders are filtered by the requested tableId. With an empty id this matches no
-            // table, so every listed table gets a zero total, and busy tables are freed.
-            var result = _salesOrderRepository.Search(x => x.Where(e => e.TableId == tableId && e.Date >= DateTime.Today.AddHours(5.5)));
+            // The orders are filtered by the requested tableId. With an empty id the orders of
+            // every table are taken, matching the listed tables.
+            var result = _salesOrderRepository.Search(x => x.Where(e => (tableId.IsNotNull() ? e.TableId == tableId : true) && e.Date >= DateTime.Today.AddHours(5.5)));
 
             foreach (var table in activeTables)
             {
