@@ -124,20 +124,11 @@ namespace Dralaza.Pos.Services
             }
             if (dirty)
             {
-                await _repository.Update(old).ContinueWith(g =>
+                var saved = await _repository.Update(old);
+                if (resetPin)
                 {
-                    if (resetPin)
-                    {
-                        try
-                        {
-                            ResetPassword(g.Result, user.Pin);
-                        }
-                        catch
-                        {
-
-                        }
-                    }
-                });
+                    ResetPassword(saved, user.Pin);
+                }
             }
             return old;
         }
@@ -235,10 +226,17 @@ namespace Dralaza.Pos.Services
                 user.OneTimeUse = false;
                 user.Pin = password;
                 var rr = _manager.ResetPasswordAsync(user, result, password).Result;
+                if (!rr.Succeeded)
+                {
+                    var errors = new Dictionary<string, string>();
+                    rr.Errors.ToList().ForEach(t => errors["password"] = errors.TryGetValue("password", out var previous) ? previous + " " + t.Description : t.Description);
+                    throw new DralazaPosValidationException(errors);
+                }
 
             }
             catch
             {
+                throw;
             }
         }
         public void ResetPassword(User user, string password)
