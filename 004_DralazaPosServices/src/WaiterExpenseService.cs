@@ -44,7 +44,7 @@ namespace Dralaza.Pos.Services
                 waiterExpense.EmployeeClockinId = EmployeeClockTime.Id;
             return _repository.Create(waiterExpense);
             }
-            else return new WaiterExpense();
+            else throw new DralazaPosBadRequestException("The employee has no open daily clock-in.");
         }
 
         public void Delete(Guid id)
