@@ -169,8 +169,8 @@ namespace Dralaza.Pos.Data.Repositories
         public List<ProductsBarcode> GetProductsBarcode()
         {
             List<ProductsBarcodeFlatModel> data = GetProductsBarcodeRaw();
-            // Voucher rows are folded back under their product; a product without vouchers still
-            // gets one list entry built from the null columns.
+            // Voucher rows are folded back under their product; a product without vouchers gets
+            // an empty list.
             return
                 data
                 .GroupBy(so => new { so.Id, so.IsDynamicCombo, so.IsMultiCombo, so.Price, so.VatId, so.Name, so.IsCombo, so.Barcode, so.InnerCode, so.HasVouchers, so.VatLevel, so.DynamicQuantityFlag, so.DynamicQuantity, so.PluCode })
@@ -190,7 +190,7 @@ namespace Dralaza.Pos.Data.Repositories
                     DynamicQuantityFlag = gso.Key.DynamicQuantityFlag,
                     DynamicQuantity = gso.Key.DynamicQuantity,
                     PluCode = gso.Key.PluCode,
-                    ProductsVouchers = gso.Select(t => new ProductsVouchersModel()
+                    ProductsVouchers = gso.Where(t => t.VoucherId != null).Select(t => new ProductsVouchersModel()
                     {
                         VoucherId = t.VoucherId,
                         Default = t.Default,
