@@ -165,7 +165,7 @@ namespace Dralaza.Pos.Web.Controllers
             List<Claim> claims = new List<Claim>();
             var userRole = _posDbContext.UserRoles.FirstOrDefault(e => e.UserId == user.Id);
 
-            var roleClaims = _posDbContext.RoleClaims.Where(e => e.RoleId == userRole.RoleId).ToList();
+            var roleClaims = userRole == null ? new List<RoleClaim>() : _posDbContext.RoleClaims.Where(e => e.RoleId == userRole.RoleId).ToList();
 
             foreach (var roleClaim in roleClaims)
             {
