@@ -101,8 +101,13 @@ namespace DralazaPos.Tests
             await Read(await admin.PostAsJsonAsync($"/api/menu/{menuId}/items", new { menuId, productId = tea.GetProperty("id").GetString(), order = 1 }));
             await Read(await admin.PostAsJsonAsync($"/api/menu/{menuId}/items/createBulk", new[] { new { menuId, productId = juice.GetProperty("id").GetString(), order = 2 } }));
             var fetched = await admin.GetFromJsonAsync<JsonElement>($"/api/menu/{menuId}/items/fetch");
+            var menus = await admin.GetFromJsonAsync<JsonElement>("/api/menus/fetch");
+            var teaLine = menus.EnumerateArray().Single(m => m.GetProperty("id").GetString() == menuId).GetProperty("menuItems")
+                .EnumerateArray().Single(i => i.GetProperty("productName").GetString() == "Tea");
 
             Assert.Equal(new[] { 1.2, 2.2 }, fetched.EnumerateArray().Select(i => i.GetProperty("price").GetDouble()).OrderBy(p => p));
+            Assert.Empty(teaLine.GetProperty("productsVouchers").EnumerateArray());
+            Assert.Empty(teaLine.GetProperty("productHappyHour").EnumerateArray());
         }
 
         [Fact]

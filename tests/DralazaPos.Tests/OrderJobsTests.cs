@@ -199,12 +199,13 @@ namespace DralazaPos.Tests
 
             await Read(await admin.PostAsJsonAsync("/api/sales/orders/splitorder/false/true", new object[]
             {
-                new { id = order, deviceId = "pos1", salesOrderItems = items.Take(1).Select(i => Line(i, order)) },
+                new { id = order, deviceId = "pos2", salesOrderItems = items.Take(1).Select(i => Line(i, order)) },
                 new { id = second.GetProperty("id").GetString(), deviceId = "pos1", salesOrderItems = items.Skip(1).Select(i => Line(i, second.GetProperty("id").GetString())) }
             }));
 
             Assert.Single((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items")).EnumerateArray());
             Assert.Single((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{second.GetProperty("id").GetString()}/items")).EnumerateArray());
+            Assert.Equal("pos2", Scalar("select \"DeviceId\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order)));
         }
 
         [Fact]

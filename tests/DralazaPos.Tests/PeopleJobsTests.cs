@@ -38,10 +38,14 @@ namespace DralazaPos.Tests
             var changed = await Read(await admin.PutAsync($"/api/users/changepassword/{userId}/pass1/pass2/pass2", null));
             var mismatch = await admin.PutAsync($"/api/users/changepassword/{userId}/pass2/a/b", null);
             var reset = await _app.Client.PutAsync($"/api/users/resetpassword/{name}", null);
+            var roleless = "nora" + Random.Shared.Next(100000, 999999);
+            await Read(await admin.PostAsJsonAsync("/api/users", new { username = roleless, password = "pass1", pin = roleless[4..], active = true, email = "nora@example.test" }));
+            var resetRoleless = await _app.Client.PutAsync($"/api/users/resetpassword/{roleless}", null);
 
             Assert.Equal(userId, changed.GetProperty("id").GetString());
             Assert.False(mismatch.IsSuccessStatusCode);
             Assert.True(reset.IsSuccessStatusCode, await reset.Content.ReadAsStringAsync());
+            Assert.True(resetRoleless.IsSuccessStatusCode, await resetRoleless.Content.ReadAsStringAsync());
             Assert.Contains(Directory.GetFiles(MailFolder), f => File.ReadAllText(f).Contains("dora@example.test"));
         }
 
