@@ -1,132 +1,170 @@
-using Dralaza.Common.Model;
-using Dralaza.Common.Model.CompositeItemStats;
-using Dralaza.Common.Model.CompositeItemStats.Grouping;
-using Dralaza.Common.Model.Items;
-using Dralaza.Common.Model.SalesOrders;
+using System;
+using System.Collections.Generic;
 using Dralaza.Pos.Entities;
+
+#nullable enable
 
 namespace Dralaza.Pos.Services.Contracts
 {
     /// <summary>
-    /// This contract covers the close-out and grouping reports over transaction items. Every date
-    /// range is inclusive by calendar day, and the time of day of from and to is ignored.
+    /// Contract for sales orders: listing, closing, printing, fiscal receipts, sales days and
+    /// transaction reports.
     /// </summary>
     public interface ISalesOrderService
     {
         /// <summary>
-        /// Returns null, not an empty list, when the underlying item query yields null. The
-        /// companies argument does not restrict which items are counted.
+        /// status defaults to 0, so callers that leave it out get the status-0 filter rather than
+        /// all orders.
         /// </summary>
-        Task<List<CompositeItemStats>> GetItemsWithStatistics(DateTime? from, DateTime? to, List<Guid>? companies = null);
+        IEnumerable<SalesOrder> Search(Guid tableId, Guid employeeId, int status = 0);
+        IEnumerable<SalesOrder> SearchPOS(Guid tableId, Guid employeeId, bool IsAdmin, int filter = 0);
+
+        string GetCurrentDeviceIdByClId(Guid ClId);
+
+        SalesOrder Details(Guid id);
+
+        SalesOrder Create(SalesOrder salesOrder);
 
         /// <summary>
-        /// Returns one row per item and grouped date. Like the method above, it can return null.
+        /// Closes an order together with its payment and invoice client. FromClockOut tells the
+        /// service the close comes from a clock-out.
         /// </summary>
-        Task<List<CompositeItemStats>> GetGroupedByDateItemsWithStatistics(DateTime? from, DateTime? to);
+        CloseOrderModel Close(SalesOrderFetchModel salesOrderObj, Payment paymentObj, InvoiceClient invoiceClient,
+            int filter, bool FromClockOut);
 
         /// <summary>
-        /// Gets items grouped by item along with profit calculations
-        /// </summary>        
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetItemsGroupedById(DateTime from, DateTime to, IEnumerable<Guid> companies = null);
+        /// The device id is only overwritten when updateDeviceId is true, so by default an update
+        /// keeps the existing device.
+        /// </summary>
+        SalesOrder Update(Guid id, SalesOrder salesOrder, bool updateDeviceId = false);
+
+        void Delete(Guid id);
+
+        void Fiscal(Guid id);
 
         /// <summary>
-        /// Gets items grouped by date along with profit calculations
-        /// </summary>        
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetItems(DateTime from, DateTime to, IEnumerable<Guid> companies = null);
+        /// By default this prints a dine-in, non-staff ticket without the total.
+        /// </summary>
+        bool Print(Guid id, bool printTotal = false, DeliveryType deliverytype = DeliveryType.DineIn,
+            bool isStaff = false);
 
         /// <summary>
-        /// Gets items grouped by type along with profit calculations
+        /// When multipleOrders is true, multipleOrdersIds gives the orders to include. The returned
+        /// Guid identifies the invoice that was printed.
         /// </summary>
-        /// <param name="id"></param>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>        
-        Task<IEnumerable<ItemsGrouping>> GetItemsGroupedByType(Guid id, DateTime from, DateTime to);
+        Guid PrintInvoice(Guid salesOrderId, InvoiceClient invoiceClient, List<Guid> multipleOrdersIds,
+            bool multipleOrders = false);
+
+        IEnumerable<SalesOrder> SearchByDate(Guid tableId, DateTime date);
+
+        IEnumerable<SalesOrder> SearchLiveTicker();
+
+        IEnumerable<SalesOrder> SplitOrders(IEnumerable<SalesOrder> salesOrders, bool isAdmin,
+            bool printAfterOrder = false);
 
         /// <summary>
-        /// Gets items grouped by payment method along with profit calculations
+        /// Returns the grouped orders for the table or employee, or creates one when none exist, so
+        /// a call may write to the database.
         /// </summary>
-        /// <param name="id"></param>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetItemsGroupedByPaymentMethod(Guid id, DateTime from, DateTime to);
+        List<SalesOrderFetchModel> GetOrdersGroupedOrCreateOne(Guid? tableId, Guid? employeeId, int filter,
+            bool IsAdmin, string? deviceId, Guid? ClId);
 
         /// <summary>
-        /// Gets items grouped by user along with profit calculations
+        /// One call covers filtering, search and pagination. PaginationValue is a DateTime cursor,
+        /// not a page number.
         /// </summary>
-        /// <param name="id"></param>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetItemsGroupedByUser(Guid id, DateTime from, DateTime to);
+        List<SalesOrderFetchModelLiveTicker> GetLiveTicker(Guid? tableId, DateTime? date, DateTime? PaginationValue,
+            string SearchValue, bool searchClient, bool salesDayFilter, bool staffFilter, Guid? employeeId,
+            bool deliveryFilter,bool mobileRequest);
+
+        SalesOrderFetchModel GetOrder(Guid salesOrderId);
 
         /// <summary>
-        /// Gets items grouped by tax along with profit calculations
+        /// Returns a bool, so callers learn only whether any order was deleted.
         /// </summary>
-        /// <param name="id"></param>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetItemsGroupedByTax(Guid id, DateTime from, DateTime to);
+        bool DeleteOrderWithZeroItems(Guid? tableId, Guid? employeeId, int filter, bool isAdmin = false);
+
+        SalesOrderFetchModel CreateOrder(SalesOrder salesOrder);
+
+        bool FinishOrdersAndFreeTable(Guid tableId);
+
+        bool PrintTotal(List<Guid> salesOrderIds);
+
+        List<SalesOrderFetchModel> GetDamagedOrders(Guid employeeId);
+
+        StaffOrderLimitModel GetStaffOrders(Guid employeeId);
 
         /// <summary>
-        /// Gets items grouped by date along with profit calculations
+        /// From and To are nullable and bound which orders get salesDay.
         /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByDateItems(DateTime from, DateTime to, IEnumerable<Guid> companies = null);
-        /// <summary>
-        /// Gets items grouped by user along with profit calculations
-        /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>        
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByUserItems(DateTime from, DateTime to, IEnumerable<Guid> companies = null);
+        object UpdateSalesDay(DateTime salesDay,DateTime? From,DateTime? To);
+
+        object GetOrdersWithoutSalesDay();
 
         /// <summary>
-        /// Gets items grouped by payment method along with profit calculations
+        /// Paged with limit and offset. fiscal defaults to false.
         /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>        
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByPaymentMethodItems(DateTime from, DateTime to);
+        List<SalesDayReportModel> GetOrdersSalesDay(int limit, int offset, bool fiscal = false);
+
+        object RefuseDamage(Guid DocumentId);
+
+        bool UpdateToBankFiscalOrder(Guid DocumentId, Guid BankId);
 
         /// <summary>
-        /// Gets items grouped by date along with profit calculations
+        /// Ingredients are matched by string, not by id.
         /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByDateItems(DateTime from, DateTime? to);
+        object SalesByIngredientsReport(List<string> ingredients, bool issuedFiscal, DateTime from, DateTime to);
+
+        int RegularInvoiceNumber();
+
+        EmplooyeExpensesModel GetEmployeeInfoClockin(Guid ClockInId);
+
+        IEnumerable<object> VerifyPaymentTransactions(List<VerifyTransactionPaymentModel> transactionList);
+
+        object deleteTransaction(string Id);
 
         /// <summary>
-        /// Gets items grouped by name along with profit calculations
+        /// Returns the regular invoice number for the order, generating one first if it doesn't
+        /// have one yet.
         /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByItems(DateTime from, DateTime? to);
+        int RegularInvoiceGenerateOrGetNumber(Guid Id);
+
+        List<SalesOrdersRelationModel> SalesOrdersRelationList(DateTime? date, string SearchValue);
+
+        List<SalesOrdersRelationItemsModel> SalesOrdersRelationItemsList(Guid SalesOrderRelationsId);
+
+        bool UpdateSalesOrderDuePayment(Guid id,double payment);
 
         /// <summary>
-        /// Gets returned items grouped by payment method
+        /// The nullable bool gives three outcomes, so callers must check for null and not only true
+        /// or false.
         /// </summary>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByPaymentMethodReturnings();
+        bool? DeleteOrder(Guid documentId, Guid deletedByEmployeeId, Guid? tableId, bool printCoupon);
+        void FiscalCopy(Guid id);
 
         /// <summary>
-        /// Gets returned items grouped by payment method
+        /// Defaults are daily grouping, no comparison and grouping by products. lastFrom and lastTo
+        /// set the comparison period.
         /// </summary>
-        /// <param name="from"></param>
-        /// <param name="to"></param>
-        /// <returns></returns>
-        Task<IEnumerable<ItemsGrouping>> GetGroupedByPaymentMethodReturnings(DateTime from, DateTime to);
+        object TransactionItems(
+            CompareModel products,
+            DateTime? from,
+            DateTime? to,
+            DateTime? lastFrom,
+            DateTime? lastTo,
+            GroupBy groupBy = GroupBy.DAY,
+            Comparison comparison = Comparison.None,
+            bool byProducts = true);
+
+        /// <summary>
+        /// Same period and grouping rules as TransactionItems, without the product breakdown.
+        /// </summary>
+        object TransactionsTotal(
+            DateTime? from,
+            DateTime? to,
+            DateTime? lastFrom,
+            DateTime? lastTo,
+            GroupBy groupBy = GroupBy.DAY,
+            Comparison comparison = Comparison.None);
     }
 }

@@ -1,20 +1,29 @@
+using System;
+using System.Collections.Generic;
 using Dralaza.Pos.Entities;
+
+#nullable enable
 
 namespace Dralaza.Pos.Services.Contracts
 {
+    /// <summary>
+    /// Stock queries, plus CRUD for IpTable records on this same interface.
+    /// </summary>
     public interface IStockService
     {
-        /// <summary>
-        /// Each stock row comes with its product and document loaded.
-        /// </summary>
         IEnumerable<Stock> Search();
 
+        /// <summary>
+        /// Returns the stock quantity of the product as a double, so fractional amounts are
+        /// allowed.
+        /// </summary>
         double ProductStock(Guid productId);
 
-        #region IpTables
         /// <summary>
-        /// IP entries are managed through the stock service.
+        /// The stock of each of the given products, as (ProductId, Stock) pairs.
         /// </summary>
+        object ProductsStock(List<Guid> productIds);
+
         IEnumerable<IpTable> SearchIpTables();
 
         IpTable Details(Guid id);
@@ -24,6 +33,5 @@ namespace Dralaza.Pos.Services.Contracts
         IpTable Update(Guid id, IpTable ipTable);
 
         void Delete(Guid id);
-        #endregion
     }
 }
