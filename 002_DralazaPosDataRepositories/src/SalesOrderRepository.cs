@@ -191,7 +191,7 @@ namespace Dralaza.Pos.Data.Repositories
             // The clock-in check runs first, so a failing check stops the call before any lookup.
             CheckStatusClockIn(ClId);
             // The table owner is looked up only when a table id is given; a null table id has no owner.
-            Guid? IsTableOwner = tableId.HasValue ? GetEmployeeIdTable(tableId.Value, employeeId) : (Guid?)null;
+            Guid? IsTableOwner = tableId.HasValue ? GetEmployeeIdTable(tableId.Value, employeeId) : null;
             // A non-admin may not use a table held by another employee. An empty employeeId skips
             // this check.
             if (!IsAdmin && !tableId.IsNullOrEmpty() && employeeId != Guid.Empty && IsTableOwner != employeeId)

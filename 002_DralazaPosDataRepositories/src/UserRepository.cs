@@ -143,7 +143,7 @@ namespace Dralaza.Pos.Data.Repositories
         {
             try
             {
-                var revoke = _context.Database.ExecuteSqlRaw(@"DO $$
+                _context.Database.ExecuteSqlRaw(@"DO $$
                                                     DECLARE
                                                         user_rec RECORD;
                                                     BEGIN
