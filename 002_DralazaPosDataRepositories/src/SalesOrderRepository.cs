@@ -41,16 +41,16 @@ namespace Dralaza.Pos.Data.Repositories
             // it runs from 05:30 today with no upper bound.
             if (mobileRequest)
             {
-                DateTime aaaa = DateTime.Today.AddHours(5.50);
-                DateTime bbbb = DateTime.Today.AddDays(-1).Date.AddHours(5.50);
+                DateTime cutLineHour = DateTime.Today.AddHours(5.50);
+                DateTime lastDay = DateTime.Today.AddDays(-1).Date.AddHours(5.50);
 
-                if (DateTime.Now >= aaaa)
+                if (DateTime.Now >= cutLineHour)
                 {
-                    timeQuery = " d.\"Date\">= '" + aaaa.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    timeQuery = " d.\"Date\">= '" + cutLineHour.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
                 }
                 else
                 {
-                    timeQuery = " d.\"Date\"<= '" + aaaa.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND d.\"Date\">=  '" + bbbb.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    timeQuery = " d.\"Date\"<= '" + cutLineHour.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND d.\"Date\">=  '" + lastDay.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
                 }
             }
 
@@ -130,19 +130,19 @@ namespace Dralaza.Pos.Data.Repositories
         public List<SalesOrderFetchFlatModel> GetOrdersRaw(Guid? tableId, Guid? employeeId, int filter, bool isAdmin, string deviceId)
         {
 
-            // Here bbbb is today at 05:30 and aaaa is yesterday at 05:30, the reverse of the names
-            // in GetLiveTicker, but the window is the same 05:30 business day.
-            DateTime bbbb = DateTime.Today.AddHours(5.50);
-            DateTime aaaa = DateTime.Today.AddDays(-1).Date.AddHours(5.50);
+            // cutLineHour is today at 05:30 and lastDay is yesterday at 05:30, the same 05:30
+            // business day as in GetLiveTicker.
+            DateTime cutLineHour = DateTime.Today.AddHours(5.50);
+            DateTime lastDay = DateTime.Today.AddDays(-1).Date.AddHours(5.50);
 
             var timeQuery = "";
-            if (DateTime.Now >= bbbb)
+            if (DateTime.Now >= cutLineHour)
             {
-                timeQuery = " d.\"Date\">= '" + bbbb.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                timeQuery = " d.\"Date\">= '" + cutLineHour.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
             }
             else
             {
-                timeQuery = " d.\"Date\"<= '" + bbbb.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND d.\"Date\">=  '" + aaaa.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                timeQuery = " d.\"Date\"<= '" + cutLineHour.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND d.\"Date\">=  '" + lastDay.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
             }
             var parameters = new List<object>();
             // The deviceId parameter is added only for non-admins, because only their query text
@@ -340,10 +340,10 @@ namespace Dralaza.Pos.Data.Repositories
 
                 // The order is read back after creation so the caller gets the stored form. If it
                 // cannot be read, an empty list is returned.
-                var aaa = GetOrder(Order.Id);
-                if (aaa != null)
+                var createdOrder = GetOrder(Order.Id);
+                if (createdOrder != null)
                 {
-                    result.Add(aaa);
+                    result.Add(createdOrder);
                 }
                 return result;
             }

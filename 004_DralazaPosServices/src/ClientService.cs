@@ -36,10 +36,10 @@ namespace Dralaza.Pos.Services
             // A null Code skips the code check, so any number of clients may have no code.
             if (client.Code != null)
             {
-                var temp = _repository.Search()
+                var sameCode = _repository.Search()
                                 .Where(e => e.Code == client.Code);
 
-                if (temp.Any())
+                if (sameCode.Any())
                 {
                     throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Ky kod eshte ne perdorim.", _posConfig.LanguageCode));
                 }
@@ -47,8 +47,8 @@ namespace Dralaza.Pos.Services
 
             // The CardNumber != "" and != null tests let many clients share an empty or missing
             // card number.
-            var tempt = _repository.Search().Where(e=> e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
-            if (tempt.Any())
+            var sameCard = _repository.Search().Where(e=> e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
+            if (sameCard.Any())
             {
                 throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Ky numer eshte ne perdorim.", _posConfig.LanguageCode));
             }
@@ -73,10 +73,10 @@ namespace Dralaza.Pos.Services
             // its own unchanged code.
             if (originalClient.Code != client.Code)
             {
-                var temp = _repository.Search()
+                var sameCode = _repository.Search()
                                 .Where(e => e.Code == client.Code);
 
-                if (client.Code != null && temp.Any())
+                if (client.Code != null && sameCode.Any())
                 {
                     throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Ky kod eshte ne perdorim.", _posConfig.LanguageCode));
                 }
@@ -88,8 +88,8 @@ namespace Dralaza.Pos.Services
             // An empty card number is not checked against other clients, as in Create.
             if (originalClient.CardNumber != client.CardNumber)
             {
-                var temp = _repository.Search().Where(e => e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
-                if (temp.Any())
+                var sameCard = _repository.Search().Where(e => e.CardNumber == client.CardNumber && e.CardNumber != "" && e.CardNumber != null);
+                if (sameCard.Any())
                 {
                     throw new DralazaPosNotFoundException(_posConfig.Localizator.Get("Kjo kartele eshte ne perdorim.", _posConfig.LanguageCode));
                 }

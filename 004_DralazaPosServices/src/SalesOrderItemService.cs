@@ -126,13 +126,13 @@ namespace Dralaza.Pos.Services
         public List<SalesOrderItemFetchModel> CreateBulk(Guid documentId, Guid employeeId, List<SalesOrderItem> salesOrderItemsAll,bool IsAdmin,string deviceId,Guid currentEmployeeId, Guid? ClId,bool staffFlag=false)
         {
             var productIds = salesOrderItemsAll.Select(g => (Guid?)g.ProductId).ToList();
-            var test = _repository.GetOrderItems(productIds, documentId, true, employeeId, IsAdmin, deviceId, salesOrderItemsAll,currentEmployeeId);
+            var orderData = _repository.GetOrderItems(productIds, documentId, true, employeeId, IsAdmin, deviceId, salesOrderItemsAll,currentEmployeeId);
             
-            var salesOrder = test.SalesOrder;
-            var itemsInDb = test.SalesOrderItem.Select(g => new { g.Id, g.ProductId, g.Quantity, g.LastUpdated,g.IsComboItem,g.ComboParentId,g.LastUpdatedQuantity }).Distinct().ToList();
+            var salesOrder = orderData.SalesOrder;
+            var itemsInDb = orderData.SalesOrderItem.Select(g => new { g.Id, g.ProductId, g.Quantity, g.LastUpdated,g.IsComboItem,g.ComboParentId,g.LastUpdatedQuantity }).Distinct().ToList();
             List<Guid> comboIds = new List<Guid>();
-            var products = test.Product;
-            List<SalesOrderItem> allProductsFromDb = (test.SalesOrderItem);
+            var products = orderData.Product;
+            List<SalesOrderItem> allProductsFromDb = (orderData.SalesOrderItem);
             salesOrderItemsAll.ForEach(g =>
             {
                 
