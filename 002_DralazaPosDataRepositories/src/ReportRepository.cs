@@ -502,11 +502,14 @@ namespace Dralaza.Pos.Data.Repositories
             // Difference = handover − (sales + starting − expenses), rounded to 2 places. Handover
             // 120, sales 100, starting 30, expenses 10 gives 0. A missing handover counts as 0.
             var difference = "ROUND((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") -EC.\"Expenses\"))::numeric, 2) as \"Difference\" ";
+            var bank_term = "";
             // With bank excluded, bank takings are also deducted from expected cash: with bank 20,
             // the example above gives 120 − 100 = 20.
             if (posConfig != null && !posConfig.IncludeBankAmountHandouts)
+            {
                 difference = "ROUND((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"BankAmount\" - EC.\"Expenses\"))::numeric, 2) as \"Difference\" ";
-            var bank_term = (posConfig != null && !posConfig.IncludeBankAmountHandouts) ? " - EC.\"BankAmount\"" : "";
+                bank_term = " - EC.\"BankAmount\"";
+            }
 
             String str = "select EC.\"Id\" as \"EmployeeClocktimeId\", EC.\"EmployeeId\", EC.\"ClockInTime\",  EC.\"ClockOutTime\", EC.\"StartingAmount\", EC.\"ClockTimeType\", EC.\"SalesAmount\", EC.\"FreeAmount\", EC.\"BankAmount\", EC.\"HandoverAmount\", EC.\"Expenses\", EC.\"Description\", EC.\"Damages\", E.\"Name\" as \"EmployeeName\", EM.\"Name\" as \"UserName\", EC.\"PayseraAmount\", EC.\"SwintoAmount\", EC.\"DeliveryAmount\", EC.\"DuePaymentAmount\", EC.\"ServiceFee\",  CASE WHEN EC.\"Status\"=true THEN 'Barazuar' ELSE 'Jo barazuar' END as \"Status\", " +
                             difference +
@@ -538,9 +541,12 @@ namespace Dralaza.Pos.Data.Repositories
             var posConfig = _posConfigurationRepository.Search().FirstOrDefault();
 
             var difference = "SUM((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") -EC.\"Expenses\"))::numeric) as \"Difference\" ";
+            var bank_term = "";
             if (posConfig != null && !posConfig.IncludeBankAmountHandouts)
+            {
                 difference = "SUM((COALESCE(EC.\"HandoverAmount\", 0) -((EC.\"SalesAmount\" + EC.\"StartingAmount\") - EC.\"BankAmount\" - EC.\"Expenses\"))::numeric) as \"Difference\" ";
-            var bank_term = (posConfig != null && !posConfig.IncludeBankAmountHandouts) ? " - EC.\"BankAmount\"" : "";
+                bank_term = " - EC.\"BankAmount\"";
+            }
 
             String str = "select SUM(EC.\"StartingAmount\") as \"StartingAmount\", SUM(EC.\"Expenses\") as \"Expenses\", SUM(EC.\"BankAmount\") as \"BankAmount\", SUM(EC.\"SalesAmount\") as \"SalesAmount\", SUM(EC.\"FreeAmount\") as \"FreeAmount\", SUM(EC.\"DuePaymentAmount\") as \"DuePaymentAmount\", SUM(EC.\"HandoverAmount\") as \"HandoverAmount\", SUM(EC.\"Damages\") as \"Damages\", SUM(EC.\"ServiceFee\") as \"ServiceFee\", " +
                            difference +
