@@ -40,9 +40,7 @@ namespace Dralaza.Pos.Web
     {
         #region Fields
 
-        private const string SecretKey = "<jwt-signing-key>";
-
-        private readonly SymmetricSecurityKey _signingKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(SecretKey));
+        private readonly SymmetricSecurityKey _signingKey;
         private PosConfig posConfig;
         private IPosConfiguationService _posConfigurationService;
         private bool Exception;
@@ -58,6 +56,7 @@ namespace Dralaza.Pos.Web
         public Startup(IConfiguration configuration)
         {
             Configuration = configuration;
+            _signingKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(configuration["Jwt:SigningKey"]));
         }
 
         #endregion Constructors
@@ -79,7 +78,7 @@ namespace Dralaza.Pos.Web
                 var res = ConfigHelper.Encrypt("localhost-Main;<device-id>;<account>;<access-secret>;true;true;rpc.example");
 
                 ConfigHelper.GetConfig();
-                ActiveCnn =  "User ID=posuser;Password=<db-password>;Host=" +ConfigHelper.GetSelectedEnvironment(ConfigHelper.allEnvironments(ConfigHelper.DBHost))+ ";Port=5432;Database=dralaza_pos;Pooling=true;";
+                ActiveCnn =  "User ID=posuser;Password=" + Configuration["Database:Password"] + ";Host=" +ConfigHelper.GetSelectedEnvironment(ConfigHelper.allEnvironments(ConfigHelper.DBHost))+ ";Port=5432;Database=dralaza_pos;Pooling=true;";
                 new LicenceValidator().ValidateLicence();
                 new LicenceValidator().SetIntegrationParams();
                 services.AddDbContextPool<PosDbContext>(options => options.UseNpgsql(ActiveCnn, builder => {
@@ -381,7 +380,7 @@ namespace Dralaza.Pos.Web
                                 WebPreferences = new WebPreferences()
                                 {
                                     NodeIntegration = true,
-                                    DevTools = true
+                                    DevTools = false
                                 },
                                 AlwaysOnTop = !Exception && !ConfigHelper.Minimizable,
                                 Fullscreenable = true,

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
@@ -91,8 +92,11 @@ namespace DralazaPos.Tests
             using var peer = StartAnother(5000);
 
             var products = await Read(await admin.GetAsync($"/api/stocks/ip/{server.GetProperty("id").GetString()}/products"));
+            var roleless = await _app.RolelessClient(admin);
 
             Assert.Contains(products.EnumerateArray(), p => p.GetProperty("id").GetString() == product.GetProperty("id").GetString());
+            Assert.Equal(HttpStatusCode.Forbidden, (await roleless.PostAsJsonAsync("/api/stocks/ip", new { ip = "127.0.0.1", name = "Third bar" })).StatusCode);
+            Assert.Equal(HttpStatusCode.Forbidden, (await roleless.GetAsync($"/api/stocks/ip/{server.GetProperty("id").GetString()}/products")).StatusCode);
         }
     }
 }

@@ -73,6 +73,17 @@ namespace DralazaPos.Tests
             return client;
         }
 
+        /// <summary>A client signed in as a new user without a role, with the token its password change gives.</summary>
+        public async Task<HttpClient> RolelessClient(HttpClient admin)
+        {
+            var name = "rolf" + Random.Shared.Next(100000, 999999);
+            var user = await Read(await admin.PostAsJsonAsync("/api/users", new { username = name, password = "pass1", pin = name[4..], active = true, email = $"{name}@example.test" }));
+            var token = await Read(await admin.PutAsync($"/api/users/changepassword/{user.GetProperty("id").GetString()}/pass1/{name}/{name}", null));
+            var client = _factory.CreateClient();
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token.GetProperty("auth_token").GetString());
+            return client;
+        }
+
         /// <summary>
         /// A waiter as the back office makes one: a user with a PIN and the Staf role, and an
         /// employee for it. Returns (user id, employee id, pin).

@@ -304,6 +304,7 @@ namespace Dralaza.Pos.Web.Controllers
         }
 
         [HttpGet("closeSalesDay/{SalesDay}/{From}/{To}")]
+        [Authorize(Policy = "salesorders.write")]
         public object UpdateSalesDay(DateTime SalesDay, DateTime? From, DateTime? To)
         {
             return _service.UpdateSalesDay(SalesDay, From, To);

@@ -73,6 +73,7 @@ namespace Dralaza.Pos.Web.Controllers
 		}
 
 		[HttpPost("ip")]
+		[Authorize(Policy = "stocks.write")]
 		public IpTable Create([FromBody] IpTable model)
 		{
 
@@ -80,6 +81,7 @@ namespace Dralaza.Pos.Web.Controllers
 		}
 
 		[HttpPut("ip/{id}")]
+		[Authorize(Policy = "stocks.write")]
 		public IpTable Update([FromRoute] Guid id, [FromBody] IpTable model)
 		{
 			return _service.Update(id, model);
@@ -102,6 +104,7 @@ namespace Dralaza.Pos.Web.Controllers
 		}
 
 		[HttpGet("ip/{id}/products")]
+		[Authorize(Policy = "stocks.read")]
 		public async Task<IActionResult> ForwardRequest([FromRoute] Guid id)
 		{
 			// Look up the target server
