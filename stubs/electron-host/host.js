@@ -22,11 +22,12 @@ const version = process.env.POS_APP_VERSION || require('./package.json').version
 
 let program = null;
 let relaunching = false;
-let exitTimer = null;
+let exiting = false;
 let windows = 0;
 
 function startProgram() {
   if (bridgeOnly || command.length === 0) return;
+  exiting = false;
   program = spawn(command[0], [...command.slice(1), `/electronPort=${socketPort}`, `/electronWebPort=${webPort}`], { stdio: 'inherit' });
   program.on('exit', (code) => {
     program = null;
@@ -58,18 +59,18 @@ io.on('connection', (socket) => {
     console.log('[electron-host] message box', JSON.stringify(args.length > 2 ? args[1] : args[0]));
     socket.emit('showMessageBoxComplete' + guid, [0, false]);
   });
+  // As in Electron, exit ends the program at once and starts it again only when a relaunch was
+  // asked before it; a relaunch asked after the exit comes too late. With --bridge-only the
+  // program is not the host's to end.
   socket.on('appExit', () => {
     console.log('[electron-host] exit');
-    // A relaunch that follows at once restarts the program instead of ending the host; with
-    // --bridge-only the program is not the host's to end.
-    if (!bridgeOnly) exitTimer = setTimeout(() => stopProgram(() => process.exit(0)), 1000);
+    exiting = true;
+    if (!bridgeOnly) stopProgram();
   });
   socket.on('appQuit', () => stopProgram(() => process.exit(0)));
   socket.on('appRelaunch', () => {
-    console.log('[electron-host] relaunch');
-    if (exitTimer) clearTimeout(exitTimer);
-    relaunching = true;
-    stopProgram();
+    console.log('[electron-host] relaunch' + (exiting ? ' (too late, after exit)' : ''));
+    if (!exiting) relaunching = true;
   });
 });
 

@@ -129,8 +129,8 @@ namespace Dralaza.Pos.Web.Controllers
             var res = ConfigHelper.setSelectedEnv(env);
             if (res)
             {
-                ElectronNET.API.Electron.App.Exit();
                 ElectronNET.API.Electron.App.Relaunch();
+                ElectronNET.API.Electron.App.Exit();
             }
             return res;
         }
@@ -195,8 +195,8 @@ namespace Dralaza.Pos.Web.Controllers
             var data = ConfigHelper.updateListAcessPoints(value.Value, selectedEnvValueChange);
             if (data && selectedEnvValueChange)
             {
-                ElectronNET.API.Electron.App.Exit();
                 ElectronNET.API.Electron.App.Relaunch();
+                ElectronNET.API.Electron.App.Exit();
             }
             return data;
         }
