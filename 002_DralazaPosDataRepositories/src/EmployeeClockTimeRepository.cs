@@ -216,8 +216,9 @@ namespace Dralaza.Pos.Data.Repositories
                 }
                 else
                 {
-                    query = " ec.\"ClockInTime\"<='" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND ec.\"ClockInTime\">='" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
-                    query2 = " p.\"Date\" <='" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND p.\"Date\">='" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    // Before 05:30 the open business day is yesterday's, up to today 05:30.
+                    query = " ec.\"ClockInTime\"<='" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND ec.\"ClockInTime\">='" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    query2 = " p.\"Date\" <='" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND p.\"Date\">='" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
                 }
 
             }
@@ -302,8 +303,9 @@ namespace Dralaza.Pos.Data.Repositories
                 }
                 else
                 {
-                    query = " " + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND " + "\"Date\"" + ">=  '" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
-                    query2 = " so." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND so." + "\"Date\"" + ">=  '" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    // Before 05:30 the open business day is yesterday's, up to today 05:30.
+                    query = " " + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND " + "\"Date\"" + ">=  '" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    query2 = " so." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND so." + "\"Date\"" + ">=  '" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
                 }
             }
             else

@@ -1112,9 +1112,8 @@ namespace Dralaza.Pos.Data.Repositories
             // g is already a DateTime, so g.Date compares midnight of each reset day. Lower bound:
             // the latest reset on or before fromDate, or DateTime.MinValue if there is none.
             var stockResetDateFrom = Context.StockReset.Select(g => g.Date).Where(g => g.Date <= fromDate).ToList().DefaultIfEmpty().Max();
-            // The upper bound is the latest reset inside the period. When none falls in it, the
-            // bound is DateTime.MinValue and both queries return no rows.
-            var stockResetDateTo = Context.StockReset.Select(g => g.Date).Where(g => g.Date > fromDate && g.Date <= toDate).ToList().DefaultIfEmpty().Max();
+            // The upper bound is the latest reset inside the period, or toDate when none falls in it.
+            var stockResetDateTo = Context.StockReset.Select(g => g.Date).Where(g => g.Date > fromDate && g.Date <= toDate).ToList().DefaultIfEmpty(toDate).Max();
 
             String str = String.Format("select distinct \"Products\".\"Name\" as \"Name\", D.\"Code\",\"Quantity\",case coalesce(\"IsStockReset\",false) when true then 'StockReset' else \"Discriminator\" end as \"Action\",\"Date\",case  when \"Employees\".\"Name\" is null then case when e.\"Name\" is null then ep.\"Name\" else e.\"Name\" end  else \"Employees\".\"Name\" end as \"EmployeeName\" from \"Stocks\" inner join \"Documents\" D on D.\"Id\" = \"Stocks\".\"DocumentId\"  left join \"Employees\" on D.\"SalesOrder_EmployeeId\" = \"Employees\".\"Id\"  left join \"Employees\" as e on e.\"Id\" = d.\"StockChange_EmployeeId\"  left join \"Employees\" as ep on ep.\"Id\" = d.\"VendorPurchase_EmployeeId\"  inner join  \"Products\" on \"Stocks\".\"ProductId\" = \"Products\".\"Id\"  where \"ProductId\"='{0}' and \"Date\">='{1}' and \"Date\"<='{2}'  order by \"Date\" asc " + (pagination == false ? "" : " LIMIT 100 " + (!offset.HasValue ? "" : "  OFFSET " + offset)), ProductId, stockResetDateFrom.ToString("yyyy-MM-dd HH:mm:ss.ffffff"), stockResetDateTo.ToString("yyyy-MM-dd HH:mm:ss.ffffff"));
 

@@ -41,10 +41,8 @@ namespace Dralaza.Pos.Data.Repositories
             }
             else
             {
-                // This branch compares the date part of the order to yesterday 05:30, so any order
-                // from yesterday counts, including those before 05:30. Unlike the other branch,
-                // this query is tracked.
-                result = Context.SalesOrders.OrderBy(e => e.Number).Where(e => e.Date.Value.Date >= lastDayDate && e.Date <= cutLineHour && (tableId.IsNullOrEmpty() ? true : e.TableId == tableId) && (filter == (int)SeatStatusFilter.Confirmed ? e.Status != DocumentStatus.Annulled && e.Status != DocumentStatus.Preorder && e.Status != DocumentStatus.WaitingConfirmation :
+                // Unlike the other branch, this query is tracked.
+                result = Context.SalesOrders.OrderBy(e => e.Number).Where(e => e.Date >= lastDayDate && e.Date <= cutLineHour && (tableId.IsNullOrEmpty() ? true : e.TableId == tableId) && (filter == (int)SeatStatusFilter.Confirmed ? e.Status != DocumentStatus.Annulled && e.Status != DocumentStatus.Preorder && e.Status != DocumentStatus.WaitingConfirmation :
                     filter == (int)SeatStatusFilter.Paid ? e.Status != DocumentStatus.Annulled && e.Status != DocumentStatus.WaitingPayment :
                     filter == (int)SeatStatusFilter.Annulled ? e.Status == DocumentStatus.Annulled : false))
                    .Include(g => g.Table).Include(e => e.Employee)

@@ -167,14 +167,13 @@ namespace Dralaza.Pos.Services
                 }
                 if (salesOrderItem.VoucherValue.HasValue && !product.IsMultiCombo)
                 {
-                    // Discount adds the voucher share of one unit per group, not multiplied by the
-                    // group quantity. For example, price 500 and voucher 20 add 100 regardless of
-                    // quantity.
-                    discount += product.Price * (salesOrderItem.VoucherValue.Value / 100.0);
+                    // Discount adds the voucher share of every unit in the group. For example, price
+                    // 500, voucher 20 and quantity 3 add 300, as the line shows.
+                    discount += group.Sum((SalesOrderItem g) => g.Quantity) * product.Price * (salesOrderItem.VoucherValue.Value / 100.0);
                 }
                 else if (salesOrderItem.VoucherValue.HasValue && product.IsMultiCombo)
                 {
-                    discount += items.Where((SalesOrderItem k) => k.IsComboItem && k.ComboParentId == salesOrderItem.Id).Sum((SalesOrderItem g) => g.Product.Price) * (salesOrderItem.VoucherValue.Value / 100.0);
+                    discount += group.Sum((SalesOrderItem g) => g.Quantity) * items.Where((SalesOrderItem k) => k.IsComboItem && k.ComboParentId == salesOrderItem.Id).Sum((SalesOrderItem g) => g.Product.Price) * (salesOrderItem.VoucherValue.Value / 100.0);
                 }
                 offset += lineHeight - 5f;
             }

@@ -228,11 +228,14 @@ namespace Dralaza.Pos.Services
                     catch
                     {
                         // A failure on one printer is recorded but does not stop the other
-                        // printers, and LastQuantity is still updated below even when hasError is
-                        // set.
+                        // printers; the order then reports false and keeps its quantities unprinted.
                         hasError = true;
                     }
                 });
+                if (hasError)
+                {
+                    return false;
+                }
 
                 var result = false;
                 try

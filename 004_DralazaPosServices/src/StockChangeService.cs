@@ -136,15 +136,14 @@ namespace Dralaza.Pos.Services
                 isModified = true;
             }
 
+            // Validation runs before the repository update, so an invalid document is not written.
+            storedStockChange.IsValid();
+
             // Nothing is written when every compared field is equal.
             if (isModified)
             {
                 _repository.Update(storedStockChange);
             }
-
-            // Validation runs after the repository update. An invalid document is therefore
-            // already persisted when this throws.
-            storedStockChange.IsValid();
 
             return storedStockChange;
         }

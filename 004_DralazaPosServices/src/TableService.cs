@@ -112,7 +112,7 @@ namespace Dralaza.Pos.Services
                     // Unlike Search, the open amount here is summed from the order items, not from
                     // the order totals.
                     table.ActiveTotal = result.Where(g => g.TableId == table.Id && (g.Status == DocumentStatus.Pending || g.Status == DocumentStatus.Authorized))
-                         .Select(g => g.SalesOrderItems.Select(k => k.Total).Sum()).Sum();
+                         .Include(g => g.SalesOrderItems).AsEnumerable().Select(g => g.SalesOrderItems.Select(k => k.Total).Sum()).Sum();
                 }
                 else
                 {

@@ -68,12 +68,14 @@ namespace DralazaPos.Tests
             var header = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}");
             var items = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch");
             var tableNow = await admin.GetFromJsonAsync<JsonElement>($"/api/table/plans/{Guid.Empty}/tables/details/{table}");
+            var byId = await admin.GetFromJsonAsync<JsonElement>($"/api/table/plans/{Guid.Empty}/tables/{table}");
             var pizza = items.EnumerateArray().Single(i => i.GetProperty("quantity").GetDouble() == 1);
             await Read(await admin.DeleteAsync($"/api/sales/order/{order}/items/{pizza.GetProperty("salesOrderItemId").GetString()}/true/pos1/{waiter}"));
 
             Assert.Equal(12, header.GetProperty("total").GetDouble(), 6);
             Assert.Equal(2, items.GetArrayLength());
             Assert.Equal(1, tableNow.GetProperty("status").GetInt32());
+            Assert.Equal(12, byId.GetProperty("lastDayTotal").GetDouble(), 6);
             Assert.Single((await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch")).EnumerateArray());
             Assert.Equal(4, (await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")).GetProperty("total").GetDouble(), 6);
         }
@@ -92,8 +94,16 @@ namespace DralazaPos.Tests
             var printed = await PrintedSince(since);
             var bill = await Read(await admin.PostAsJsonAsync($"/api/sales/orders/{order}/print/total", new[] { order }));
             var items = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch");
+            var offline = await Read(await admin.PostAsJsonAsync("/api/printers", new { name = "Offline", port = "NoSuchQueue", printerType = 0, letterDimensionType = 10, letterDimensionValue = 45 }));
+            var (fries, _, _) = await _app.CreateProduct(admin, "Fries", 3, offline.GetProperty("id").GetString());
+            var (_, more) = await CreateFloor(admin, 1);
+            var friesOrder = await OpenOrder(admin, more[0], waiter, shift, (fries, 1));
+            var failed = await Read(await admin.GetAsync($"/api/sales/orders/{friesOrder}/print/false/0/false"));
+            var friesItems = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{friesOrder}/items/fetch");
 
             Assert.True(kitchen.GetBoolean());
+            Assert.False(failed.GetBoolean());
+            Assert.Equal(0, friesItems[0].GetProperty("lastQuantity").GetDouble());
             Assert.NotEmpty(printed);
             Assert.Equal(2, items[0].GetProperty("lastQuantity").GetDouble());
             Assert.True(bill.GetBoolean());
@@ -234,11 +244,13 @@ namespace DralazaPos.Tests
             var damaged = await Read(await admin.GetAsync($"/api/sales/orders/damages/{waiter}"));
             await admin.GetAsync($"/api/sales/orders/closeSalesDay/{DateTime.Today:yyyy-MM-dd}/{DateTime.Today:yyyy-MM-dd}T00:00:00/{DateTime.Now.AddMinutes(1):yyyy-MM-ddTHH:mm:ss}");
             var days = await admin.GetFromJsonAsync<JsonElement>("/api/sales/orders/salesdays/10/0/false");
+            var rolelessClose = await (await _app.RolelessClient(admin)).GetAsync($"/api/sales/orders/closeSalesDay/{DateTime.Today:yyyy-MM-dd}/{DateTime.Today:yyyy-MM-dd}T00:00:00/{DateTime.Now:yyyy-MM-ddTHH:mm:ss}");
 
             Assert.Contains(mobile.EnumerateArray(), o => o.GetProperty("id").GetString() == order);
             Assert.Contains(byDate.EnumerateArray(), o => o.GetProperty("id").GetString() == order);
             Assert.Empty(damaged.EnumerateArray());
             Assert.Contains(days.EnumerateArray(), d => d.GetProperty("date").GetDateTime() == DateTime.Today);
+            Assert.Equal(HttpStatusCode.Forbidden, rolelessClose.StatusCode);
         }
 
         [Fact]

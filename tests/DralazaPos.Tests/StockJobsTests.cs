@@ -31,8 +31,10 @@ namespace DralazaPos.Tests
             await Read(await admin.PostAsJsonAsync($"/api/stock/change/{id}/items", new { productId = sugar.GetProperty("id").GetString(), quantity = 4, documentId = id }));
             await Read(await admin.PutAsync($"/api/stock/changes/{id}/close", null));
             var both = await admin.GetFromJsonAsync<JsonElement>($"/api/stocks/by/product?productId={flour.GetProperty("id").GetString()}&productId={sugar.GetProperty("id").GetString()}");
+            var moves = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/product/transactions/period/{flour.GetProperty("id").GetString()}/{DateTime.Today:yyyy-MM-dd}/{DateTime.Today.AddDays(1):yyyy-MM-dd}/0");
 
             Assert.Equal(new[] { 10.0, 4.0 }, both.EnumerateArray().Select(s => s.GetProperty("stock").GetDouble()));
+            Assert.Equal(10, moves.GetProperty("transactions").EnumerateArray().Single().GetProperty("quantity").GetDouble());
             Assert.Equal(HttpStatusCode.OK, (await admin.GetAsync("/api/stocks")).StatusCode);
             Assert.Equal(HttpStatusCode.InternalServerError, (await admin.PutAsync($"/api/stock/changes/{id}/close", null)).StatusCode);
         }

@@ -42,8 +42,8 @@ namespace Dralaza.Pos.Web.Helpers
                 result = new Tuple<bool, int, string>(false, 2, "Created Backup localy");
             }
             
-            // Errors during the part uploads are caught inside UploadObjectAsync, which aborts the
-            // upload. A failed upload therefore still falls through to the delete step.
+            // A failed upload is aborted inside UploadObjectAsync and thrown again, so the local
+            // file is not deleted.
             UploadObjectAsync(createdPath,bname,fileName,key,sec).Wait();
             
             if(System.IO.File.Exists(createdPath))
@@ -124,6 +124,7 @@ namespace Dralaza.Pos.Web.Helpers
                 // Aborting releases the parts already stored, which S3 otherwise keeps for an
                 // incomplete upload.
                 await s3Client.AbortMultipartUploadAsync(abortMPURequest);
+                throw;
             }
         }
     }
