@@ -94,8 +94,7 @@ namespace DralazaPos.Tests
             var printed = await PrintedSince(since);
             var bill = await Read(await admin.PostAsJsonAsync($"/api/sales/orders/{order}/print/total", new[] { order }));
             var items = await admin.GetFromJsonAsync<JsonElement>($"/api/sales/order/{order}/items/fetch");
-            var offline = await Read(await admin.PostAsJsonAsync("/api/printers", new { name = "Offline", port = "NoSuchQueue", printerType = 0, letterDimensionType = 10, letterDimensionValue = 45 }));
-            var (fries, _, _) = await _app.CreateProduct(admin, "Fries", 3, offline.GetProperty("id").GetString());
+            var (fries, _, _) = await _app.CreateProduct(admin, "Fries", 3, await CreatePrinter(admin, "Offline", "NoSuchQueue"));
             var (_, more) = await CreateFloor(admin, 1);
             var friesOrder = await OpenOrder(admin, more[0], waiter, shift, (fries, 1));
             var failed = await Read(await admin.GetAsync($"/api/sales/orders/{friesOrder}/print/false/0/false"));

@@ -102,9 +102,9 @@ namespace DralazaPos.Tests
         /// <summary>Where the CUPS queue "PDF" (scripts/printer-start.sh) puts what is printed to it.</summary>
         public static readonly string PrintedFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
-        /// <summary>A printer on the CUPS queue "PDF", 45 characters a line; returns its id.</summary>
-        public static async Task<string> CreatePrinter(HttpClient admin, string name) =>
-            (await Read(await admin.PostAsJsonAsync("/api/printers", new { name, port = "PDF", printerType = 0, letterDimensionType = 10, letterDimensionValue = 45 }))).GetProperty("id").GetString();
+        /// <summary>A printer on the CUPS queue "PDF" (or the given one), 45 characters a line; returns its id.</summary>
+        public static async Task<string> CreatePrinter(HttpClient admin, string name, string port = "PDF") =>
+            (await Read(await admin.PostAsJsonAsync("/api/printers", new { name, port, printerType = 0, letterDimensionType = 10, letterDimensionValue = 45 }))).GetProperty("id").GetString();
 
         /// <summary>Waits for the files printed after the given moment.</summary>
         public static async Task<string[]> PrintedSince(DateTime since)
