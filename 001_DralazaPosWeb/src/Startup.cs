@@ -227,8 +227,9 @@ namespace Dralaza.Pos.Web
                 app.UseAuthentication();
                 app.UseStaticFiles();
                 app.UseRouting();
-                app.UseAuthorization();
+                // CORS runs before authorization, so refused requests also carry its headers.
                 app.UseCors("CorsPolicy");
+                app.UseAuthorization();
 
                 app.UseEndpoints(endpoints =>
                 {
@@ -430,16 +431,17 @@ namespace Dralaza.Pos.Web
             {
                 if (process != null)
                 {
+                    // Kill comes before Close: after Close the object no longer holds the process.
                     try
                     {
-                        process.Close();
+                        process.Kill();
                     }
                     catch
                     {
                     }
                     try
                     {
-                        process.Kill();
+                        process.Close();
                     }
                     catch
                     {

@@ -133,7 +133,12 @@ namespace Dralaza.Pos.Data.Repositories
 
                     // A missing StartingAmount is deposited as 0.00. The decimal is narrowed to
                     // double for the fiscal API. The call's result is not checked.
-                    var result = MEFiscalAPI.Instance(_posConfig.writeLogs).DepositCASH(employeeAPIInfo.DynamicPath, employeeAPIInfo.ApiCode, null, employeeClockTime.StartingAmount.HasValue ? (double)employeeClockTime.StartingAmount.Value : 0.00);
+                    // Without a fiscal printer no row comes back and the deposit is skipped, as
+                    // for AL.
+                    if (employeeAPIInfo != null)
+                    {
+                        var result = MEFiscalAPI.Instance(_posConfig.writeLogs).DepositCASH(employeeAPIInfo.DynamicPath, employeeAPIInfo.ApiCode, null, employeeClockTime.StartingAmount.HasValue ? (double)employeeClockTime.StartingAmount.Value : 0.00);
+                    }
                 }
                 else if (_posConfig.CountryCode != null && _posConfig.CountryCode.ToUpper() == "AL")
                 {
@@ -238,10 +243,10 @@ namespace Dralaza.Pos.Data.Repositories
                 .AsNoTracking()
                 .ToList();
 
-            // Shifts are collapsed per employee, and every field is taken from the first row of
-            // the group. The sums are not added across an employee's shifts. The SalesAmount
-            // subquery is bounded by date and employee only, so every shift of one employee
-            // already carries the same figure.
+            // Shifts are collapsed per employee, and every field but Expenses is taken from the
+            // first row of the group. Expenses are per shift, so they are added across an
+            // employee's shifts. The SalesAmount subquery is bounded by date and employee only, so
+            // every shift of one employee already carries the same figure.
             return responseTemp
            .GroupBy(so => new
            {
@@ -270,7 +275,7 @@ namespace Dralaza.Pos.Data.Repositories
                SwintoAmount = gso.FirstOrDefault().SwintoAmount,
                Damages = gso.FirstOrDefault().Damages,
                SalesAmount = gso.FirstOrDefault().SalesAmount,
-               Expenses = gso.FirstOrDefault().Expenses,
+               Expenses = gso.Sum(x => x.Expenses),
                DeliveryAmount = gso.FirstOrDefault().DeliveryAmount,
                DuePaymentAmount = gso.FirstOrDefault().DuePaymentAmount,
                EmployeeTip = gso.FirstOrDefault().EmployeeTip,
@@ -350,8 +355,9 @@ namespace Dralaza.Pos.Data.Repositories
                 }
                 else
                 {
-                    query = " p." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND p." + "\"Date\"" + ">=  '" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
-                    query2 = " so." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND so." + "\"Date\"" + ">=  '" + ToDate.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    // Before 05:30 the open business day is yesterday's, up to today 05:30.
+                    query = " p." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND p." + "\"Date\"" + ">=  '" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
+                    query2 = " so." + "\"Date\"" + "<= '" + fromDateModified.ToString("yyyy-MM-dd HH:mm:ss.fff") + "' AND so." + "\"Date\"" + ">=  '" + fromDateModified.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss.fff") + "' ";
 
 
                 }

@@ -135,6 +135,9 @@ namespace Dralaza.Pos.Data.Repositories
                 // The provider hands back a possibly refreshed token, which is kept on the shared
                 // config for the next call.
                 _posConfig.sToken = check.Item1;
+                // Staying on Swinto keeps its payment request, so the order keeps its id.
+                if (paymentType == PaymentTypeModel.SWINTO)
+                    IntegrationResponseId = transactionId;
             }
 
             // A provider order is opened only when switching away from a non-zero type to type 0,
@@ -160,8 +163,7 @@ namespace Dralaza.Pos.Data.Repositories
                 }
             }
             // A payment request is created only when entering this type from a different one.
-            // Staying on it keeps the previous IntegrationResponseId out, because the variable
-            // stays null.
+            // Staying on it keeps the request set above.
             if (paymentTypePrevious != PaymentTypeModel.SWINTO && paymentType == PaymentTypeModel.SWINTO)
             {
                 if (_posConfig.pIntegrated)

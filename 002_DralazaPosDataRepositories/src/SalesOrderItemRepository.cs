@@ -59,7 +59,7 @@ namespace Dralaza.Pos.Data.Repositories
                              (productId != null && productId != Guid.Empty ? h.p.ProductId == productId : true))
                 .Select(h => h.p)
                 .Include(p => p.Product).Include(p => p.SalesOrder).AsEnumerable()
-                .GroupBy(g => new { g.ProductId, Day = g.SalesOrder.Date.Value.Day, Hour = g.SalesOrder.Date.Value.Hour, IsComboItem = g.IsComboItem })
+                .GroupBy(g => new { g.ProductId, Day = g.SalesOrder.Date.Value.Date, Hour = g.SalesOrder.Date.Value.Hour, IsComboItem = g.IsComboItem })
                 .Select(g => new ProductSalesReportItem
                 {
                     ProductName = g.First().Product.Name,

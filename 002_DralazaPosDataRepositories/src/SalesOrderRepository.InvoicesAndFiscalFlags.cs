@@ -89,8 +89,8 @@ namespace Dralaza.Pos.Data.Repositories
         public int RegularInvoiceNumber()
         {
             var year = DateTime.Now.Year;
-            // The maximum is read and incremented without a lock, so two concurrent callers can
-            // receive the same number.
+            // The maximum is read and incremented without a lock here. updateRegularInvoiceNumber
+            // takes a lock, so two terminals saving numbers at once do not get the same one.
             var rresult = Context.SalesOrders
                 .Where(k => k.RegularInvoiceNumber.HasValue && (k.SalesDay.HasValue ? k.SalesDay.Value.Year : k.Date.Value.Year) == year)
                 .Select(k => k.RegularInvoiceNumber.HasValue ? k.RegularInvoiceNumber.Value : 0).ToList().DefaultIfEmpty(0).Max();
@@ -182,7 +182,10 @@ namespace Dralaza.Pos.Data.Repositories
         public bool updateRegularInvoiceNumber(Guid documentId)
         {
             // The number is assigned only once. If the order already has a number, or is not
-            // found, the method returns false.
+            // found, the method returns false. The transaction lock makes other terminals wait
+            // until this number is saved before they read the highest one.
+            using var transaction = Context.Database.BeginTransaction();
+            Context.Database.ExecuteSqlRaw("select pg_advisory_xact_lock(hashtext('RegularInvoiceNumber'))");
             var document = Context.SalesOrders.FirstOrDefault(g => g.Id.Equals(documentId));
             if (document != null)
             {
@@ -197,7 +200,9 @@ namespace Dralaza.Pos.Data.Repositories
                     {
                     }
                     Context.SalesOrders.Update(document);
-                    return Context.SaveChanges() > 0;
+                    var saved = Context.SaveChanges() > 0;
+                    transaction.Commit();
+                    return saved;
                 }
             }
             return false;

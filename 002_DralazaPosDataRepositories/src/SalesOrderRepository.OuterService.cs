@@ -91,14 +91,14 @@ namespace Dralaza.Pos.Data.Repositories
                                 string url = document.RootElement.GetProperty("baseURL").GetString()
                                     .Replace("@id", id)
                                     .Replace("@quantity", "1")
-                                    .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                    .Replace("@itemName", Uri.EscapeDataString(salesOrderItemTypeOne.ProductName))
                                     .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                     .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 
                                 string uri = document.RootElement.GetProperty("URI").GetString()
                                     .Replace("@id", id)
                                     .Replace("@quantity", "1")
-                                    .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                    .Replace("@itemName", Uri.EscapeDataString(salesOrderItemTypeOne.ProductName))
                                     .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                     .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 
@@ -108,7 +108,7 @@ namespace Dralaza.Pos.Data.Repositories
                                 string data1 = document.RootElement.GetProperty("body").ToString()
                                     .Replace("@id", id)
                                     .Replace("@quantity", "1")
-                                    .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                    .Replace("@itemName", JsonEncodedText.Encode(salesOrderItemTypeOne.ProductName).ToString())
                                     .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                     .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 
@@ -136,14 +136,14 @@ namespace Dralaza.Pos.Data.Repositories
                             string url = document.RootElement.GetProperty("baseURL").GetString()
                                     .Replace("@id", id)
                                     .Replace("@quantity", salesOrderItemTypeOne.Quantity.ToString())
-                                    .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                    .Replace("@itemName", Uri.EscapeDataString(salesOrderItemTypeOne.ProductName))
                                     .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                     .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 
                             string uri = document.RootElement.GetProperty("URI").GetString()
                                 .Replace("@id", id)
                                 .Replace("@quantity", salesOrderItemTypeOne.Quantity.ToString())
-                                .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                .Replace("@itemName", Uri.EscapeDataString(salesOrderItemTypeOne.ProductName))
                                 .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                 .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 
@@ -153,7 +153,7 @@ namespace Dralaza.Pos.Data.Repositories
                             string data1 = document.RootElement.GetProperty("body").ToString()
                                 .Replace("@id", id)
                                 .Replace("@quantity", salesOrderItemTypeOne.Quantity.ToString())
-                                .Replace("@itemName", salesOrderItemTypeOne.ProductName)
+                                .Replace("@itemName", JsonEncodedText.Encode(salesOrderItemTypeOne.ProductName).ToString())
                                 .Replace("@price", salesOrderItemTypeOne.PricePerUnit.ToString())
                                 .Replace("@orderDate", salesOrderObj.Date.ToString("yyyy-MM-dd HH:mm"));
 

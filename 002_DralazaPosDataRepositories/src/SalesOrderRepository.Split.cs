@@ -214,6 +214,8 @@ namespace Dralaza.Pos.Data.Repositories
 
                         });
                         item.Id = Guid.NewGuid();
+                        // The new id of each copied child, by the id of the child it copies.
+                        var childIds = new Dictionary<Guid, Guid>();
                         foreach(var addItem in addItems)
                         {
                             var newChild = new SalesOrderItem();
@@ -251,17 +253,19 @@ namespace Dralaza.Pos.Data.Repositories
                                 newChild.LastQuantity = newChild.Quantity;
                             }
                             newChild.Id = Guid.NewGuid();
+                            childIds[addItem.Id] = newChild.Id;
                             this.Context.SalesOrderItems.Add(newChild);
                         }
                         
 
                         item.LastUpdated = dateNow;
-                        // Display entries that move whole are repointed to the new order and item,
-                        // and are shown under the new order's number.
+                        // Display entries that move whole are repointed to the new order and item (a
+                        // combo child's entry to the child's copy), and are shown under the new
+                        // order's number.
                         oldDisplayItemsMoved.Where(gg => gg.Item6 && (gg.Item5.DocumentItemId.Equals(oldId) || gg.Item5.ComboParentId.Equals(oldId))).ToList().ForEach(ditem =>
                         {
                             ditem.Item5.DocumentId = newSo.Id;
-                            ditem.Item5.DocumentItemId = item.Id;
+                            ditem.Item5.DocumentItemId = childIds.GetValueOrDefault(ditem.Item5.DocumentItemId, item.Id);
                             ditem.Item5.Code = $"#{newSo.Number}";
                             displayScreenItemsUpdate.Add(ditem.Item5);
 
@@ -277,7 +281,7 @@ namespace Dralaza.Pos.Data.Repositories
                                     Id = ditem.Item1,
                                     ParentId = ditem.Item2,
                                     DocumentId = newSo.Id,
-                                    DocumentItemId = item.Id,
+                                    DocumentItemId = childIds.GetValueOrDefault(ditem.Item5.DocumentItemId, item.Id),
                                     Quantity = ditem.Item4,
                                     Code = $"#{salesOrderNew.Number}",
                                     ComboParentId = ditem.Item5.ComboParentId,

@@ -256,8 +256,8 @@ namespace Dralaza.Pos.Services
             // A group is one calendar day, one item name and one company, and the results are
             // ordered newest day first. SalesTax is the average of ItbmsTotal across the group
             // once at least one row has a nonzero tax. For example, rows with tax 0, 1.4 and 2.8
-            // give 1.4. The TaxCost condition compares an absolute value with "< 0", and that can
-            // never be true, so TaxCost is always 0. ContainsTax is true when any row in the group
+            // give 1.4. TaxCost is the same average without the Return rows, under the same
+            // condition. ContainsTax is true when any row in the group
             // has a CompanyId.
             var items = context.Context.Set<TransactionsItem>()
                 .Where(item => item.DateAdded.Date >= from.Date && item.DateAdded.Date <= to.Date)
@@ -292,7 +292,7 @@ namespace Dralaza.Pos.Services
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString())) 
                         : 0,  
                     TaxCost = g.Count(g => 
-                        Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) < 0) >= 1 
+                        Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1 
                         ? g.Where(s => s.Type != TransactionType.Return).Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString())) 
                         : 0,
                     CompanyId = g.Key.CompanyId,
@@ -525,8 +525,7 @@ namespace Dralaza.Pos.Services
                 (await _companyservice.GetPageAsync(0, ushort.MaxValue)).Models;
 
             // A group is one item name, one GroupedDate and one company, and groups are ordered by
-            // their latest sale, with the most recent LastSold first. TaxCost is
-            // always 0, for the same "< 0" reason as in GetItems. The Include calls bring in User,
+            // their latest sale, with the most recent LastSold first. The Include calls bring in User,
             // ApplicationUser and Terminal, none of which the projection reads.
             var items = context.Context.Set<TransactionsItem>()
                 .Include(s => s.User)
@@ -564,7 +563,7 @@ namespace Dralaza.Pos.Services
                     SalesTax = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
-                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) < 0) >= 1
+                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
                     CompanyId = g.Key.Extra,
@@ -639,7 +638,7 @@ namespace Dralaza.Pos.Services
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
                     TaxCost = g.Count(g =>
-                        Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) < 0) >= 1
+                        Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
                     CompanyId = (Guid?)g.Key.Extra,
@@ -746,7 +745,7 @@ namespace Dralaza.Pos.Services
                     SalesTax = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString())) 
                         : 0,
-                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) < 0) >= 1
+                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
                     CompanyId = g.FirstOrDefault().CompanyId,
@@ -804,7 +803,7 @@ namespace Dralaza.Pos.Services
                     SalesTax = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
-                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) < 0) >= 1
+                    TaxCost = g.Count(g => Math.Abs(NumberParser.Parse(g.ItbmsTotal?.ToString()).GetValueOrDefault(0) - 0) > 0) >= 1
                         ? g.Average(s => NumberParser.Parse(s.ItbmsTotal?.ToString()))
                         : 0,
                     ContainsTax = g.Count() >= 1,

@@ -68,7 +68,8 @@ namespace Dralaza.Pos.Services
             var TVSH_PER_KTHIMI = "";
             var ANULUAR = false;
             // One entry per group: name, code and unit price come from the group's first item,
-            // while quantity and the pre-discount line value are summed over the group.
+            // while quantity and the pre-discount line value are summed over the group. The unit
+            // price carries the voucher discount, so it is divided back out, as for mojafirma.me.
             var QMIMORE = validItems.Select(it => new
                                                             {
                                                                 SasiaArtikullit = it.FirstOrDefault().Product.Name,
@@ -76,7 +77,7 @@ namespace Dralaza.Pos.Services
                                                                 Sasia = it.Sum(k => k.Quantity),
                                                                 NjesiaMatese = "cope",
                                                                 CmimiPaTVSHBrenda = it.FirstOrDefault().PricePerUnit,
-                                                                CmimiPaTVSHPaZbritje = it.Sum(k => k.PricePerUnit * k.Quantity),
+                                                                CmimiPaTVSHPaZbritje = it.Sum(k => (k.VoucherValue != null ? k.PricePerUnit / (1 - k.VoucherValue.Value / 100) : k.PricePerUnit) * k.Quantity),
                                                                 KodiTVSH = it.First().Vat != null ? it.FirstOrDefault().Product.Vat.Level : 0,
                                                                 KodiFTVSH = it.FirstOrDefault().Product.IsExcludedVAT && !String.IsNullOrWhiteSpace(it.FirstOrDefault().Product.ExcludedVATCode) ? it.FirstOrDefault().Product.ExcludedVATCode : ""
                                                             })

@@ -139,8 +139,8 @@ namespace Dralaza.Pos.Services
                 // this font and size.
                 e.Graphics.DrawString(group.Sum((SalesOrderItem g) => g.Quantity).ToString().PadLeft(padWidth - 29), regularFont, Brushes.Black, marginLeft, rowY);
                 // With a voucher, the unit price shown is the catalogue price and the line total
-                // is only the voucher share of it. For example, price 500, voucher 20 and quantity
-                // 3 print 3 × 500 × 0.20 = 300.
+                // is taken at it, as for a multi-combo; the discount is summed below. For example,
+                // price 500 and quantity 3 print 1500.
                 if (salesOrderItem.VoucherValue.HasValue && !product.IsMultiCombo)
                 {
                     double price = product.Price;
@@ -148,7 +148,7 @@ namespace Dralaza.Pos.Services
                     // whole-number decimals. This relies on '.' being the current culture's
                     // decimal separator.
                     e.Graphics.DrawString(string.Format("{0:n}", price).Replace(".00", "").PadLeft(padWidth - 15), regularFont, Brushes.Black, marginLeft, rowY);
-                    e.Graphics.DrawString(string.Format("{0:n}", (double)sign * group.Sum((SalesOrderItem g) => g.Quantity) * (price * (salesOrderItem.VoucherValue.Value / 100.0))).Replace(".00", "").PadLeft(padWidth + 2) + " " + configuration.Country.CurrencySymbol, regularFont, Brushes.Black, marginLeft, rowY);
+                    e.Graphics.DrawString(string.Format("{0:n}", (double)sign * group.Sum((SalesOrderItem g) => g.Quantity) * price).Replace(".00", "").PadLeft(padWidth + 2) + " " + configuration.Country.CurrencySymbol, regularFont, Brushes.Black, marginLeft, rowY);
                 }
                 else if (salesOrderItem.VoucherValue.HasValue && product.IsMultiCombo)
                 {
@@ -168,7 +168,7 @@ namespace Dralaza.Pos.Services
                 if (salesOrderItem.VoucherValue.HasValue && !product.IsMultiCombo)
                 {
                     // Discount adds the voucher share of every unit in the group. For example, price
-                    // 500, voucher 20 and quantity 3 add 300, as the line shows.
+                    // 500, voucher 20 and quantity 3 add 300.
                     discount += group.Sum((SalesOrderItem g) => g.Quantity) * product.Price * (salesOrderItem.VoucherValue.Value / 100.0);
                 }
                 else if (salesOrderItem.VoucherValue.HasValue && product.IsMultiCombo)

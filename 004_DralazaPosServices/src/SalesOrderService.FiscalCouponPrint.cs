@@ -169,9 +169,10 @@ namespace Dralaza.Pos.Services
                     }
                     e.Graphics.DrawString(string.Format("{0:n}", cmimi).Replace(".00", "").PadLeft(sliceTreshHoldForItemOrder - 20), printFontRegular, Brushes.Black, n, thirdMargin);
                     e.Graphics.DrawString(string.Format("{0:n}", item.VoucherValue.ToString() + "%").Replace(".00", "").PadLeft(sliceTreshHoldForItemOrder - 10), printFontRegular, Brushes.Black, n, thirdMargin);
-                    // In the discount case the last column shows the discount amount, not a line
-                    // total. For example, quantity 2, price 10 and 15% give 2 × 10 × 0.15 = 3.
-                    e.Graphics.DrawString(string.Format("{0:n}", quantity * (cmimi * (item.VoucherValue.Value / 100.0))).Replace(".00", "").PadLeft(sliceTreshHoldForItemOrder + 2), printFontRegular, Brushes.Black, n, thirdMargin);
+                    // In the discount case the last column shows the line total at the catalogue
+                    // price, as for a multi-combo; the discount is printed under Zbritje. For
+                    // example, quantity 2 and price 10 give 20.
+                    e.Graphics.DrawString(string.Format("{0:n}", quantity * cmimi).Replace(".00", "").PadLeft(sliceTreshHoldForItemOrder + 2), printFontRegular, Brushes.Black, n, thirdMargin);
                 }
                 else if (item.VoucherValue.HasValue && product.IsMultiCombo)
                 {

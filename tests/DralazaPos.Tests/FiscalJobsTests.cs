@@ -138,5 +138,42 @@ namespace DralazaPos.Tests
             Assert.NotEqual(Guid.Empty, client.GetGuid());
             Assert.Equal("Acme Ltd", (await admin.GetFromJsonAsync<JsonElement>($"/api/invoiceClients/{client.GetGuid()}")).GetProperty("name").GetString());
         }
+
+        [Fact]
+        public async Task J26_invoices_printed_at_the_same_time_get_different_numbers()
+        {
+            var admin = await _app.AdminClient();
+            var (waiter, shift) = await _app.WaiterOnShift(admin, "zed");
+            var (_, tables) = await CreateFloor(admin, 8);
+            var (beer, _, _) = await _app.CreateProduct(admin, "Beer", 3);
+            var orders = new List<string>();
+            foreach (var table in tables)
+                orders.Add(await Paid(admin, await OpenOrder(admin, table, waiter, shift, (beer, 1))));
+
+            await Task.WhenAll(orders.Select(async order => await Read(await admin.PutAsJsonAsync($"/api/sales/orders/{order}/printInvoice", new { name = "Zed Ltd", fiscalNumber = "Z1" }))));
+
+            var numbers = orders.Select(order => Scalar("select \"RegularInvoiceNumber\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order))).ToList();
+            Assert.Equal(orders.Count, numbers.Distinct().Count());
+        }
+
+        [Fact]
+        public async Task J6_in_montenegro_a_clock_in_without_a_fiscal_printer_is_answered()
+        {
+            var admin = await _app.AdminClient();
+            var kosovo = (await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetProperty("countryId").GetString();
+            var montenegro = Scalar("select \"Id\" from \"Countries\" where \"Code\" = @p", "ME").ToString();
+            var (_, employeeId, pin) = await _app.CreateStaff(admin, "mira");
+            await Configure(admin, c => { c["countryId"] = montenegro; c["fiscalPrinterId"] = null; });
+            try
+            {
+                var clockIn = await _app.Client.PostAsJsonAsync("/api/employee/clocktimes", new { employeeId, pin, clockInTime = DateTime.Now });
+
+                Assert.Equal(HttpStatusCode.OK, clockIn.StatusCode);
+            }
+            finally
+            {
+                await Configure(admin, c => { c["countryId"] = kosovo; c["fiscalPrinterId"] = null; });
+            }
+        }
     }
 }

@@ -150,6 +150,24 @@ namespace DralazaPos.Tests
         }
 
         [Fact]
+        public async Task J23_a_bank_change_that_stays_on_swinto_keeps_its_payment_request()
+        {
+            var (admin, _, _, _, order, _) = await OpenTable("sia");
+            var fields = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetRawText());
+            fields["macId"] = "merchant"; fields["macKey"] = "secret"; fields["baseUrl"] = WebServices + "/paysera"; fields["name"] = "Bar Test";
+            fields["swintoBaseUrl"] = WebServices + "/swinto"; fields["swintoAuthBaseUrl"] = WebServices + "/swinto-auth"; fields["swintoClientId"] = "client"; fields["swintoSecret"] = "secret";
+            await Read(await admin.PutAsJsonAsync("/api/pos/configuration", fields));
+            var swinto = BankId("Swinto");
+            await Read(await Pay(admin, await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")));
+
+            var request = (await Read(await admin.PutAsync($"/api/sales/payments/online/payment/{order}/2/{swinto}/spot-bar/1/null/0/change", null))).GetProperty("code").GetString();
+            await Read(await admin.PutAsync($"/api/sales/payments/online/payment/{order}/5/{swinto}/spot-bar/1/{request}/1/change", null));
+
+            Assert.StartsWith("swinto-", request);
+            Assert.Equal(request, Scalar("select \"IntegrationResponseId\" from \"Documents\" where \"Id\" = @p", Guid.Parse(order)));
+        }
+
+        [Fact]
         public async Task J23_a_product_with_integration_data_prints_a_service_ticket_per_unit()
         {
             var admin = await _app.AdminClient();

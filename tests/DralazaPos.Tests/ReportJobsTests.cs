@@ -78,6 +78,18 @@ namespace DralazaPos.Tests
         }
 
         [Fact]
+        public async Task J43_the_hourly_product_report_keeps_apart_the_same_day_of_two_months()
+        {
+            var (admin, _, soup, _) = await TwoPaidOrders("dan");
+            var soupId = soup.GetProperty("id").GetString();
+            Scalar("update \"Documents\" set \"Date\" = \"Date\" - interval '1 month' where \"Id\" = (select \"DocumentId\" from \"DocumentItems\" where \"ProductId\" = @p and \"Quantity\" = 1)", Guid.Parse(soupId));
+
+            var report = await admin.GetFromJsonAsync<JsonElement>($"/api/reports/product/hourly/sales/{DateTime.Today.AddMonths(-2):yyyy-MM-dd}/{To}/{soupId}");
+
+            Assert.Equal(new[] { 1.0, 2.0 }, report.GetProperty("items").EnumerateArray().Select(i => i.GetProperty("quantity").GetDouble()).OrderBy(q => q));
+        }
+
+        [Fact]
         public async Task J45_J46_J53_purchases_stock_and_the_older_reports_follow_the_documents()
         {
             var (admin, waiter, soup, _) = await TwoPaidOrders("cal");

@@ -71,5 +71,26 @@ namespace DralazaPos.Tests
             Assert.Equal("Espresso", Field("Product"));
             Assert.Equal(2.0, Field("Quantity"));
         }
+
+        [Fact]
+        public void The_day_report_adds_the_expenses_of_each_shift_of_an_employee()
+        {
+            var day = DateTime.Today.AddDays(-3);
+            using (var context = _db.NewContext())
+            {
+                var user = new User { Id = Guid.NewGuid(), UserName = "dora" };
+                var employee = new Employee { Id = Guid.NewGuid(), UserId = user.Id, Name = "Dora" };
+                var morning = new EmployeeClockTime { Id = Guid.NewGuid(), EmployeeId = employee.Id, ClockInTime = day.AddHours(9), ClockOutTime = day.AddHours(12), Description = "" };
+                var evening = new EmployeeClockTime { Id = Guid.NewGuid(), EmployeeId = employee.Id, ClockInTime = day.AddHours(15), Description = "" };
+                context.AddRange(user, employee, morning, evening,
+                    new WaiterExpense { Id = Guid.NewGuid(), EmployeeClockinId = morning.Id, Date = day.AddHours(10), Amount = 5 },
+                    new WaiterExpense { Id = Guid.NewGuid(), EmployeeClockinId = evening.Id, Date = day.AddHours(16), Amount = 7 });
+                context.SaveChanges();
+            }
+
+            var dora = Assert.Single(new EmployeeClockTimeRepository(_db.NewContext(), null).GetAllClocktimesForTheDay(day), e => e.EmployeeName == "Dora");
+
+            Assert.Equal(12, dora.Expenses);
+        }
     }
 }

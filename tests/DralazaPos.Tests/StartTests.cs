@@ -50,6 +50,18 @@ namespace DralazaPos.Tests
         }
 
         [Fact]
+        public async Task A_refused_call_from_another_origin_carries_the_cors_headers()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, "/api/products/filter/0");
+            request.Headers.Add("Origin", "http://localhost");
+
+            var response = await _app.Client.SendAsync(request);
+
+            Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
+            Assert.Equal("*", Assert.Single(response.Headers.GetValues("Access-Control-Allow-Origin")));
+        }
+
+        [Fact]
         public async Task The_start_seeds_the_roles_with_their_permissions()
         {
             var admin = await _app.AdminClient();

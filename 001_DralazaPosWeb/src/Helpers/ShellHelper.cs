@@ -34,6 +34,9 @@ namespace Dralaza.Pos.Web.Helpers
             process.StandardInput.Flush();
             // Closing standard input ends the cmd session, and WaitForExit would block without it.
             process.StandardInput.Close();
+            // The output is read to its end, so a command that writes more than the pipe holds
+            // does not block.
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             process.Dispose();
             
@@ -53,7 +56,7 @@ namespace Dralaza.Pos.Web.Helpers
             
             try {
                 System.IO.File.Delete(createdPath);
-                result = new Tuple<bool, int, string>(false, 4, "All steps finished successfully");
+                result = new Tuple<bool, int, string>(true, 4, "All steps finished successfully");
             } catch {}
 
             return result;
@@ -72,12 +75,13 @@ namespace Dralaza.Pos.Web.Helpers
             };
 
             InitiateMultipartUploadResponse initResponse = await s3Client.InitiateMultipartUploadAsync(initiateRequest);
-            long contentLength = new FileInfo(filePath).Length;
             // 20 × 2^20 = 20,971,520 bytes per part. For example, a 50 MB file goes up as parts of
             // 20, 20 and 10 MB, and the SDK limits the last part to the bytes that remain.
             long partSize = 20 * (long)Math.Pow(2, 20); // 20 MB
             try
             {
+                // A missing file throws here, inside the try, so the started upload is aborted.
+                long contentLength = new FileInfo(filePath).Length;
                 System.Console.WriteLine("Uploading parts");
                 long filePosition = 0;
                 // S3 part numbers start at 1. If the file is empty, no parts are uploaded, and
