@@ -18,7 +18,7 @@ namespace DralazaPos.Tests
             _app = app;
         }
 
-        private static async Task Configure(HttpClient admin, Action<Dictionary<string, object>> change)
+        internal static async Task Configure(HttpClient admin, Action<Dictionary<string, object>> change)
         {
             var config = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetRawText());
             config["country"] = null; config["fiscalPrinter"] = null; config["name"] = "Bar Test";

@@ -153,10 +153,11 @@ namespace DralazaPos.Tests
         public async Task J23_a_bank_change_that_stays_on_swinto_keeps_its_payment_request()
         {
             var (admin, _, _, _, order, _) = await OpenTable("sia");
-            var fields = JsonSerializer.Deserialize<Dictionary<string, object>>((await admin.GetFromJsonAsync<JsonElement>("/api/pos/configuration")).GetRawText());
-            fields["macId"] = "merchant"; fields["macKey"] = "secret"; fields["baseUrl"] = WebServices + "/paysera"; fields["name"] = "Bar Test";
-            fields["swintoBaseUrl"] = WebServices + "/swinto"; fields["swintoAuthBaseUrl"] = WebServices + "/swinto-auth"; fields["swintoClientId"] = "client"; fields["swintoSecret"] = "secret";
-            await Read(await admin.PutAsJsonAsync("/api/pos/configuration", fields));
+            await FiscalJobsTests.Configure(admin, c =>
+            {
+                c["macId"] = "merchant"; c["macKey"] = "secret"; c["baseUrl"] = WebServices + "/paysera";
+                c["swintoBaseUrl"] = WebServices + "/swinto"; c["swintoAuthBaseUrl"] = WebServices + "/swinto-auth"; c["swintoClientId"] = "client"; c["swintoSecret"] = "secret";
+            });
             var swinto = BankId("Swinto");
             await Read(await Pay(admin, await admin.GetFromJsonAsync<JsonElement>($"/api/sales/orders/{order}")));
 
